@@ -1,0 +1,30 @@
+using System;
+using Dashboard.Dto.Enums;
+
+namespace Dashboard.Dto.DynamicStream
+{
+    public class DynamicStreamDto
+    {
+        public Guid Id { get; set; }
+        public string TableName { get; set; }
+        public string TableShortName { get; set; }
+        public string StreamName => CultureHelper.GetCurrentLanguageString(StreamNameAr, StreamNameEn);
+        public string StreamNameEn { get; set; }
+        public string StreamNameAr { get; set; }
+        public Guid DataSourceId { get; set; }
+
+        /// <summary>
+        /// Two streams are equal when their Ids match; null or a non-stream object compares
+        /// unequal.
+        /// </summary>
+        public override bool Equals(object o)
+        {
+            return (o as DynamicStreamDto)?.Id == Id;
+        }
+
+        public override int GetHashCode()
+        {
+            return StreamName.GetHashCode();
+        }
+    }
+}

@@ -1,0 +1,27 @@
+namespace Dashboard.Dto.Enums
+{
+    public enum ComponentTypeEnumDto
+    {
+        Chart = 1,
+        Table = 2,
+        ChartTable = 3,
+        /// <summary>
+        /// Count is a component kind, not a total of members; the members run from 1 to 18.
+        /// </summary>
+        Count = 4,
+        Trend = 5,
+        Summery = 6,
+        CountWithProgress = 7,
+        Hidden = 8,
+        HiddenAlarmIds = 9,
+        DateComponent = 10,
+        CountWithDate = 11,
+        ListInfo = 12,
+        Widget = 13,
+        CountWithThreeNumbers = 14,
+        RowHeader = 15,
+        CountWithProgressAndThreeNumbers = 16,
+        Empty = 17,
+        MainWidget = 18
+    }
+}

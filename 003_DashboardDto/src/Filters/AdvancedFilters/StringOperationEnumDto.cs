@@ -1,0 +1,21 @@
+using System.ComponentModel.DataAnnotations;
+
+namespace Dashboard.Dto.Filters.AdvancedFilters;
+
+public enum StringOperationEnumDto
+{
+    /// <summary>
+    /// Equal is 0, so an unset operation reads as Equal.
+    /// </summary>
+    Equal = 0,
+    NotEqual = 1,
+    StartWith = 2,
+    EndWith = 3,
+    Contains = 4,
+    In = 5,
+    NotIn = 6,
+    Empty = 7,
+    NotEmpty = 8,
+    IsNull = 9,
+    IsNotNull = 10
+}

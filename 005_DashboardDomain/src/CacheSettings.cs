@@ -1,0 +1,7 @@
+namespace Dashboard.Domain
+{
+    public class CacheSettings
+    {
+        public int SlidingExpiration { get; set; }
+    }
+}

@@ -1,0 +1,96 @@
+using Dashboard.Domain.Models;
+using Dashboard.Domain.Models.Enums;
+using Dashboard.Dto.DynamicStream;
+using Dashboard.Dto.Enums;
+
+namespace Dashboard.Domain.DtoMapping;
+
+/// <summary>
+/// Maps DynamicStream to transfer objects. The stream itself must not be null, because its members
+/// are read directly.
+/// </summary>
+public static class DynamicStreamMappingExtensions
+{
+    public static DynamicStreamDto ToDto(this DynamicStream stream)
+    {
+        return new DynamicStreamDto
+        {
+            Id = stream.Id,
+            TableName = stream.TableName,
+            StreamNameAr = stream.StreamNameAr,
+            StreamNameEn = stream.StreamNameEn,
+            DataSourceId = stream.DataSourceId,
+            TableShortName = stream.TableShortName
+        };
+    }
+
+    /// <summary>
+    /// The child of every ChildDrilldownColumns entry must be loaded, since its members are read
+    /// without a null check.
+    /// </summary>
+    public static DynamicStreamDetailsDto ToDetailsDto(this DynamicStream stream)
+    {
+        // A null Measures, DateDimensions or Dimensions list becomes an empty list. A dimension's
+        // DrilldownColumns stays null when it has no drilldown list.
+        return new DynamicStreamDetailsDto
+        {
+            Id = stream.Id,
+            TableName = stream.TableName,
+            StreamNameAr = stream.StreamNameAr,
+            StreamNameEn = stream.StreamNameEn,
+            DataSourceId = stream.DataSourceId,
+            TableShortName = stream.TableShortName,
+            Measures = stream.Measures?.Select(x => new ColumnFieldDto
+            {
+                Id = x.Id,
+                DisplayNameAr = x.DisplayNameAr,
+                DisplayNameEn = x.DisplayNameEn,
+                ColumnName = x.ColumnName,
+                ColumnType = x.ColumnType,
+                DescriptionColumnName = x.DescriptionColumnName,
+            }).ToList() ?? new(),
+            DateDimensions = stream.DateDimensions?.Select(x => new ColumnFieldDto
+            {
+                Id = x.Id,
+                DisplayNameAr = x.DisplayNameAr,
+                DisplayNameEn = x.DisplayNameEn,
+                ColumnName = x.ColumnName,
+                ColumnType = x.ColumnType,
+                DescriptionColumnName = x.DescriptionColumnName,
+            }).ToList() ?? new(),
+            Dimensions = stream.Dimensions?.Select(x =>
+            {
+
+                // DescriptionColumnType is converted through int, so ColumnTypeEnumDto must keep
+                // the same numeric values as the domain enum. A missing value stays null.
+                var columnFieldDto = new ColumnFieldDto
+                {
+                    Id = x.Id,
+                    DisplayNameAr = x.DisplayNameAr,
+                    DisplayNameEn = x.DisplayNameEn,
+                    ColumnName = x.ColumnName,
+                    DescriptionColumnName = x.DescriptionColumnName,
+                    ColumnType = x.ColumnType,
+                    DescriptionColumnType = x.DescriptionColumnType.HasValue ?
+                        (ColumnTypeEnumDto?)(int)x.DescriptionColumnType :
+                        null,
+                    DrilldownColumns = x.ChildDrilldownColumns?.Select(y => new ColumnFieldDto
+                    {
+                        Id = y.Child.Id,
+                        DisplayNameAr = y.Child.DisplayNameAr,
+                        DisplayNameEn = y.Child.DisplayNameEn,
+                        ColumnName = y.Child.ColumnName,
+                        ColumnType = x.ColumnType,
+                        DescriptionColumnName = y.Child.DescriptionColumnName,
+                        DescriptionColumnType = x.DescriptionColumnType.HasValue ?
+                        (ColumnTypeEnumDto?)(int)x.DescriptionColumnType :
+                        null,
+                    }).ToList()
+                };
+
+                return columnFieldDto;
+            }
+            ).ToList() ?? new(),
+        };
+    }
+}

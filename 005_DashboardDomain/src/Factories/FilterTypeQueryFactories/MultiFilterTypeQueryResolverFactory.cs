@@ -1,0 +1,22 @@
+using Dashboard.Domain.Interfaces.Factories;
+using Dashboard.Domain.Interfaces.Resolvers;
+using Dashboard.Domain.Models.Enums;
+using Dashboard.Domain.Resolvers.FilterTypeQueryResolvers;
+
+namespace Dashboard.Domain.Factories.FilterTypeQueryFactories
+{
+    /// <summary>
+    /// Returns a new query resolver on each call. It applies only to the Multi filter type.
+    /// </summary>
+    public class MultiFilterTypeQueryResolverFactory : IFilterTypeQueryResolverFactory
+    {
+        public IFilterTypeQueryResolver Create()
+        {
+            return new MultiFilterTypeQueryResolver();
+        }
+        public bool AppliesTo(FilterTypeEnum type)
+        {
+            return FilterTypeEnum.Multi == type;
+        }
+    }
+}

@@ -1,0 +1,19 @@
+using Dashboard.Domain.Interfaces.Strategies;
+
+namespace Dashboard.Domain.Resolvers.ChartBuilderResolvers.DonutChart
+{
+    public class DonutChartQueryBuilderResolver : ChartQueryBuilderBase
+    {
+        public DonutChartQueryBuilderResolver(IQueryRunnerStrategy queryResolverStrategy) : base(queryResolverStrategy)
+        {
+        }
+
+        protected override List<string> GenerateStaticSelectColumnsFirst() =>
+            new List<string> {
+                "0 AS Zero_Column"
+            };
+
+        protected override string OrderByForTopOption() =>
+            "4";
+    }
+}
