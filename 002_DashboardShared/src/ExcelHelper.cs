@@ -146,11 +146,11 @@ public static class ExcelHelper
             if (ColumnValues.GroupBy(x => x.ColumnType).Count() == 1)
             {
                 var firstElement = ColumnValues[0];
-                model.Header[i].ColumnType = firstElement.ColumnType == ColumnTypeEnumDto.None ? ColumnTypeEnumDto.String : firstElement.ColumnType;
+                model.Header[i].ColumnType = firstElement.ColumnType == ColumnTypeEnumDto.None ? ColumnTypeEnumDto.Text : firstElement.ColumnType;
             }
             else
             {
-                model.Header[i].ColumnType = ColumnTypeEnumDto.String;
+                model.Header[i].ColumnType = ColumnTypeEnumDto.Text;
             }
         }
 
@@ -220,16 +220,16 @@ public static class ExcelHelper
             if (ColumnValues.GroupBy(x => x.ColumnType).Count() == 1)
             {
                 var firstElement = ColumnValues[0];
-                model.Header[i].ColumnType = firstElement.ColumnType == ColumnTypeEnumDto.None ? ColumnTypeEnumDto.String : firstElement.ColumnType;
+                model.Header[i].ColumnType = firstElement.ColumnType == ColumnTypeEnumDto.None ? ColumnTypeEnumDto.Text : firstElement.ColumnType;
             }
             else
             {
-                model.Header[i].ColumnType = ColumnTypeEnumDto.String;
+                model.Header[i].ColumnType = ColumnTypeEnumDto.Text;
             }
         }
 
         // Only columns whose preview type differs from the requested DateTime need a parse format.
-        var DateColumns = Columns.Where(x => x.ColumnType == ColumnTypeEnumDto.DateTime && x.IncludeColumn && model.Header.Any(y => y.ColumnName.Equals(x.ColumnName) && y.ColumnType != ColumnTypeEnumDto.DateTime)) ?? [];
+        var DateColumns = Columns.Where(x => x.ColumnType == ColumnTypeEnumDto.Date && x.IncludeColumn && model.Header.Any(y => y.ColumnName.Equals(x.ColumnName) && y.ColumnType != ColumnTypeEnumDto.Date)) ?? [];
 
         if (!DateColumns.Any())
         {
@@ -318,11 +318,11 @@ public static class ExcelHelper
         switch (cell.DataType)
         {
             case XLDataType.Text:
-                return ColumnTypeEnumDto.String;
+                return ColumnTypeEnumDto.Text;
             case XLDataType.Number:
                 return ColumnTypeEnumDto.Number;
             case XLDataType.DateTime:
-                return ColumnTypeEnumDto.DateTime;
+                return ColumnTypeEnumDto.Date;
             case XLDataType.Blank:
                 return ColumnTypeEnumDto.None;
             default:

@@ -65,7 +65,7 @@ namespace Dashboard.Dto.AnalysisComponent
         {
             protected override ValidationResult IsValid(object value, ValidationContext validationContext)
             {
-                if ((validationContext.ObjectInstance as AnalysisComponentDetailsDto).LimitResultOperation == LimitResultModeEnumDto.NoLimit)
+                if ((validationContext.ObjectInstance as AnalysisComponentDetailsDto).LimitResultOperation == LimitResultModeEnumDto.None)
                 {
                     return ValidationResult.Success;
                 }

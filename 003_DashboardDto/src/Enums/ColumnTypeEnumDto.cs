@@ -8,6 +8,8 @@ namespace Dashboard.Dto.Enums;
 /// </summary>
 public enum ColumnTypeEnumDto
 {
+    [Display(Name = "None", ResourceType = typeof(DashboardResource))]
+    None = 0,
     [Display(Name = "Text", ResourceType = typeof(DashboardResource))]
     Text = 1,
     [Display(Name = "Number", ResourceType = typeof(DashboardResource))]
