@@ -46,7 +46,7 @@ public static class DynamicStreamMappingExtensions
                 DisplayNameAr = x.DisplayNameAr,
                 DisplayNameEn = x.DisplayNameEn,
                 ColumnName = x.ColumnName,
-                ColumnType = x.ColumnType,
+                ColumnType = (ColumnTypeEnumDto)x.ColumnType,
                 DescriptionColumnName = x.DescriptionColumnName,
             }).ToList() ?? new(),
             DateDimensions = stream.DateDimensions?.Select(x => new ColumnFieldDto
@@ -55,7 +55,7 @@ public static class DynamicStreamMappingExtensions
                 DisplayNameAr = x.DisplayNameAr,
                 DisplayNameEn = x.DisplayNameEn,
                 ColumnName = x.ColumnName,
-                ColumnType = x.ColumnType,
+                ColumnType = (ColumnTypeEnumDto)x.ColumnType,
                 DescriptionColumnName = x.DescriptionColumnName,
             }).ToList() ?? new(),
             Dimensions = stream.Dimensions?.Select(x =>
@@ -70,7 +70,7 @@ public static class DynamicStreamMappingExtensions
                     DisplayNameEn = x.DisplayNameEn,
                     ColumnName = x.ColumnName,
                     DescriptionColumnName = x.DescriptionColumnName,
-                    ColumnType = x.ColumnType,
+                    ColumnType = (ColumnTypeEnumDto)x.ColumnType,
                     DescriptionColumnType = x.DescriptionColumnType.HasValue ?
                         (ColumnTypeEnumDto?)(int)x.DescriptionColumnType :
                         null,
@@ -80,10 +80,10 @@ public static class DynamicStreamMappingExtensions
                         DisplayNameAr = y.Child.DisplayNameAr,
                         DisplayNameEn = y.Child.DisplayNameEn,
                         ColumnName = y.Child.ColumnName,
-                        ColumnType = x.ColumnType,
+                        ColumnType = (ColumnTypeEnumDto)y.Child.ColumnType,
                         DescriptionColumnName = y.Child.DescriptionColumnName,
-                        DescriptionColumnType = x.DescriptionColumnType.HasValue ?
-                        (ColumnTypeEnumDto?)(int)x.DescriptionColumnType :
+                        DescriptionColumnType = y.Child.DescriptionColumnType.HasValue ?
+                        (ColumnTypeEnumDto?)(int)y.Child.DescriptionColumnType :
                         null,
                     }).ToList()
                 };

@@ -148,12 +148,12 @@ public class FilterResolver : IFilterResolver
         onTheRunFiltersParams.ForEach(x =>
         {
             var details = new FilterDetailsDataDto(null, null);
-            if (x.Type == FilterTypeEnumDto.OnTheRun)
+            if (x.Type == FilterTypeEnumDto.NewText)
             {
                 details.Filter = new TextFilter
                 {
                     Id = x.Id,
-                    ColumnType = x.OnTheRunColumnType,
+                    ColumnType = (FilterColumnTypeEnum)x.OnTheRunColumnType,
                     ColumnName = x.OnTheRunColumnName,
                     FilterType = FilterTypeEnum.NewText
                 };

@@ -1,8 +1,6 @@
 using Dashboard.Domain.Interfaces.Resolvers;
 using Dashboard.Domain.Models.Components;
 using Dashboard.Domain.Models.Controls;
-using Dashboard.Domain.Models.DataBlock;
-using Dashboard.Dto.Control;
 using Dashboard.Dto.DataRequest;
 using Newtonsoft.Json.Linq;
 

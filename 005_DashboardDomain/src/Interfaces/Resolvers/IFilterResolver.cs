@@ -11,6 +11,6 @@ namespace Dashboard.Domain.Interfaces.Resolvers
         /// Returns an unnamed three-part tuple; advancedFilter defaults to null, so plain filter
         /// calls may omit it.
         /// </summary>
-        public Task<(string, List<string>, string)> Resolve(Component component, List<FilterValueDto> filtersValues, DataSourceEnum dataSource, AdvancedFilterDto advancedFilter = null);
+        public Task<(string Where, List<string> Select, string Having)> Resolve(Component component, List<FilterValueDto> filtersValues, DataSourceEnum dataSource, AdvancedFilterDto advancedFilter = null);
     }
 }

@@ -7,7 +7,7 @@ namespace Dashboard.Domain.Interfaces.Resolvers
     /// </summary>
     public interface IFilterTypeValueResolver
     {
-        public (string, string) Resolve(FilterValueDto filterValueDto);
+        public (string Keys, string Values) Resolve(FilterValueDto filterValueDto);
         public string Keys { get; set; }
         public string Values { get; set; }
     }

@@ -99,7 +99,7 @@ namespace Dashboard.Domain.Models.Components
         public Task<object> GetData(DataComponentRequestDto dataComponentRequestDto, IDataResolverStrategy dataResolverStrategy)
         {
             // The resolver is picked by runtime type, so a subclass selects by its own type.
-            return dataResolverStrategy.Create(GetType()).Resolve(new GetDataResolverDto(this, dataComponentRequestDto.FilterValues));
+            return dataResolverStrategy.Create(GetType()).Resolve(new GetDataResolverDto(this, dataComponentRequestDto.FilterValues, dataComponentRequestDto.IsArchiving, dataComponentRequestDto.OracleControlId, dataComponentRequestDto.UnitValue, dataComponentRequestDto.AdvancedFilter));
         }
 
         /// <summary>

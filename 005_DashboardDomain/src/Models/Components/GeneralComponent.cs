@@ -24,7 +24,7 @@ namespace Dashboard.Domain.Models.Components
         /// </summary>
         public Task<object> GetData(DataComponentRequestDto dataComponentRequestDto, IDataResolverStrategy dataResolverStrategy)
         {
-            return dataResolverStrategy.Create(GetType()).Resolve(new GetDataResolverDto(this, dataComponentRequestDto.FilterValues));
+            return dataResolverStrategy.Create(GetType()).Resolve(new GetDataResolverDto(this, dataComponentRequestDto.FilterValues, dataComponentRequestDto.IsArchiving, dataComponentRequestDto.OracleControlId, dataComponentRequestDto.UnitValue, dataComponentRequestDto.AdvancedFilter));
         }
         public bool IsQueryDependent { get; set; }
         public string? Configuration { get; set; }
@@ -39,7 +39,7 @@ namespace Dashboard.Domain.Models.Components
         /// </summary>
         public IEnumerable<ValidationResult> Validate(IDataResolverStrategy dataResolverStrategy)
         {
-            if (!dataResolverStrategy.Create(GetType()).ValidateQuery(this, new(), false, 0).Result)
+            if (!dataResolverStrategy.Create(GetType()).ValidateQuery(this, new(), false, 0, null, null, null, null, null).Result)
                 return new List<ValidationResult>
                 {
                     new ValidationResult("The name of the source cannot be the same as the domain name")

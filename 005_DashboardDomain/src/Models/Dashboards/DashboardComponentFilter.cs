@@ -1,4 +1,3 @@
-using Dashboard.Domain.Exceptions;
 using Dashboard.Domain.Models.Filters;
 
 namespace Dashboard.Domain.Models.Dashboards;

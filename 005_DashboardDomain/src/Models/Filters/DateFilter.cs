@@ -1,4 +1,3 @@
-using Dashboard.Domain.Extensions;
 using Dashboard.Domain.Interfaces;
 using Dashboard.Domain.Interfaces.Repositeries;
 using Dashboard.Domain.Interfaces.Strategies;

@@ -1,5 +1,3 @@
-using Dashboard.Domain.Exceptions;
-using Dashboard.Domain.Extensions;
 using Dashboard.Domain.Interfaces;
 using Dashboard.Domain.Models.Components;
 using Dashboard.Domain.Models.Controls;

@@ -1,4 +1,3 @@
-using Dashboard.Domain.Exceptions;
 using Dashboard.Domain.Extensions;
 using Dashboard.Domain.Interfaces;
 using Dashboard.Domain.Interfaces.Strategies;
@@ -58,7 +57,12 @@ public class WidgetComponent : Component, IDataComponent, IChart, IChartConfigur
     public Task<object> GetData(DataComponentRequestDto dataComponentRequestDto, IDataResolverStrategy dataResolverStrategy)
     {
         IDataComponent dataComponent = this;
-        return dataResolverStrategy.Create(GetType()).Resolve(new GetDataResolverDto(dataComponent, dataComponentRequestDto.FilterValues));
+        return dataResolverStrategy.Create(GetType()).Resolve(new GetDataResolverDto(dataComponent, dataComponentRequestDto.FilterValues, dataComponentRequestDto.IsArchiving, dataComponentRequestDto.OracleControlId, dataComponentRequestDto.UnitValue, dataComponentRequestDto.AdvancedFilter));
+    }
+
+    public string GetChartConfiguration()
+    {
+        return StaticData.ChartBuilderStrategy.CreateConfigurationBuilder(ChartType).GenerateConfiguration();
     }
 
     public string GetTableName()
