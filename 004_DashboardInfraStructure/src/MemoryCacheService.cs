@@ -1,5 +1,5 @@
 using Dashboard.Domain.Interfaces;
-using Dashboard.Domain.StaticData;
+using static Dashboard.Domain.StaticData;
 using Microsoft.Extensions.Caching.Memory;
 
 namespace Dashboard.Infrastructure;

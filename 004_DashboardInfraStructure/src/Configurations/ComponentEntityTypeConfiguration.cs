@@ -21,14 +21,14 @@ namespace Dashboard.Infrastructure.Configurations
                 df.Property<Guid>("ComponentId");
                 // Passing null means the owned item has no navigation back to its component. The
                 // link is only the shadow ComponentId key.
-                df.WithOwner(null).HasForeignKey("ComponentId");
+                df.WithOwner((string)null).HasForeignKey("ComponentId");
                 df.OwnsMany(d => d.DrillDownFilters, f =>
                 {
                     f.HasKey("Id");
                     // Nullable shadow key that ties each drill-down filter to the owned control
                     // filter holding it.
                     f.Property<Guid?>("ControlId");
-                    f.WithOwner(null).HasForeignKey("ControlId");
+                    f.WithOwner((string)null).HasForeignKey("ControlId");
                 });
             });
 

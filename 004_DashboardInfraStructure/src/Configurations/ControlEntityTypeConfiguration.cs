@@ -20,9 +20,9 @@ namespace Dashboard.Infrastructure.Configurations
             // No join entity is named here, so EF Core creates a shared join table for drill-down
             // filters. It is separate from ControlFilter, which holds the direct filters.
             builder.HasMany(p => p.DrillDownFilters)
-                .WithMany(x => x.Controls);
+                .WithMany();
 
-            builder.HasMany(p => p.DirectFilters)
+            builder.HasMany(p => p.Filters)
                 .WithMany(x => x.Controls)
                 .UsingEntity<ControlFilter>(
                     j => j

@@ -22,6 +22,6 @@ public class SqlServerQueryRunnerFactory : IQueryRunnerFactory
 
     public bool AppliesTo(DataSourceEnum type)
     {
-        return type == DataSourceEnum.SQLServer;
+        return type == DataSourceEnum.SqlServer;
     }
 }

@@ -20,7 +20,7 @@ public class OracleQueryRunner : IQueryRunner
         this._logger = logger;
     }
 
-    public async Task<List<(string ColumnName, Type DataType)>> GetColumns(string finalQuery, string connectionString)
+    public async Task<List<(string ColumnName, Type Type)>> GetColumns(string finalQuery, string connectionString)
     {
         List<(string ColumnName, Type DataType)> columns = new List<(string ColumnName, Type DataType)>();
         await using OracleConnection conn = new OracleConnection(connectionString);
@@ -305,10 +305,10 @@ public class OracleQueryRunner : IQueryRunner
 
     public string GenerateAggregateFunctionStatement(string ColumnName, MeasureCalculationEnum AggregateFunction) => AggregateFunction switch
     {
-        MeasureCalculationEnum.Average => "AVG (" + ColumnName + ")",
-        MeasureCalculationEnum.NumberOfRecords => "COUNT (" + ColumnName + ")",
+        MeasureCalculationEnum.Avg => "AVG (" + ColumnName + ")",
+        MeasureCalculationEnum.Count => "COUNT (" + ColumnName + ")",
         MeasureCalculationEnum.Sum => "SUM (" + ColumnName + ")",
-        MeasureCalculationEnum.Unique => "COUNT (DISTINCT " + ColumnName + ")",
+        MeasureCalculationEnum.CountDistinct => "COUNT (DISTINCT " + ColumnName + ")",
         _ => throw new ArgumentException()
     };
 
@@ -360,7 +360,7 @@ public class OracleQueryRunner : IQueryRunner
     {
         List<string> FormattedValues = ColumnType switch
         {
-            FilterColumnTypeEnum.String => ComparisonValues.Select(x => "'" + (x ?? string.Empty).Replace("'", "''") + "'").ToList(),
+            FilterColumnTypeEnum.Text => ComparisonValues.Select(x => "'" + (x ?? string.Empty).Replace("'", "''") + "'").ToList(),
             FilterColumnTypeEnum.Number => ComparisonValues.Select(FormatNumericLiteral).ToList(),
             _ => throw new NotImplementedException()
         };

@@ -159,6 +159,45 @@ public class SqlServerQueryRunner : IQueryRunner
         }
     }
 
+    public async Task<List<T>> ExcuteQueryTemp<T>(string finalQuery, string connectionString,
+        List<KeyValuePair<string, object>> parameters) where T : new()
+    {
+        List<T> model = new();
+        if (string.IsNullOrEmpty(finalQuery))
+            return model;
+        await using var conn = new SqlConnection(connectionString);
+        await using var command = new SqlCommand(finalQuery, conn);
+        foreach (var param in parameters)
+            command.Parameters.AddWithValue(param.Key, param.Value ?? DBNull.Value);
+        await conn.OpenAsync();
+        await using var reader = await command.ExecuteReaderAsync();
+        while (await reader.ReadAsync())
+            model.Add(OracleQueryRunner.MapToObject<T>(reader));
+        return model;
+    }
+
+    public async Task<List<Dictionary<string, object>>> ExcuteQuery(string finalQuery, string connectionString,
+        List<KeyValuePair<string, object>> parameters)
+    {
+        List<Dictionary<string, object>> model = new();
+        if (string.IsNullOrEmpty(finalQuery))
+            return model;
+        await using var conn = new SqlConnection(connectionString);
+        await using var command = new SqlCommand(finalQuery, conn);
+        foreach (var param in parameters)
+            command.Parameters.AddWithValue(param.Key, param.Value ?? DBNull.Value);
+        await conn.OpenAsync();
+        await using var reader = await command.ExecuteReaderAsync();
+        while (await reader.ReadAsync())
+        {
+            Dictionary<string, object> row = new();
+            for (int i = 0; i < reader.FieldCount; i++)
+                row[reader.GetName(i)] = reader.GetValue(i);
+            model.Add(row);
+        }
+        return model;
+    }
+
     private async Task<KeyValuePair<IEnumerable<object[]>, bool>> ReadAsync(DbDataReader reader)
     {
         var model = new List<object[]>();
@@ -211,7 +250,7 @@ public class SqlServerQueryRunner : IQueryRunner
     {
         string value = DateGrouping switch
         {
-            DateGroupingEnum.Hour =>
+            DateGroupingEnum.Hourly =>
                 $"concat (DATEPART(YEAR, {ColumnName}), '-', format(DATEPART(month, {ColumnName}),'0#'), '-' , format(DATEPART(day, {ColumnName}),'0#'), ':', format(DATEPART(HOUR, {ColumnName}), '0#'))",
 
             DateGroupingEnum.Day =>
@@ -242,10 +281,10 @@ public class SqlServerQueryRunner : IQueryRunner
     {
         string output = AggregateFunction switch
         {
-            MeasureCalculationEnum.Average => "AVG (" + ColumnName + ")",
+            MeasureCalculationEnum.Avg => "AVG (" + ColumnName + ")",
             MeasureCalculationEnum.Count => "COUNT (" + ColumnName + ")",
-            MeasureCalculationEnum.Total => "SUM (" + ColumnName + ")",
-            MeasureCalculationEnum.DistinctCount => "COUNT (DISTINCT " + ColumnName + ")",
+            MeasureCalculationEnum.Sum => "SUM (" + ColumnName + ")",
+            MeasureCalculationEnum.CountDistinct => "COUNT (DISTINCT " + ColumnName + ")",
             _ => throw new ArgumentException()
         };
         return output;
@@ -296,8 +335,8 @@ public class SqlServerQueryRunner : IQueryRunner
     {
         List<string> values = ColumnType switch
         {
-            FilterColumnTypeEnum.String => ComparisonValues.Select(x => "'" + x?.Replace("'", "''") + "'").ToList(),
-            FilterColumnTypeEnum.Numeric => ComparisonValues.Select(NumericLiteral).ToList(),
+            FilterColumnTypeEnum.Text => ComparisonValues.Select(x => "'" + x?.Replace("'", "''") + "'").ToList(),
+            FilterColumnTypeEnum.Number => ComparisonValues.Select(NumericLiteral).ToList(),
             _ => throw new ArgumentException()
         };
         return $"{ColumnName} IN({string.Join(",", values)})";

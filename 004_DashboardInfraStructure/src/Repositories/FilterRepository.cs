@@ -2,6 +2,7 @@ using Dashboard.Domain.Interfaces.Repositeries;
 using Dashboard.Domain.Models.Components;
 using Dashboard.Domain.Models.Controls;
 using Dashboard.Domain.Models.Filters;
+using Dashboard.Domain.Models.Enums;
 using Dashboard.Infrastructure;
 using Microsoft.EntityFrameworkCore;
 
@@ -37,8 +38,8 @@ namespace Dashboard.InfraStructure.Repositories
 
         public Task<List<Filter>> GetFiltersByStreamId(Guid streamId)
         {
-            // Only Report-type filters are returned, and their streams are not attached.
-            return Context.Filters.Where(x => x.DynamicStreamId == streamId && x.FilterReferenceType == FilterReferenceType.Report).ToListAsync();
+            // Only stream configuration filters are returned, and their streams are not attached.
+            return Context.Filters.Where(x => x.DynamicStreamId == streamId && x.FilterReferenceType == FilterReferenceTypeEnum.StreamConfigurationFilter).ToListAsync();
         }
 
         public async Task InsertRange(List<Filter> filters)

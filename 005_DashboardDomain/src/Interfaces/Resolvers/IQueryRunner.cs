@@ -22,7 +22,7 @@ namespace Dashboard.Domain.Interfaces.Resolvers
         public Task<List<T>> ExcuteQueryTemp<T>(string query, string connectionString, List<KeyValuePair<string, object>> parameters) where T : new();
         public Task<List<Dictionary<string, object>>> ExcuteQuery(string query, string connectionString, List<KeyValuePair<string, object>> parameters);
         public Task<bool> Validate(IDataComponent item, List<FilterValueDto> filters, string finalQuery, string unitValue);
-        public Task<List<(string, Type)>> GetColumns(string finalQuery, string connectionString);
+        public Task<List<(string ColumnName, Type Type)>> GetColumns(string finalQuery, string connectionString);
         #region Run Query After Introduce the Data source
         public Task<QueryRunnerDto> Run(DataSource dataSource, List<FilterValueDto> filters, string finalQuery, string unitValue, int timeOut = 0);
         public Task<DataTable> ExcuteQueryDataTable(string finalQuery, string connectionString, List<KeyValuePair<string, object>> parameters);

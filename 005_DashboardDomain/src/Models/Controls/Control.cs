@@ -20,6 +20,7 @@ namespace Dashboard.Domain.Models.Controls
     {
         public List<Filter>? Filters { get; set; }
 
+        public List<Filter> DrillDownFilters { get; set; }
         public List<ControlFilter> DirectControlFilters { get; set; }
         public List<Component> DirectComponents { get; set; }
         public ControlSwitchConfigurationData? Configuration { get; set; } = new();
