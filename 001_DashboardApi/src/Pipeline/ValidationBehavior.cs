@@ -47,7 +47,7 @@ public sealed class ValidationBehavior<TRequest, TResponse> : IPipelineBehavior<
 
         if (errorsDictionary.Any())
         {
-            throw new ValidationException((errorsDictionary.Values).ToString());
+            throw new ValidationException(string.Join(" ", errorsDictionary.Values.SelectMany(x => x)));
         }
 
         return await next();

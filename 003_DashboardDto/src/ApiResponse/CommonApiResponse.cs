@@ -58,7 +58,7 @@ namespace Dashboard.Dto.ApiResponse
 
             RequestId = Guid.NewGuid().ToString();
 
-            Code = null;
+            Code = (int)statusCode;
 
             Data = data;
 

@@ -2,6 +2,7 @@ using Dashboard.Domain.Models.Controls;
 using Dashboard.Domain.Models.Filters;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.Metadata.Builders;
+using Newtonsoft.Json;
 
 namespace Dashboard.Infrastructure.Configurations
 {
@@ -16,6 +17,10 @@ namespace Dashboard.Infrastructure.Configurations
                 ownedNavigationBuilder.ToJson();
                 ownedNavigationBuilder.OwnsMany(x => x.Options);
             });
+
+            builder.Property(c => c.FilterValues).HasConversion(
+                v => JsonConvert.SerializeObject(v),
+                v => JsonConvert.DeserializeObject<List<StreamControlFilters>>(v));
 
             // No join entity is named here, so EF Core creates a shared join table for drill-down
             // filters. It is separate from ControlFilter, which holds the direct filters.
