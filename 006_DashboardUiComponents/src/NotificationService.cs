@@ -1,4 +1,4 @@
-using Dashboard.UiComponents.Dtos.Enums;
+using Dashboard.Dto.Enums;
 
 namespace Dashboard.UiComponents;
 

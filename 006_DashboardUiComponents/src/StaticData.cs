@@ -1,4 +1,4 @@
-using Dashboard.UiComponents.Localization;
+using Dashboard.Dto.Localization;
 using Microsoft.Extensions.Localization;
 
 namespace Dashboard.UiComponents

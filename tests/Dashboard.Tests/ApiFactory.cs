@@ -6,6 +6,9 @@ using Microsoft.AspNetCore.Mvc.Testing;
 using Newtonsoft.Json;
 using SqlServerStandIn;
 
+// Program sets the process-wide Domain.StaticData at start, so hosts must not overlap.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Dashboard.Tests;
 
 /// <summary>

@@ -12,5 +12,13 @@ public enum LoaderTypeEnum
     Component,
     Text,
     StreamBasicFilter,
-    StreamSuggestions
+    StreamSuggestions,
+    CardLoader,
+    CardBodyLoader,
+    FilterColumnLoader,
+    FilterInputLoader,
+    FilterRowLoader,
+    Default,
+    Spinner,
+    Small
 }

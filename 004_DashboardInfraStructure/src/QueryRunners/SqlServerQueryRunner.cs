@@ -60,7 +60,7 @@ public class SqlServerQueryRunner : IQueryRunner
     public async Task<List<(string ColumnName, Type Type)>> GetColumns(string finalQuery, string connectionString)
     {
         if (!connectionString.Contains("Encrypt=false;"))
-            connectionString += "Encrypt=false;";
+            connectionString += ";Encrypt=false;";
         var columns = new List<(string ColumnName, Type Type)>();
         await using (var conn = new SqlConnection(connectionString))
         {
@@ -243,7 +243,7 @@ public class SqlServerQueryRunner : IQueryRunner
 
     public void AddTopStatement(ref string Query, int NumberOfRows)
     {
-        Query = Query.Replace("select", GenerateTopStatement(NumberOfRows), StringComparison.OrdinalIgnoreCase);
+        Query = new System.Text.RegularExpressions.Regex("select", System.Text.RegularExpressions.RegexOptions.IgnoreCase).Replace(Query, GenerateTopStatement(NumberOfRows), 1);
     }
 
     public string GenerateDateGroupingFormatStatement(string ColumnName, DateGroupingEnum DateGrouping)

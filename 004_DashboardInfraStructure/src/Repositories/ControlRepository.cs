@@ -37,6 +37,7 @@ namespace Dashboard.InfraStructure.Repositories
                 {
                     Id = dash.Id,
                     Name = dash.Name,
+                    NameAr = dash.NameAr,
                     Code = dash.Code,
                     IsActive = dash.IsActive,
                     ControlType = dash.ControlType,

@@ -93,4 +93,55 @@ public static class DynamicStreamMappingExtensions
             ).ToList() ?? new(),
         };
     }
+
+    /// <summary>
+    /// A new stream (its ids left for the store to make) with its columns and drill-down links.
+    /// </summary>
+    public static DynamicStream ToEntity(this DynamicStreamDetailsDto dto)
+    {
+        var stream = new DynamicStream
+        {
+            TableName = dto.TableName,
+            StreamNameAr = dto.StreamNameAr,
+            StreamNameEn = dto.StreamNameEn,
+            DataSourceId = dto.DataSourceId,
+            TableShortName = dto.TableShortName,
+            Measures = dto.Measures?.Select(x => x.ToEntity()).ToList() ?? new(),
+            DateDimensions = dto.DateDimensions?.Select(x => x.ToEntity()).ToList() ?? new(),
+            Dimensions = dto.Dimensions?.Select(x => x.ToEntity()).ToList() ?? new(),
+        };
+        stream.LinkDrilldowns(dto.Dimensions);
+        return stream;
+    }
+
+    /// <summary>
+    /// Fills field (a new one when null) from the DTO; the id is kept.
+    /// </summary>
+    public static ColumnField ToEntity(this ColumnFieldDto dto, ColumnField field = null)
+    {
+        field ??= new ColumnField();
+        field.DisplayNameAr = dto.DisplayNameAr;
+        field.DisplayNameEn = dto.DisplayNameEn;
+        field.ColumnName = dto.ColumnName;
+        field.ColumnType = (FilterColumnTypeEnum)(int)dto.ColumnType;
+        field.DescriptionColumnName = dto.DescriptionColumnName;
+        field.DescriptionColumnType = dto.DescriptionColumnType.HasValue ? (FilterColumnTypeEnum?)(int)dto.DescriptionColumnType : null;
+        return field;
+    }
+
+    /// <summary>
+    /// Adds a link for each drill-down the DTO dimensions name. stream.Dimensions must be in the
+    /// DTO's order; a child is one of them, found by Id, else (a new column) by ColumnName.
+    /// </summary>
+    public static void LinkDrilldowns(this DynamicStream stream, List<ColumnFieldDto> dimensions)
+    {
+        foreach (var (parent, dto) in stream.Dimensions.Zip(dimensions ?? new()))
+            foreach (var child in dto.DrilldownColumns ?? new())
+                (parent.ChildDrilldownColumns ??= new()).Add(new DrilldownColumnField
+                {
+                    Parent = parent,
+                    Child = stream.Dimensions.FirstOrDefault(x => child.Id != Guid.Empty && x.Id == child.Id)
+                            ?? stream.Dimensions.First(x => x.ColumnName == child.ColumnName)
+                });
+    }
 }

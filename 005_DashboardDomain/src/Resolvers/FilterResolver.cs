@@ -34,6 +34,7 @@ public class FilterResolver : IFilterResolver
 
     public async Task<(string Where, List<string> Select, string Having)> Resolve(Component component, List<FilterValueDto> filtersValues, DataSourceEnum dataSource, AdvancedFilterDto? advancedFilter = null)
     {
+        filtersValues ??= new List<FilterValueDto>();
         var filtersList = await GetAllFilters(component);
         var selectedFiltersDetails = filtersList?.Where(filterDetails => filtersValues != null && filtersValues.Count > 0 && filtersValues.Any(x => x.Id == filterDetails?.Filter?.Id)).ToList() ?? new List<FilterDetailsDataDto>();
 

@@ -4,7 +4,6 @@ using Dashboard.Dto.ApiResponse;
 using Dashboard.Dto.Controls;
 using Dashboard.Dto.Filters;
 using Dashboard.Dto.Localization;
-using Dashboard.Dto.Users;
 using Dashboard.UiComponents.Extenstions;
 using Microsoft.Extensions.Localization;
 using System;

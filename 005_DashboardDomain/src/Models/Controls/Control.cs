@@ -79,7 +79,7 @@ namespace Dashboard.Domain.Models.Controls
             // A null Configuration or empty Options fails the count test and falls through to
             // TempConfiguration. The first branch round-trips through JSON to convert the stored
             // type into the DTO.
-            return Task.FromResult(Configuration?.Options?.Count > 0 ? JsonConvert.DeserializeObject<ControlConfigurationSwitchDto>(JsonConvert.SerializeObject(Configuration))
+            return Task.FromResult(Configuration?.Options?.Count > 0 ? JsonConvert.DeserializeObject<ControlConfigurationSwitchDto>(JsonConvert.SerializeObject(Configuration, new Newtonsoft.Json.Converters.StringEnumConverter()))
                                                                 : JsonConvert.DeserializeObject<ControlConfigurationDto>(TempConfiguration).Switch);
         }
 

@@ -10,6 +10,10 @@ public class DashboardComponent : Entity
     public Guid ComponentId { get; set; }
     
     public string SwitchConfiguration { get; set; }
+
+    public int Order { get; set; }
+
+    public string? Width { get; set; }
     
     public Component Component { get; set; }
 

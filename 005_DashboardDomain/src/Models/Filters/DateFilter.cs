@@ -31,7 +31,7 @@ public class DateFilter : Filter, IFilterData
             }
         }
 
-        if (returnData == null)
+        if (returnData == null && DefaultSubtractDays.HasValue)
         {
             returnData = new List<string[]> { new string[] { DateTime.Now.AddDays(-DefaultSubtractDays.Value).ToString("dd-MMM-yyyy") } };
         }

@@ -98,7 +98,7 @@ namespace Dashboard.Domain.Resolvers.ChartBuilderResolvers
               .Replace("[GroupByOptional]", ",rank")
               .Replace("[WHERE]", WhereStatement() + " AND " + TryGetDateFormat(QueryBuilderModel.FirstXAxis, AliasModeEnum.None) + "= TopRankCompareColumn");
 
-            var rankingOrderColumn = ") TopRankingRecords\r\nORDER BY\r\n    " + OrderByStatement("rank", "2");
+            var rankingOrderColumn = " TopRankingRecords\r\nORDER BY\r\n    " + OrderByStatement("rank", "2");
 
             return $"WITH AggregationRanked AS (\r\n    SELECT\r\n        {TryGetDateFormat(QueryBuilderModel.FirstXAxis, AliasModeEnum.WithAlias)},\r\n        RANK() OVER (ORDER BY {_queryRunner.GenerateRoundFunction(_queryRunner.GenerateAggregateFunctionStatement(QueryBuilderModel.YAxises[0].ColumnName, QueryBuilderModel.AggregationFunction), 2)} {(QueryBuilderModel.LimitResultOperation == LimitResultModeEnum.Lowest ? "ASC" : "DESC")}) AS rank\r\n    FROM\r\n        {TableName()}\r\n    WHERE\r\n        {WhereStatement()} AND {QueryBuilderModel.YAxises[0].ColumnName} IS NOT NULL\r\n    GROUP BY\r\n        {TryGetDateFormat(QueryBuilderModel.FirstXAxis, AliasModeEnum.None)}\r\n),\r\nTopRanked AS (\r\n    SELECT\r\n        {TryGetDateFormat(QueryBuilderModel.FirstXAxis, AliasModeEnum.OnlyAlias)} AS TopRankCompareColumn,\r\n        rank\r\n    FROM\r\n        AggregationRanked\r\n    ORDER BY RANK \r\n    OFFSET 0 ROWS FETCH NEXT {QueryBuilderModel.LimitRowCount} ROWS ONLY\r\n)\r\nSELECT {GenerateSelectColumns(AliasModeEnum.OnlyAlias)} FROM ({baseQuery}\r\nHAVING \r\n    {HavingStatement()}\r\n){rankingOrderColumn}";
         }

@@ -3,7 +3,6 @@ using Dashboard.Dto.Filters;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Forms;
 using Microsoft.AspNetCore.Components.Rendering;
-using Syncfusion.Blazor.Navigations;
 using System.Threading.Tasks;
 
 namespace Dashboard.UiComponents.Components.BaseComponents

@@ -1,11 +1,9 @@
 using Dashboard.Dto.Charts;
 using Dashboard.Dto.Controls;
 using Dashboard.Dto.Filters;
-using Dashboard.Dto.Users;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
 using Syncfusion.Blazor.DropDowns;
-using Syncfusion.Blazor.Navigations;
 using Syncfusion.Blazor.QueryBuilder;
 using System;
 using System.Collections.Generic;

@@ -1,7 +1,5 @@
 using Dashboard.Dto.Charts;
 using Dashboard.Dto.Controls;
-using static Dashboard.Dto.Utility.HighCharts;
-using static Dashboard.Dto.Utility.Common_Constants;
 using Dashboard.UiComponents.Components.BaseComponents;
 using System.Dynamic;
 using Microsoft.JSInterop;

@@ -1,4 +1,3 @@
-using Dashboard.Dto.ApiRequest;
 using Dashboard.Dto.ApiResponse;
 using Dashboard.Dto.Charts;
 using Dashboard.Dto.Controls;
@@ -67,7 +66,6 @@ namespace Dashboard.UiComponents.Components.Charts
         public Func<UiMessageLevelEnumDto, string, string, Task> ShowMessage { get; set; }
 
 
-        private StreamConfigurationDatails streamDetails { get; set; }
 
         private List<DdlDto> datasourses { get; set; } = new();
 
@@ -129,7 +127,7 @@ namespace Dashboard.UiComponents.Components.Charts
             // Switching across all components, or a component with its own switch type, passes the
             // mode to the existing chart without refetching. Otherwise mode is used as an index
             // into a switch list and loads another chart.
-            if(Control.Modes.Type.HasValue && Control.Modes.Type == ControlSwitchTypeEnumDto.AllComponents || Component?.Switch?.Type != null)
+            if(Control.Modes.Type.HasValue && Control.Modes.Type == ControlSwitchTypeEnumDto.Measures || Component?.Switch?.Type != null)
             {
                 currentMode = mode;
                 await Chart.SetCurrentMode(mode);

@@ -5,10 +5,6 @@ namespace Dashboard.UiComponents.Components.Charts
     using Dashboard.Dto.Charts;
     using Dashboard.Dto.Controls;
     using Dashboard.UiComponents.Components.BaseComponents;
-    using Dashboard.UiComponents.Data;
-    using Dashboard.UiComponents.Models;
-    using Dashboard.UiComponents.Services;
-    using DashboardShared.Model;
     using Microsoft.AspNetCore.Components;
     using Microsoft.AspNetCore.Components.Rendering;
     using Microsoft.Extensions.Configuration;
@@ -16,7 +12,6 @@ namespace Dashboard.UiComponents.Components.Charts
     using Microsoft.JSInterop;
     using Newtonsoft.Json;
     using System.Linq;
-    using Dashboard.UiComponents.Assistants;
     using Dashboard.Dto.Localization;
     using System;
     using Dashboard.Dto.Filters;

@@ -4,11 +4,11 @@ using System.Linq;
 using System.Globalization;
 using System.Threading.Tasks;
 using Newtonsoft.Json;
-using Dashboard.UiComponents.Dtos.Charts;
+using Dashboard.Dto.Charts;
 using Blazored.LocalStorage;
 using Dashboard.UiComponents.Components.BaseComponents;
 using Microsoft.JSInterop;
-using Dashboard.UiComponents.Dtos.Filters;
+using Dashboard.Dto.Filters;
 
 namespace Dashboard.UiComponents.Components.Charts
 {

@@ -109,7 +109,7 @@ namespace Dashboard.UiComponents.Components.Controls
 
             // The editor replaces the chart grid only while the toggle is on. Otherwise even a
             // user dashboard shows the general grid.
-            if (Control.ControlTypeId == ControlTypeEnumDto.UserDashboard && ShowDashboardConfigurationFlage)
+            if (Control.ControlTypeId == ControlTypeEnumDto.Dashboard && ShowDashboardConfigurationFlage)
             {
                 builder.OpenComponent<UserDashboardConfiguration>(30);
                 builder.AddComponentParameter(31, "Charts", Charts);
@@ -144,7 +144,7 @@ namespace Dashboard.UiComponents.Components.Controls
             builder.AddComponentParameter(25, "Modes", Control.Modes);
             builder.AddComponentParameter(26, "CurrentMode", EventCallback.Factory.Create<int>(this, ChangeCurrentMode));
             builder.AddComponentParameter(27, "HasTable", HasTable);
-            builder.AddComponentParameter(28, "IsUserDashboard", Control.ControlTypeId == ControlTypeEnumDto.UserDashboard);
+            builder.AddComponentParameter(28, "IsUserDashboard", Control.ControlTypeId == ControlTypeEnumDto.Dashboard);
             // A plain Action does not trigger a re-render, so ShowDashboardConfiguration calls
             // StateHasChanged itself.
             builder.AddComponentParameter(29, "ShowDashboardConfiguration", new Action(ShowDashboardConfiguration));

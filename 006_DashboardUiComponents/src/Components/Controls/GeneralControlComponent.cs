@@ -122,7 +122,7 @@ namespace Dashboard.UiComponents.Components.Controls
             // This is computed once per instance. A new Control passed to the same instance keeps
             // the old count.
             ComponentCount = Control?.ComponentList?.Count ?? 0;
-            hasSummery = Control?.ComponentList?.Any(x => x.ComponentTypeID == ComponentTypeEnumDto.Summary) ?? false;
+            hasSummery = Control?.ComponentList?.Any(x => x.ComponentTypeID == ComponentTypeEnumDto.Summery) ?? false;
         }
 
 

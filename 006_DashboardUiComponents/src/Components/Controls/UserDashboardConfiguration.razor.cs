@@ -186,7 +186,7 @@ public class UserDashboardConfiguration : ComponentBase, INotificationService
                     __builder4.CloseElement();
                     // Only the main chart type renders a live chart. Every other type shows an
                     // empty div carrying its original ComponentWidth class.
-                    if (context.Component.ComponentTypeID == ComponentTypeEnumDto.MainChart)
+                    if (context.Component.ComponentTypeID == ComponentTypeEnumDto.Chart)
                     {
                         __builder4.OpenComponent<MainChartComponent>(100);
                         __builder4.AddComponentParameter(101, "IsDashboard", true);
@@ -412,7 +412,7 @@ public class UserDashboardConfiguration : ComponentBase, INotificationService
     /// </summary>
     private async Task SaveDashboardConfiguration()
     {
-        ShowMessage.Invoke(UiMessageLevelEnumDto.Loading, "", null);
+        ShowMessage.Invoke(UiMessageLevelEnumDto.ShowInProgress, "", null);
         Model.ComponentConfiguration = dropItems.Select(x => x.ComponentConfiguration).ToList();
         Model.ComponentConfiguration.AddRange(deletedComponents);
         var response = await _dashboardConsumer.UpdateDashboard(Model);

@@ -85,7 +85,7 @@ namespace Dashboard.UiComponents.Components.Dashboards
         {
             // An empty loading message is shown until the request returns and is replaced by the
             // success or error message.
-            ShowMessage!.Invoke(UiMessageLevelEnumDto.Loading, "", null);
+            ShowMessage!.Invoke(UiMessageLevelEnumDto.ShowInProgress, "", null);
             var req = new AddDashboardComponentDto()
             {
                 ComponentId = ComponentId,
@@ -119,7 +119,7 @@ namespace Dashboard.UiComponents.Components.Dashboards
                 ShowMessage.Invoke(UiMessageLevelEnumDto.Warning, Loc["DashboardNameRequired"], null);
                 return;
             }
-            ShowMessage!.Invoke(UiMessageLevelEnumDto.Loading, "", null);
+            ShowMessage!.Invoke(UiMessageLevelEnumDto.ShowInProgress, "", null);
             var req = new CreateDashboardWithComponentDto()
             {
                 ComponentId = ComponentId,

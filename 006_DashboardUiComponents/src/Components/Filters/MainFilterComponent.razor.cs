@@ -170,8 +170,7 @@ namespace Dashboard.UiComponents.Components.Filters
                     builder.SetKey(filter.Id);
                     switch (filter.Type)
                     {
-                        case FilterTypeEnumDto.DateRange:
-                        case FilterTypeEnumDto.SingleDatePicker:
+                        case FilterTypeEnumDto.Date:
                             builder.OpenComponent<DateFilter>(61);
                             builder.AddComponentParameter(62, "ControlId", ControlId);
                             builder.AddComponentParameter(63, "FilterId", filter.Id.ToString());
@@ -179,32 +178,29 @@ namespace Dashboard.UiComponents.Components.Filters
                             builder.CloseComponent();
                             break;
                         case FilterTypeEnumDto.Text:
-                        case FilterTypeEnumDto.Number:
                             builder.OpenComponent<TextFilter>(65);
                             builder.AddComponentParameter(66, "ControlId", ControlId);
                             builder.AddComponentParameter(67, "FilterId", filter.Id.ToString());
                             builder.AddComponentReferenceCapture(68, component => baseFilterRef = (TextFilter)component);
                             builder.CloseComponent();
                             break;
-                        // DropDown renders SingleSelectFilter; SingleSelect renders
+                        // Select renders SingleSelectFilter; Multi renders
                         // MultiSelectFilter below.
-                        case FilterTypeEnumDto.DropDown:
+                        case FilterTypeEnumDto.Select:
                             builder.OpenComponent<SingleSelectFilter>(69);
                             builder.AddComponentParameter(70, "ControlId", ControlId);
                             builder.AddComponentParameter(71, "FilterId", filter.Id.ToString());
                             builder.AddComponentReferenceCapture(72, component => baseFilterRef = (SingleSelectFilter)component);
                             builder.CloseComponent();
                             break;
-                        case FilterTypeEnumDto.SingleSelect:
-                        case FilterTypeEnumDto.Select_Ajax_NonConnected:
-                        case FilterTypeEnumDto.Select_Connected:
+                        case FilterTypeEnumDto.Multi:
                             builder.OpenComponent<MultiSelectFilter>(73);
                             builder.AddComponentParameter(74, "ControlId", ControlId);
                             builder.AddComponentParameter(75, "FilterId", filter.Id.ToString());
                             builder.AddComponentReferenceCapture(76, component => baseFilterRef = (MultiSelectFilter)component);
                             builder.CloseComponent();
                             break;
-                        case FilterTypeEnumDto.Hyperlink:
+                        case FilterTypeEnumDto.Drill:
                             builder.OpenComponent<DrillFilter>(77);
                             builder.AddComponentParameter(78, "ControlId", ControlId);
                             builder.AddComponentParameter(79, "FilterId", filter.Id.ToString());
@@ -256,7 +252,7 @@ namespace Dashboard.UiComponents.Components.Filters
                     var dateType = GetDateFilterType(item);
                     // Ranges with no from/to meaning get no default. A drill-down value for the
                     // same filter takes precedence over the computed date.
-                    if(dateType != DateFilterTypeEnumDto.RangeFromAndTo)
+                    if(dateType != DateFilterTypeEnumDto.None)
                         if(!DrillDownValues.Exists(x=>x.id == item.Id))
                     filterList.Add(new FilterValueDto
                     {
@@ -270,7 +266,7 @@ namespace Dashboard.UiComponents.Components.Filters
             }
             // Hyperlink filters are always sent, with empty Values unless a drill-down value fills
             // them.
-            foreach (var item in ComponentsFilters.Where(x => x.Type == FilterTypeEnumDto.Hyperlink))
+            foreach (var item in ComponentsFilters.Where(x => x.Type == FilterTypeEnumDto.Drill))
             {
                 if (!DrillDownValues.Exists(x => x.id == item.Id))
                     filterList.Add(new FilterValueDto
@@ -290,22 +286,13 @@ namespace Dashboard.UiComponents.Components.Filters
                 {
                     filterValue.Id = currentComponentFilter.Id;
                     filterValue.Type = currentComponentFilter.Type;
-                    if (currentComponentFilter.Type == FilterTypeEnumDto.Select_Connected || currentComponentFilter.Type == FilterTypeEnumDto.SingleSelect)
+                    if (currentComponentFilter.Type == FilterTypeEnumDto.Multi)
                     {
-                        // Connected and single-select filters take the drill-down value as both
+                        // Multi-select filters take the drill-down value as both
                         // key and value.
                         filterValue.SelectKeyValue = new List<KeyValuePair<string, string>> { new(drillDownValue.value, drillDownValue.value) };
                     }
-                    else if (currentComponentFilter.Type == FilterTypeEnumDto.Select_Ajax_NonConnected)
-                    {
-                        // Looks up the row whose second column equals the drill-down value. Its
-                        // first column becomes the pair's value and the drill-down value stays the
-                        // key.
-                        var dataSource = await _controlConsumer.GetControlFilter(Guid.Parse(ControlId), drillDownValue.id, "", "");
-                        var item = dataSource.Data.Values.FirstOrDefault(x => x[1].ToString() == drillDownValue.value);
-                        filterValue.SelectKeyValue = new List<KeyValuePair<string, string>> { new(drillDownValue.value, item[0].ToString()) };
-                    }
-                    else if (currentComponentFilter.Type == FilterTypeEnumDto.DateRange || currentComponentFilter.Type == FilterTypeEnumDto.SingleDatePicker)
+                    else if (currentComponentFilter.Type == FilterTypeEnumDto.Date)
                     {
 
                         // Drill-down dates must be "yyyy-MM-dd", or ParseExact throws. For example
@@ -403,7 +390,7 @@ namespace Dashboard.UiComponents.Components.Filters
 
         /// <summary>
         /// Formats with en-US so the month abbreviation is always English, e.g. "05-Mar-2024". Any
-        /// type other than LastMonth or Today throws. The only caller skips RangeFromAndTo before
+        /// type other than StartDate or EndDate throws. The only caller skips None before
         /// calling.
         /// </summary>
         string GetDateTimeString(DateFilterTypeEnumDto DateType)
@@ -412,10 +399,10 @@ namespace Dashboard.UiComponents.Components.Filters
             var strDate = "";
             switch (DateType)
             {
-                case DateFilterTypeEnumDto.LastMonth:
+                case DateFilterTypeEnumDto.StartDate:
                     strDate = DateTime.Now.AddMonths(-44).ToString("dd-MMM-yyyy", enUSCulture);
                     break;
-                case DateFilterTypeEnumDto.Today:
+                case DateFilterTypeEnumDto.EndDate:
                     strDate = DateTime.Now.AddMonths(0).ToString("dd-MMM-yyyy", enUSCulture);
                     break;
                 default:
@@ -449,15 +436,15 @@ namespace Dashboard.UiComponents.Components.Filters
 
         }
         /// <summary>
-        /// Mandatory filters split by type. DateRange and SingleDatePicker count as date filters,
+        /// Mandatory filters split by type. Date filters count as date filters,
         /// everything else as non-date.
         /// </summary>
-        Func<GetComponentFilterDto, bool> ManditoryNonDateFilter = (x => x.IsManditory && x.Type != FilterTypeEnumDto.DateRange && x.Type != FilterTypeEnumDto.SingleDatePicker);
-        Func<GetComponentFilterDto, bool> ManditoryDateFilter = (x => x.IsManditory && (x.Type == FilterTypeEnumDto.DateRange || x.Type == FilterTypeEnumDto.SingleDatePicker));
+        Func<GetComponentFilterDto, bool> ManditoryNonDateFilter = (x => x.IsManditory && x.Type != FilterTypeEnumDto.Date);
+        Func<GetComponentFilterDto, bool> ManditoryDateFilter = (x => x.IsManditory && x.Type == FilterTypeEnumDto.Date);
         /// <summary>
         /// An explicit DateType wins. Otherwise the trimmed title is matched case-insensitively:
-        /// start names give LastMonth, end names give Today, and any other title gives
-        /// RangeFromAndTo.
+        /// start names give StartDate, end names give EndDate, and any other title gives
+        /// None.
         /// </summary>
         private DateFilterTypeEnumDto GetDateFilterType(GetComponentFilterDto filter)
         {
@@ -465,15 +452,15 @@ namespace Dashboard.UiComponents.Components.Filters
             {
                 if (!dateFilterNames.Any(y => filter.Title.Trim().Equals(y, StringComparison.OrdinalIgnoreCase)))
                 {
-                    return DateFilterTypeEnumDto.RangeFromAndTo;
+                    return DateFilterTypeEnumDto.None;
                 }
                 else if (dateFilterNames.Take(4).Any(y => filter.Title.Trim().Equals(y, StringComparison.OrdinalIgnoreCase)))
                 {
-                    return DateFilterTypeEnumDto.LastMonth;
+                    return DateFilterTypeEnumDto.StartDate;
                 }
                 else
                 {
-                    return DateFilterTypeEnumDto.Today;
+                    return DateFilterTypeEnumDto.EndDate;
                 }
 
             }

@@ -96,7 +96,7 @@ namespace Dashboard.UiComponents.Components.Filters
                     settings.AddComponentParameter(21, "ValueChange", EventCallback.Factory.Create<ChangeEventArgs<SavedFilterDto, SavedFilterDto>>(this, OnSavedFilterChange));
                     settings.CloseComponent();
 
-                    settings.OpenComponent<MultiSelectTemplates<SavedFilterDto>>(23);
+                    settings.OpenComponent<DropDownListTemplates<SavedFilterDto>>(23);
                     settings.AddAttribute(24, "NoRecordsTemplate", (RenderFragment)(template =>
                     {
                         template.OpenElement(25, "span");
@@ -235,7 +235,7 @@ namespace Dashboard.UiComponents.Components.Filters
 
             if (await Confirm(Loc["Delete"], Loc["DeleteSavedFilterConfirm"], true))
             {
-                ShowMessage(UiMessageLevelEnumDto.Spinner, "", null);
+                ShowMessage(UiMessageLevelEnumDto.ShowInProgress, "", null);
 
                 var response = await _savedFilterConsumer.DeleteSavedFilter(new GuidDto() { Guid = selectedFilter.FilterId });
                 if (!response.Success)
@@ -300,7 +300,7 @@ namespace Dashboard.UiComponents.Components.Filters
         /// </summary>
         private async Task AddNewSavedFilter()
         {
-            ShowMessage(UiMessageLevelEnumDto.Spinner, "", null);
+            ShowMessage(UiMessageLevelEnumDto.ShowInProgress, "", null);
             newsavedFilter.ControlId = ControlId;
             newsavedFilter.IsAdvancedFilter = IsAdvancedFilter;
             var response = await _savedFilterConsumer.NewSavedFilter(newsavedFilter);

@@ -16,7 +16,7 @@ public class InProgressModalComponent : ComponentBase
     [Parameter]
     public bool ShowProgressDialog { get; set; }
     [Inject]
-    private IStringLocalizer<Dashboard.UiComponents.Localization.DashboardResource> Loc { get; set; } = default!;
+    private IStringLocalizer<Dashboard.Dto.Localization.DashboardResource> Loc { get; set; } = default!;
 
     protected override void BuildRenderTree(RenderTreeBuilder builder)
     {

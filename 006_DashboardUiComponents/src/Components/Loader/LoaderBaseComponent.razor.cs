@@ -34,7 +34,7 @@ namespace Dashboard.UiComponents.Components.Loader
         {
             switch (LoaderType)
             {
-                case LoaderTypeEnum.FilterLoader:
+                case LoaderTypeEnum.Filter:
                     widthClass = WidthClass.Or(" ");
                     marginClass = MarginClass.Or("mb-3");
                     paddingClass = PaddingClass.Or(" ");
@@ -71,7 +71,7 @@ namespace Dashboard.UiComponents.Components.Loader
                 // place.
                 switch (LoaderType)
                 {
-                    case LoaderTypeEnum.TextLoader:
+                    case LoaderTypeEnum.Text:
                         __builder.AddMarkupContent(1, "<div class=\"Loader-filter\"><p class=\"card-text placeholder-glow Loader-text-span\"><span class=\"placeholder col-12\"></span></p></div>");
                         break;
                     case LoaderTypeEnum.FilterInputLoader:
@@ -80,16 +80,16 @@ namespace Dashboard.UiComponents.Components.Loader
                     case LoaderTypeEnum.FilterRowLoader:
                         __builder.AddMarkupContent(3, "<div class=\"row\"><div class=\"col-md-3 col-12 mb-3\"><div class=\"Loader-filter\"><h5 class=\"card-title placeholder-glow\"><span class=\"placeholder col-5\" style=\"border-radius:3px;\"></span></h5>\n                        <p class=\"card-text placeholder-glow Loader-filter-span\"><span class=\"placeholder col-12\"></span></p></div></div>\n                <div class=\"col-md-3 col-12 mb-3\"><div class=\"Loader-filter\"><h5 class=\"card-title placeholder-glow\"><span class=\"placeholder col-5\" style=\"border-radius:3px;\"></span></h5>\n                        <p class=\"card-text placeholder-glow Loader-filter-span\"><span class=\"placeholder col-12\"></span></p></div></div>\n                <div class=\"col-md-3 col-12 mb-3\"><div class=\"Loader-filter\"><h5 class=\"card-title placeholder-glow\"><span class=\"placeholder col-5\" style=\"border-radius:3px;\"></span></h5>\n                        <p class=\"card-text placeholder-glow Loader-filter-span\"><span class=\"placeholder col-12\"></span></p></div></div> \n                <div class=\"col-md-3 col-12 mb-3\"><div class=\"Loader-filter\"><h5 class=\"card-title placeholder-glow\"><span class=\"placeholder col-5\" style=\"border-radius:3px;\"></span></h5>\n                        <p class=\"card-text placeholder-glow Loader-filter-span\"><span class=\"placeholder col-12\"></span></p></div></div> \n                <div class=\"col-md-3 col-12 mb-3\"><div class=\"Loader-filter\"><h5 class=\"card-title placeholder-glow\"><span class=\"placeholder col-5\" style=\"border-radius:3px;\"></span></h5>\n                        <p class=\"card-text placeholder-glow Loader-filter-span\"><span class=\"placeholder col-12\"></span></p></div></div></div>");
                         break;
-                    case LoaderTypeEnum.SavedFilterLoader:
+                    case LoaderTypeEnum.SavedFilter:
                         __builder.AddMarkupContent(4, "<div class=\"Loader-savedfilter\"><p class=\"card-text placeholder-glow Loader-filter-span\"><span class=\"placeholder col-8\"></span>\n                    <span class=\"placeholder col-3\"></span></p></div>");
                         break;
                     case LoaderTypeEnum.CardBodyLoader:
                         __builder.AddMarkupContent(5, "<div class=\"card-body\"><h5 class=\"card-title placeholder-glow\"><span class=\"placeholder col-6\"></span></h5>\n                <p class=\"card-text placeholder-glow\"><span class=\"placeholder col-7\"></span>\n                    <span class=\"placeholder col-4\"></span>\n                    <span class=\"placeholder col-4\"></span>\n                    <span class=\"placeholder col-6\"></span>\n                    <span class=\"placeholder col-8\"></span>\n                    <span class=\"placeholder col-7\"></span>\n                    <span class=\"placeholder col-4\"></span>\n                    <span class=\"placeholder col-4\"></span>\n                    <span class=\"placeholder col-6\"></span>\n                    <span class=\"placeholder col-8\"></span></p></div>");
                         break;
-                    case LoaderTypeEnum.SuggestionLoader:
+                    case LoaderTypeEnum.StreamSuggestions:
                         __builder.AddMarkupContent(6, "<div class=\"overflow-auto Loader-filter-span\" style=\"margin-top: 7px !important;\"><div class=\"card-suggestion-item\"><p class=\"card-text placeholder-glow\"><span class=\"placeholder col-12\"></span></p></div>\n                <div class=\"card-suggestion-item\"><p class=\"card-text placeholder-glow\"><span class=\"placeholder col-12\"></span></p></div>\n                <div class=\"card-suggestion-item\"><p class=\"card-text placeholder-glow\"><span class=\"placeholder col-12\"></span></p></div>\n                <div class=\"card-suggestion-item\"><p class=\"card-text placeholder-glow\"><span class=\"placeholder col-12\"></span></p></div></div>");
                         break;
-                    // Card skeleton used for FilterLoader, FilterColumnLoader, CardLoader and any
+                    // Card skeleton used for Filter, FilterColumnLoader, CardLoader and any
                     // type without its own case. The outer div takes width and margin classes, and
                     // the height goes into an inline style, e.g. "height: 450px" with the
                     // defaults.

@@ -7,7 +7,7 @@ namespace Dashboard.UiComponents.Components.Loader
 {
     /// <summary>
     /// Placeholder skeleton alone, with no loading flag and no wrapped content, so the caller
-    /// decides when to render it. TextLoader, FilterRowLoader and SuggestionLoader have no case
+    /// decides when to render it. Text, FilterRowLoader and StreamSuggestions have no case
     /// here and fall through to the card skeleton.
     /// </summary>
     public class LoaderComponent : ComponentBase
@@ -30,7 +30,7 @@ namespace Dashboard.UiComponents.Components.Loader
         {
             switch (LoaderType)
             {
-                case LoaderTypeEnum.FilterLoader:
+                case LoaderTypeEnum.Filter:
                     widthClass = WidthClass.Or(" ");
                     marginClass = MarginClass.Or("mb-3");
                     paddingClass = PaddingClass.Or(" ");
@@ -61,7 +61,7 @@ namespace Dashboard.UiComponents.Components.Loader
                 case LoaderTypeEnum.FilterInputLoader:
                     __builder.AddMarkupContent(1, "<div class=\"Loader-filter\"><h5 class=\"card-title placeholder-glow\"><span class=\"placeholder col-5\" style=\"border-radius:3px;\"></span></h5>\n            <p class=\"card-text placeholder-glow Loader-filter-span\"><span class=\"placeholder col-12\"></span></p></div>");
                     break;
-                case LoaderTypeEnum.SavedFilterLoader:
+                case LoaderTypeEnum.SavedFilter:
                     __builder.AddMarkupContent(2, "<div class=\"Loader-savedfilter\"><p class=\"card-text placeholder-glow Loader-filter-span\"><span class=\"placeholder col-8\"></span>\n                <span class=\"placeholder col-3\"></span></p></div>");
                     break;
                 case LoaderTypeEnum.CardBodyLoader:

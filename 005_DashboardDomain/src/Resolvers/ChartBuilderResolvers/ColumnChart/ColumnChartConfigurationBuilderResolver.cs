@@ -27,8 +27,8 @@ namespace Dashboard.Domain.Resolvers.ChartBuilderResolvers.ColumnChart
 		}
 	},
 	""tooltip"": {
-		""headerFormat"": ""<span style=\""""font-size:10px\"""">{point.key}</span><table>"",
-		""pointFormat"": ""<tr><td style=\""""color:{series.color};padding:0\"""">{series.name}: </td><td style=\""""padding:0\""""><b>{point.y:.1f} mm</b></td></tr>"",
+		""headerFormat"": ""<span style=\""font-size:10px\"">{point.key}</span><table>"",
+		""pointFormat"": ""<tr><td style=\""color:{series.color};padding:0\"">{series.name}: </td><td style=\""padding:0\""><b>{point.y:.1f} mm</b></td></tr>"",
 		""footerFormat"": ""</table>"",
 		""shared"": true,
 		""useHTML"": true

@@ -1,13 +1,9 @@
 using Microsoft.AspNetCore.Components;
-using Dashboard.UiComponents.Components.Stream.StreamDataField;
-using Dashboard.Dto.DynamicData.StreamDataField;
 using Dashboard.Dto.Localization;
 using Microsoft.Extensions.Localization;
 using Dashboard.UiComponents.Consumers;
-using Dashboard.Dto.DynamicData;
 using Dashboard.Dto.ApiResponse;
 using System.Collections.Generic;
-using Dashboard.Dto.Query;
 using System.Linq;
 using System;
 using System.Text.Json.Nodes;
@@ -18,12 +14,10 @@ using Dashboard.Dto.Enums;
 using System.Threading.Tasks;
 using System.ComponentModel.DataAnnotations;
 using System.Timers;
-using Dashboard.UiComponents.Services;
 using Dashboard.UiComponents.Components.BaseComponents;
 using Microsoft.JSInterop;
 using Syncfusion.Blazor.QueryBuilder;
 using Dashboard.UiComponents.Helpers;
-using Dashboard.UiComponents.QueryBuilder;
 using Humanizer;
 using Dashboard.Dto.AnalysisComponent;
 using Microsoft.AspNetCore.Components.Rendering;
@@ -45,10 +39,9 @@ public class NewStreamAnalysisComponent : ComponentBase, INotificationService
 
     private CreateAnalysisComponentDto newStreamAnalysis { get; set; } = new();
     /// <summary>
-    /// The picker never offers ChartTypeEnumDto.Query. The list is built once per component
-    /// instance.
+    /// The list is built once per component instance.
     /// </summary>
-    private List<(ChartTypeEnumDto, string)> chartTypes = EnumHelper.GetEnumList<ChartTypeEnumDto>().Where(x => x.Item1 != ChartTypeEnumDto.Query).ToList();
+    private List<(ChartTypeEnumDto, string)> chartTypes = EnumHelper.GetEnumList<ChartTypeEnumDto>();
 
     [Parameter]
     public Guid StreamId { get; set; }
@@ -210,7 +203,7 @@ public class NewStreamAnalysisComponent : ComponentBase, INotificationService
     /// </summary>
     private async Task Submit()
     {
-        ShowMessage(UiMessageLevelEnumDto.Loading, "", null);
+        ShowMessage(UiMessageLevelEnumDto.ShowInProgress, "", null);
 
         // StreamId is copied onto the model at submit time rather than when the dialog opens, so
         // the current parameter value is the one saved.

@@ -3,7 +3,6 @@ using Dashboard.Dto.DynamicStream;
 using Dashboard.Dto.Enums;
 using Dashboard.UiComponents.Consumers;
 using Dashboard.UiComponents.Components.BaseComponents;
-using Dashboard.UiComponents.Components.AnalysisComponent;
 using Dashboard.UiComponents.Components.Loader;
 using Dashboard.UiComponents.Helpers;
 using Microsoft.AspNetCore.Components;
@@ -250,8 +249,8 @@ namespace Dashboard.UiComponents.Components.Stream.StreamAnalysis
             if (await Confirm(Loc["Delete"], Loc["DeleteAnalysisConfirm"], true))
             {
                 // The loading message stays up until the success or error message replaces it.
-                ShowMessage(UiMessageLevelEnumDto.Loading, "", null);
-                var result = await _streamAnalysisConsumer.DeleteAnalysisComponent(analysisComponentId: streamAnalysis.Id);
+                ShowMessage(UiMessageLevelEnumDto.ShowInProgress, "", null);
+                var result = await _streamAnalysisConsumer.DeleteAnalysisComponent(streamId: streamAnalysis.Id);
                 // The call must succeed and the returned data must also report success before the
                 // row is removed locally.
                 if (result.Success && result.Data.IsSuccess)
@@ -268,7 +267,7 @@ namespace Dashboard.UiComponents.Components.Stream.StreamAnalysis
 
         private async Task LoadStreamInformation()
         {
-            var result = await _streamConsumer.GetStreamsMinimalById(id: DynamicStreamId);
+            var result = await _streamConsumer.GetStreamsMinimalById(streamId: DynamicStreamId);
             if (result.Success)
             {
                 DynamicStreamName = result.Data.StreamName;

@@ -68,10 +68,7 @@ namespace Dashboard.UiComponents.Components.Stream.StreamAnalysis
         string selectedAnalysis { get; set; }
         private bool isLoading { get; set; } = true;
 
-        /// <summary>
-        /// ContainerBar is left out, so a new analysis can never be created with that chart type.
-        /// </summary>
-        List<(ChartTypeEnumDto, string)> chartTypes { get; set; } = EnumHelper.GetEnumList<ChartTypeEnumDto>().Where(x => x.Item1 != ChartTypeEnumDto.ContainerBar).ToList();
+        List<(ChartTypeEnumDto, string)> chartTypes { get; set; } = EnumHelper.GetEnumList<ChartTypeEnumDto>();
 
         CreateAnalysisComponentDto newStreamAnalysis { get; set; } = new CreateAnalysisComponentDto();
 
@@ -223,7 +220,7 @@ namespace Dashboard.UiComponents.Components.Stream.StreamAnalysis
         {
             // Shows a waiting message with empty text while the create call is in flight. Success
             // or error then replaces it.
-            ShowMessage(UiMessageLevelEnumDto.Waiting, "", null);
+            ShowMessage(UiMessageLevelEnumDto.ShowInProgress, "", null);
             newStreamAnalysis.DynamicStreamId = StreamId;
             var ret = await _streamAnalysisComsumer.CreateAnalysisComponent(newStreamAnalysis);
             if (ret.Success)
@@ -250,7 +247,7 @@ namespace Dashboard.UiComponents.Components.Stream.StreamAnalysis
 
         async Task AddDuplicateAnalysis()
         {
-            ShowMessage(UiMessageLevelEnumDto.Waiting, "", null);
+            ShowMessage(UiMessageLevelEnumDto.ShowInProgress, "", null);
             newStreamAnalysis.DynamicStreamId = StreamId;
             var ret = await _streamAnalysisComsumer.DuplicateAnalysisComponent(duplicateStreamAnalysis);
             if (ret.Success)

@@ -87,7 +87,7 @@ public class StreamAnalysisFilter : ComponentBase
         // The loader shows only while Columns is null. An empty list renders the builder with no
         // fields.
         builder.AddComponentParameter(2, "IsLoading", Columns == null);
-        builder.AddComponentParameter(3, "LoaderType", LoaderTypeEnum.QueryBuilder);
+        builder.AddComponentParameter(3, "LoaderType", LoaderTypeEnum.AdvancedFilter);
         builder.AddAttribute(4, "ChildContent", (RenderFragment)BuildQueryBuilder);
         builder.CloseComponent();
     }
@@ -214,7 +214,7 @@ public class StreamAnalysisFilter : ComponentBase
     {
         return type switch
         {
-            ColumnTypeEnumDto.String => StringOperation,
+            ColumnTypeEnumDto.Text => StringOperation,
             ColumnTypeEnumDto.Number => NumberOperation,
             ColumnTypeEnumDto.Date => DateOperation,
             _ => throw new NotImplementedException("not implemented data type"),
@@ -227,7 +227,7 @@ public class StreamAnalysisFilter : ComponentBase
         {
             ColumnTypeEnumDto.Number => ColumnType.Number,
             ColumnTypeEnumDto.Date => ColumnType.Date,
-            ColumnTypeEnumDto.String => ColumnType.String,
+            ColumnTypeEnumDto.Text => ColumnType.String,
             _ => throw new NotImplementedException("not implemented data type"),
         };
     }

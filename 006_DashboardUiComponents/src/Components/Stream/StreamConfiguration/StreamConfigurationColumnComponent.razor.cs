@@ -1,12 +1,8 @@
 using Dashboard.Dto.DynamicStream;
 using Dashboard.Dto.Enums;
 using Dashboard.Dto.Localization;
-using Dashboard.Dto.Parameters;
 using Dashboard.UiComponents.Components.BaseComponents;
 using Dashboard.UiComponents.Components.Loader;
-using Dashboard.UiComponents.Components.Stream.Dashboards;
-using Dashboard.UiComponents.Components.Stream.Dimensions.Masters;
-using Dashboard.UiComponents.Components.Stream.DynamicStream;
 using Humanizer;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
@@ -84,7 +80,7 @@ namespace Dashboard.UiComponents.Components.Stream.StreamConfiguration
 
             // A dimension describes itself by default, so ValidateColumn passes once a column is
             // chosen.
-            if (ColumnType == DynamicStreamColumnTypeEnumDto.Dimenstion)
+            if (ColumnType == DynamicStreamColumnTypeEnumDto.Dimension)
             {
                 DescriptionColumnName = columnName;
             }
@@ -166,7 +162,7 @@ namespace Dashboard.UiComponents.Components.Stream.StreamConfiguration
             __builder.SetUpdatesAttributeName("value");
             __builder.CloseElement();
 
-            if (ColumnType == DynamicStreamColumnTypeEnumDto.Dimenstion)
+            if (ColumnType == DynamicStreamColumnTypeEnumDto.Dimension)
             {
                 __builder.OpenElement(38, "select");
                 __builder.AddAttribute(39, "disabled", isDisabeled);
@@ -304,7 +300,7 @@ namespace Dashboard.UiComponents.Components.Stream.StreamConfiguration
                     __builder.SetUpdatesAttributeName("value");
                     __builder.CloseElement();
 
-                    if (ColumnType == DynamicStreamColumnTypeEnumDto.Dimenstion)
+                    if (ColumnType == DynamicStreamColumnTypeEnumDto.Dimension)
                     {
                         __builder.OpenElement(119, "select");
                         __builder.AddAttribute(120, "title", col.DescriptionColumnName);
@@ -382,7 +378,7 @@ namespace Dashboard.UiComponents.Components.Stream.StreamConfiguration
             __builder.AddAttribute(163, "class", "card d-flex flex-column overflow-auto ml-3 suggestion-width");
             __builder.AddAttribute(164, "style", "clear:both;");
             __builder.OpenComponent<LoaderBaseComponent>(165);
-            __builder.AddComponentParameter(166, "LoaderType", LoaderTypeEnum.Suggestions);
+            __builder.AddComponentParameter(166, "LoaderType", LoaderTypeEnum.StreamSuggestions);
             // Only the loaded state shows the ChildContent below.
             __builder.AddComponentParameter(167, "IsLoading", TableSuggestions == null);
             __builder.AddAttribute(168, "ChildContent", (RenderFragment)(childBuilder =>
@@ -529,9 +525,9 @@ namespace Dashboard.UiComponents.Components.Stream.StreamConfiguration
                 DisplayNameAr = displayName,
                 DisplayNameEn = displayName,
                 ColumnName = Suggestion.ColumnName,
-                DescriptionColumnName = ColumnType == DynamicStreamColumnTypeEnumDto.Dimenstion ? Suggestion.ColumnName : null,
+                DescriptionColumnName = ColumnType == DynamicStreamColumnTypeEnumDto.Dimension ? Suggestion.ColumnName : null,
                 ColumnType = Suggestion.ColumnDataType,
-                DescriptionColumnType = ColumnType == DynamicStreamColumnTypeEnumDto.Dimenstion ? Suggestion.ColumnDataType : null,
+                DescriptionColumnType = ColumnType == DynamicStreamColumnTypeEnumDto.Dimension ? Suggestion.ColumnDataType : null,
                 DrilldownColumns = drilldownColumns.ToList()
             };
 
@@ -562,7 +558,7 @@ namespace Dashboard.UiComponents.Components.Stream.StreamConfiguration
                 messages.Add(Loc["DisplayNameAr"]);
             }
             // The description column is required only for dimensions.
-            if (ColumnType == DynamicStreamColumnTypeEnumDto.Dimenstion && string.IsNullOrEmpty(DescriptionColumnName))
+            if (ColumnType == DynamicStreamColumnTypeEnumDto.Dimension && string.IsNullOrEmpty(DescriptionColumnName))
             {
                 messages.Add(Loc["Description column"]);
             }
@@ -622,15 +618,15 @@ namespace Dashboard.UiComponents.Components.Stream.StreamConfiguration
 
             // Measures can only use numeric columns, and dimensions only non-numeric ones.
             availableCols = ColumnType == DynamicStreamColumnTypeEnumDto.Measure
-                ? availableCols.Where(x => x.ColumnType == ColumnTypeEnumDto.Numeric)
-                : availableCols.Where(x => x.ColumnType != ColumnTypeEnumDto.Numeric);
+                ? availableCols.Where(x => x.ColumnType == ColumnTypeEnumDto.Number)
+                : availableCols.Where(x => x.ColumnType != ColumnTypeEnumDto.Number);
 
             availableColumns = availableCols.OrderBy(x => x.ColumnName).ToList();
 
             // Description columns must be non-numeric and not already used as a description by any
             // selected column. A column chosen as a main column can still be picked here, which is
             // how a dimension describes itself.
-            availableDescriptionColumns = tableColumns.Where(x => !selectedColumns.Exists(y => y.DescriptionColumnName == x.ColumnName) && x.ColumnType != ColumnTypeEnumDto.Numeric).OrderBy(x => x.ColumnName).ToList();
+            availableDescriptionColumns = tableColumns.Where(x => !selectedColumns.Exists(y => y.DescriptionColumnName == x.ColumnName) && x.ColumnType != ColumnTypeEnumDto.Number).OrderBy(x => x.ColumnName).ToList();
 
             // Drill-down candidates are copies of selected columns that have a non-empty Id, built
             // with only Id, names and description column. A column created by AddColumn or

@@ -94,7 +94,6 @@ using Syncfusion.Blazor;
 #nullable disable
 #nullable restore
 #line 13 "C:\DashboardFrontEnd-Clean1\src\Core\Dashboard.UiComponents\_Imports.razor"
-using Syncfusion.Blazor.Grids;
 
 #line default
 #line hidden
@@ -115,21 +114,18 @@ using System.Linq.Expressions;
 #nullable disable
 #nullable restore
 #line 16 "C:\DashboardFrontEnd-Clean1\src\Core\Dashboard.UiComponents\_Imports.razor"
-using Dashboard.Dto.Services;
 
 #line default
 #line hidden
 #nullable disable
 #nullable restore
 #line 17 "C:\DashboardFrontEnd-Clean1\src\Core\Dashboard.UiComponents\_Imports.razor"
-using Dashboard.Dto.Controlles;
 
 #line default
 #line hidden
 #nullable disable
 #nullable restore
 #line 18 "C:\DashboardFrontEnd-Clean1\src\Core\Dashboard.UiComponents\_Imports.razor"
-using Dashboard.Dto.Configuration;
 
 #line default
 #line hidden
@@ -143,7 +139,6 @@ using Dashboard.Dto.ApiResponse;
 #nullable disable
 #nullable restore
 #line 20 "C:\DashboardFrontEnd-Clean1\src\Core\Dashboard.UiComponents\_Imports.razor"
-using Dashboard.Dto.UserViewModels;
 
 #line default
 #line hidden
@@ -164,14 +159,12 @@ using Dashboard.UiComponents.Consumers;
 #nullable disable
 #nullable restore
 #line 23 "C:\DashboardFrontEnd-Clean1\src\Core\Dashboard.UiComponents\_Imports.razor"
-using Dashboard.Dto.Configuration.Constants;
 
 #line default
 #line hidden
 #nullable disable
 #nullable restore
 #line 24 "C:\DashboardFrontEnd-Clean1\src\Core\Dashboard.UiComponents\_Imports.razor"
-using Dashboard.Dto.Configuration.Constants.PolicyConstants;
 
 #line default
 #line hidden
@@ -185,7 +178,6 @@ using Dashboard.Dto.Enums;
 #nullable disable
 #nullable restore
 #line 26 "C:\DashboardFrontEnd-Clean1\src\Core\Dashboard.UiComponents\_Imports.razor"
-using Dashboard.Dto.Extentions;
 
 #line default
 #line hidden
@@ -199,7 +191,6 @@ using Dashboard.Dto.ApiResponse;
 #nullable disable
 #nullable restore
 #line 28 "C:\DashboardFrontEnd-Clean1\src\Core\Dashboard.UiComponents\_Imports.razor"
-using Dashboard.Dto.Attribute;
 
 #line default
 #line hidden
@@ -227,7 +218,6 @@ using Microsoft.Extensions.Localization;
 #nullable disable
 #nullable restore
 #line 32 "C:\DashboardFrontEnd-Clean1\src\Core\Dashboard.UiComponents\_Imports.razor"
-using Syncfusion.Blazor.Buttons;
 
 #line default
 #line hidden
@@ -241,28 +231,24 @@ using Dashboard.UiComponents.Components.BaseComponents;
 #nullable disable
 #nullable restore
 #line 34 "C:\DashboardFrontEnd-Clean1\src\Core\Dashboard.UiComponents\_Imports.razor"
-using Dashboard.UiComponents.Components.Containers;
 
 #line default
 #line hidden
 #nullable disable
 #nullable restore
 #line 35 "C:\DashboardFrontEnd-Clean1\src\Core\Dashboard.UiComponents\_Imports.razor"
-using Dashboard.UiComponents.Components.Forms;
 
 #line default
 #line hidden
 #nullable disable
 #nullable restore
 #line 36 "C:\DashboardFrontEnd-Clean1\src\Core\Dashboard.UiComponents\_Imports.razor"
-using Dashboard.UiComponents.Components.Header;
 
 #line default
 #line hidden
 #nullable disable
 #nullable restore
 #line 37 "C:\DashboardFrontEnd-Clean1\src\Core\Dashboard.UiComponents\_Imports.razor"
-using Dashboard.UiComponents.Components.Helpers;
 
 #line default
 #line hidden
@@ -276,21 +262,18 @@ using Dashboard.UiComponents.Components.Loader;
 #nullable disable
 #nullable restore
 #line 39 "C:\DashboardFrontEnd-Clean1\src\Core\Dashboard.UiComponents\_Imports.razor"
-using Dashboard.UiComponents.Components.Modal;
 
 #line default
 #line hidden
 #nullable disable
 #nullable restore
 #line 40 "C:\DashboardFrontEnd-Clean1\src\Core\Dashboard.UiComponents\_Imports.razor"
-using Dashboard.UiComponents.Components.Sidebar;
 
 #line default
 #line hidden
 #nullable disable
 #nullable restore
 #line 41 "C:\DashboardFrontEnd-Clean1\src\Core\Dashboard.UiComponents\_Imports.razor"
-using Dashboard.UiComponents.Components.Stream.Shared;
 
 #line default
 #line hidden
@@ -1047,7 +1030,7 @@ using Dashboard.UiComponents.Consumers;
     private List<List<string>> PreviewData { get; set; } = new List<List<string>>();
     private int checkboxId = 1;
 
-    private string ColumnTypeUndefined(ColumnTypeEnumDto ColumnType) => ColumnType == ColumnTypeEnumDto.Undefined
+    private string ColumnTypeUndefined(ColumnTypeEnumDto ColumnType) => ColumnType == ColumnTypeEnumDto.None
             ? "invalid" : "";
 
     private string GetCheckboxId()
@@ -1073,7 +1056,7 @@ using Dashboard.UiComponents.Consumers;
         if (file != null)
         {
 
-            ShowMessage(UiMessageLevelEnumDto.Loading, "", null);
+            ShowMessage(UiMessageLevelEnumDto.ShowInProgress, "", null);
             using (var content = new MultipartFormDataContent())
             {
                 content.Add(new StreamContent(file.OpenReadStream(524288000)), "file", file.Name);
@@ -1083,14 +1066,14 @@ using Dashboard.UiComponents.Consumers;
                     Model.FileId = response.Data.FileId;
                     Model.Header = response.Data.Header;
                     PreviewData = response.Data.PreviewData;
-                    ShowMessage(UiMessageLevelEnumDto.Hide, "", null);
+                    ShowMessage(UiMessageLevelEnumDto.HideInProgress, "", null);
 
                 }
                 else
                 {
                     ShowMessage(UiMessageLevelEnumDto.Error, response.ErrorMessage, null);
                 }
-                if (Model.Header.Where(x=>x.ColumnType==ColumnTypeEnumDto.Undefined).ToList().Any())
+                if (Model.Header.Where(x=>x.ColumnType==ColumnTypeEnumDto.None).ToList().Any())
                 {
                     ShowMessage(UiMessageLevelEnumDto.Warning, Loc["Some column types couldn't be detected please choose column type"], null);
                 }
@@ -1110,7 +1093,7 @@ using Dashboard.UiComponents.Consumers;
         if (await Confirm(Loc["Create stream From Excel"], Loc["Are you sure you want to create a new stream from the excel file you uploaded?"], false))
         {
             Model.DataSourceId = dataSource.Id;
-            ShowMessage(UiMessageLevelEnumDto.Loading, "", null);
+            ShowMessage(UiMessageLevelEnumDto.ShowInProgress, "", null);
 
             var response = await _streamConsumer.CreateStreamFromFile(Model);
             if (response.Success)

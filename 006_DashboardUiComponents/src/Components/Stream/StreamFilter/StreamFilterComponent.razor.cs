@@ -130,7 +130,7 @@ namespace Dashboard.UiComponents.Components.Stream.StreamFilter
             builder.OpenElement(19, "option");
             // Hidden placeholder option, shown selected only while no type has been chosen.
             builder.AddAttribute(20, "value", "0");
-            builder.AddAttribute(21, "selected", newFilter.FilterType == NewFilterEnumDto.None);
+            builder.AddAttribute(21, "selected", newFilter.FilterType == default);
             builder.AddAttribute(22, "hidden");
             builder.AddContent(23, (string)Loc["Choose a filter type"]);
             builder.CloseElement();
@@ -428,7 +428,7 @@ namespace Dashboard.UiComponents.Components.Stream.StreamFilter
             // The stream id is set only at send time, since newFilter is rebuilt whenever the type
             // changes.
             newFilter.DynamicStreamId = dynamicStreamId;
-            ShowMessage.Invoke(UiMessageLevelEnumDto.Loading, "", null);
+            ShowMessage.Invoke(UiMessageLevelEnumDto.ShowInProgress, "", null);
             var ret = await _filterConsumer.CreateFilter(newFilter);
             if (ret.Success)
             {
@@ -441,7 +441,7 @@ namespace Dashboard.UiComponents.Components.Stream.StreamFilter
                 filters.Insert(0, newFilter);
                 // The None branch starts the next draft blank: empty names, active, and no partial
                 // rendered.
-                newFilter = InitializeFilter(NewFilterEnumDto.None);
+                newFilter = InitializeFilter(default);
                 newFilter.NameAr = string.Empty;
                 newFilter.NameEn = string.Empty;
             }
@@ -458,7 +458,7 @@ namespace Dashboard.UiComponents.Components.Stream.StreamFilter
                 ShowMessage.Invoke(UiMessageLevelEnumDto.Warning, Loc["EnterMissingFields"], null);
                 return;
             }
-            ShowMessage.Invoke(UiMessageLevelEnumDto.Loading, "", null);
+            ShowMessage.Invoke(UiMessageLevelEnumDto.ShowInProgress, "", null);
             var ret = await _filterConsumer.UpdateFilter(filter);
             if (ret.Success)
             {
@@ -475,7 +475,7 @@ namespace Dashboard.UiComponents.Components.Stream.StreamFilter
             // Nothing is sent unless the user confirms.
             if (await Confirm(Loc["Delete"], Loc["FilterDeleteConfirm"], true))
             {
-                ShowMessage.Invoke(UiMessageLevelEnumDto.Loading, "", null);
+                ShowMessage.Invoke(UiMessageLevelEnumDto.ShowInProgress, "", null);
                 var ret = await _filterConsumer.DeleteFilter(filter.Id);
                 if (ret.Success)
                 {

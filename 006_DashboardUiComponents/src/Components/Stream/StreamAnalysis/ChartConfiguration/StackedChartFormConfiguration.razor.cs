@@ -21,7 +21,7 @@ public partial class StackedChartFormConfiguration : ComponentBase
     private void Y_AxisChanged(Guid? args)
     {
         Parent.analysisComponent.YAxisId = args;
-        Parent.analysisComponent.MeasureCalculation = Dto.Enums.MeasureCalculationEnumDto.None;
+        Parent.analysisComponent.MeasureCalculation = default;
     }
 
 

@@ -56,7 +56,7 @@ namespace Dashboard.UiComponents.Components.Stream.StreamAnalysis.StreamBasicFil
         {
             builder.OpenComponent<LoaderBaseComponent>(0);
             builder.AddComponentParameter(1, "IsLoading", IsLoading);
-            builder.AddComponentParameter(2, "LoaderType", LoaderTypeEnum.Filters);
+            builder.AddComponentParameter(2, "LoaderType", LoaderTypeEnum.StreamBasicFilter);
             builder.AddAttribute(3, "ChildContent", (RenderFragment)BuildFilters);
             builder.CloseComponent();
         }

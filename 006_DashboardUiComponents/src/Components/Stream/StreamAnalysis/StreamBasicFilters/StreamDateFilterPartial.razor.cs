@@ -71,7 +71,7 @@ namespace Dashboard.UiComponents.Components.Stream.StreamAnalysis.StreamBasicFil
             var response = new FilterValueDto
             {
                 Id = StreamFilter.Id,
-                Type = StreamFilter.FilterType,
+                Type = (FilterTypeEnumDto)StreamFilter.FilterType,
                 Values = new[] { x },
                 SelectKeyValue = new System.Collections.Generic.List<System.Collections.Generic.KeyValuePair<string, string>>()
             };

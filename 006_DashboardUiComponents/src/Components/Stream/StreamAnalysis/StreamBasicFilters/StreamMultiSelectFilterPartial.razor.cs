@@ -87,7 +87,7 @@ namespace Dashboard.UiComponents.Components.Stream.StreamAnalysis.StreamBasicFil
             var response = new FilterValueDto
             {
                 Id = StreamFilter.Id,
-                Type = StreamFilter.FilterType,
+                Type = (FilterTypeEnumDto)StreamFilter.FilterType,
                 Values = System.Array.Empty<string>(),
                 SelectKeyValue = keyValuePair,
                 OnTheRunColumnName = "",

@@ -67,7 +67,7 @@ namespace Dashboard.UiComponents.Components.Stream.StreamAnalysis.StreamBasicFil
                 var response = new FilterValueDto
                 {
                     Id = StreamFilter.Id,
-                    Type = StreamFilter.FilterType,
+                    Type = (FilterTypeEnumDto)StreamFilter.FilterType,
                     Values = new[] { textValue },
                     SelectKeyValue = new System.Collections.Generic.List<System.Collections.Generic.KeyValuePair<string, string>>()
                 };

@@ -1,0 +1,163 @@
+using Dashboard.Domain.Interfaces.Resolvers;
+using Dashboard.Domain.Models;
+using Dashboard.Domain.Models.Components;
+using Dashboard.Domain.Models.Enums;
+using Dashboard.Dto.ApiResponse;
+using Dashboard.Dto.Enums;
+using Dashboard.Dto.Filters;
+using Dashboard.Infrastructure;
+using Microsoft.Data.SqlClient;
+using Microsoft.Extensions.DependencyInjection;
+
+namespace Dashboard.Tests;
+
+public class FilterApiTests(ApiFactory factory) : IClassFixture<ApiFactory>
+{
+    private const string Api = "dashboardApi/Filter/";
+    private readonly HttpClient _client = factory.ClientFor(Guid.NewGuid());
+
+    /// <summary>A table with rows in the stand-in and a stream over it in the store.</summary>
+    private async Task<Guid> NewStream()
+    {
+        var table = "Sales" + Guid.NewGuid().ToString("N")[..8];
+        await using (var conn = new SqlConnection(factory.SqlServerConnectionString))
+        {
+            await conn.OpenAsync();
+            await new SqlCommand($"CREATE TABLE {table} (RegionCode int, Region nvarchar(50), Product nvarchar(50), SaleDate datetime); " +
+                $"INSERT INTO {table} VALUES (10, 'North', 'Tea', '2024-01-05'), (20, 'South', 'Coffee', '2024-02-10'), (10, 'North', 'Juice', '2024-03-15')", conn).ExecuteNonQueryAsync();
+        }
+        using var scope = factory.Services.CreateScope();
+        var context = scope.ServiceProvider.GetRequiredService<EfDashboardDbContext>();
+        var stream = new DynamicStream { Id = Guid.NewGuid(), TableName = table, StreamNameEn = table, StreamNameAr = table, DataSourceId = ApiFactory.SqlServerDataSourceId };
+        context.DynamicStreams.Add(stream);
+        await context.SaveChangesAsync();
+        return stream.Id;
+    }
+
+    private static NewFilterBaseDto[] OneOfEachKind(Guid stream) =>
+    [
+        new NewTextFilterDto { FilterType = NewFilterEnumDto.Text, DynamicStreamId = stream, NameEn = "Product", NameAr = "p", ColumnName = "Product", ColumnType = ColumnTypeEnumDto.Text, IsActive = true },
+        new NewDateFilterDto { FilterType = NewFilterEnumDto.Date, DynamicStreamId = stream, NameEn = "From", NameAr = "f", ColumnName = "SaleDate",
+            DateFilterCondition = DateFilterConditionEnumDto.GreaterThanEqual, DateFilterType = DateFilterTypeEnumDto.None },
+        new NewMultiSelectFilterDto { FilterType = NewFilterEnumDto.MultiSelect, DynamicStreamId = stream, NameEn = "Region", NameAr = "r", SourceColumnId = "RegionCode",
+            SourceColumnValue = "Region", TargetColumnId = "RegionCode", TargetColumnValue = "Region", IdTargetColumnType = ColumnTypeEnumDto.Number, ValueTargetColumnType = ColumnTypeEnumDto.Text }
+    ];
+
+    private async Task<List<Guid>> Create(IEnumerable<NewFilterBaseDto> filters)
+    {
+        var ids = new List<Guid>();
+        foreach (var filter in filters)
+            ids.Add((await _client.PostJson(Api + "CreateFilter", filter).Read<GuidDto>()).Data.Guid);
+        return ids;
+    }
+
+    private Task<CommonApiResponse<GetNewFiltersDetailsDto>> List(Guid stream, bool data) =>
+        _client.GetAsync($"{Api}GetFiltersByDynamicStreamId/{stream}/{data}").Read<GetNewFiltersDetailsDto>();
+
+    [Fact]
+    public async Task FiltersOfEachKindAreCreatedAndListedWithTheMultiSelectValuesFromTheTable()
+    {
+        var stream = await NewStream();
+        var ids = await Create(OneOfEachKind(stream));
+
+        var plain = (await List(stream, false)).Data;
+        Assert.Equal(ids, [plain.TextFilters.Single().Id, plain.DateFilters.Single().Id, plain.MultiSelectFilters.Single().Id]);
+        Assert.Equal(DateFilterTypeEnumDto.None, plain.DateFilters[0].DateFilterType);
+        Assert.Equal(NewFilterEnumDto.MultiSelect, plain.MultiSelectFilters[0].FilterType);
+        Assert.Null(plain.MultiSelectFilters[0].Values);
+
+        var values = (await List(stream, true)).Data.MultiSelectFilters[0].Values;
+        Assert.Equal(["10:North", "20:South"], values.Select(x => $"{x.Id}:{x.Value}"));
+    }
+
+    [Fact]
+    public async Task FiltersAreUpdatedInTitleAndColumn()
+    {
+        var stream = await NewStream();
+        var filters = OneOfEachKind(stream);
+        var ids = await Create(filters);
+        for (var i = 0; i < 3; i++)
+        {
+            filters[i].Id = ids[i];
+            filters[i].NameEn += " new";
+        }
+        ((NewTextFilterDto)filters[0]).ColumnName = "Region";
+        ((NewDateFilterDto)filters[1]).ColumnName = "ShipDate";
+        var multi = (NewMultiSelectFilterDto)filters[2];
+        (multi.SourceColumnId, multi.SourceColumnValue, multi.IdTargetColumnType) = ("Product", "Product", ColumnTypeEnumDto.Text);
+        foreach (var filter in filters)
+            Assert.True((await _client.PostJson(Api + "UpdateFilter", filter).Read<BooleanDto>()).Data.IsSuccess);
+
+        var list = (await List(stream, true)).Data;
+        Assert.Equal(["Product new", "From new", "Region new"], [list.TextFilters[0].NameEn, list.DateFilters[0].NameEn, list.MultiSelectFilters[0].NameEn]);
+        Assert.Equal(["Region", "ShipDate", "Product"], [list.TextFilters[0].ColumnName, list.DateFilters[0].ColumnName, list.MultiSelectFilters[0].SourceColumnId]);
+        Assert.Equal(["Coffee", "Juice", "Tea"], list.MultiSelectFilters[0].Values.Select(x => x.Value));
+    }
+
+    [Fact]
+    public async Task ADeletedFilterLeavesTheStreamsList()
+    {
+        var stream = await NewStream();
+        var ids = await Create(OneOfEachKind(stream));
+
+        Assert.True((await _client.PostJson(Api + "DeleteFilter", ids[1]).Read<BooleanDto>()).Data.IsSuccess);
+        var list = (await List(stream, false)).Data;
+        Assert.Empty(list.DateFilters);
+        Assert.Single(list.TextFilters);
+        Assert.Single(list.MultiSelectFilters);
+    }
+
+    [Fact]
+    public async Task AnUnknownFilterTypeIsAnsweredWithTheControllersErrorMessage()
+    {
+        var created = await _client.PostJson(Api + "CreateFilter", new { FilterType = 99, NameEn = "x", NameAr = "x" }).Read<ApiErrorDto>();
+        var updated = await _client.PostJson(Api + "UpdateFilter", new { FilterType = 99 }).Read<ApiErrorDto>();
+        Assert.False(created.Success);
+        Assert.Equal("Please choose a valid filter type", created.ErrorMessage);
+        Assert.Equal(created.ErrorMessage, updated.ErrorMessage);
+    }
+
+    private async Task<string> Where(List<FilterValueDto> values)
+    {
+        using var scope = factory.Services.CreateScope();
+        var component = new AnalysisComponent { Id = Guid.NewGuid(), ControlId = ApiFactory.CommonControlId };
+        return (await scope.ServiceProvider.GetRequiredService<IFilterResolver>().Resolve(component, values, DataSourceEnum.SqlServer)).Where;
+    }
+
+    [Fact]
+    public async Task StreamFilterValuesGiveTheWhereOfTheChartQuery()
+    {
+        var ids = await Create(OneOfEachKind(await NewStream()));
+
+        var where = await Where(
+        [
+            new FilterValueDto { Id = ids[0], Type = FilterTypeEnumDto.NewText, Values = ["O'Tea"] },
+            new FilterValueDto { Id = ids[1], Type = FilterTypeEnumDto.NewDate, Values = ["05-Mar-2024"] },
+            new FilterValueDto { Id = ids[2], Type = FilterTypeEnumDto.NewMulti, SelectKeyValue = [new("North", "10"), new("South", "20")] }
+        ]);
+
+        Assert.Equal(["(RegionCode IN (10,20) Or Region IN ('North','South'))", "CAST(SaleDate as date) >= CAST('05-Mar-2024' as date)", "Product LIKE '%O''Tea%'"],
+            where.Split(" AND ").Select(x => x.Trim()).Order(StringComparer.Ordinal));
+    }
+
+    [Fact]
+    public async Task CommaSeparatedNumberValuesAreOredAndNoValuesGiveNoCondition()
+    {
+        var stream = await NewStream();
+        var ids = await Create([new NewTextFilterDto { FilterType = NewFilterEnumDto.Text, DynamicStreamId = stream, NameEn = "Code", NameAr = "c", ColumnName = "RegionCode", ColumnType = ColumnTypeEnumDto.Number }]);
+
+        Assert.Equal("(RegionCode = 10 OR RegionCode = 20)", await Where([new FilterValueDto { Id = ids[0], Type = FilterTypeEnumDto.NewText, Values = ["10, 20"] }]));
+        Assert.Equal(" 1=1 ", await Where(null));
+    }
+}
+
+public class DateFilterDefaultTests
+{
+    [Fact]
+    public async Task ADateFilterWithoutTypeOrDaysHasNoDefaultAndDaysCountBackFromToday()
+    {
+        Assert.Null(await new Dashboard.Domain.Models.Filters.DateFilter { DateType = DateTypeEnum.None }.GetData(null, null));
+        var days = (List<string[]>)await new Dashboard.Domain.Models.Filters.DateFilter { DateType = DateTypeEnum.None, DefaultSubtractDays = 3 }.GetData(null, null);
+        Assert.Equal(DateTime.Now.AddDays(-3).ToString("dd-MMM-yyyy"), days[0][0]);
+    }
+}
