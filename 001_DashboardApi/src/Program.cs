@@ -77,8 +77,8 @@ foreach (var factory in new[] { typeof(MultiFilterTypeValueResolverFactory), typ
              typeof(SelectFilterTypeValueResolverFactory), typeof(OtherFilterTypeValueResolverFactory) })
     services.AddSingleton(typeof(IFilterTypeValueResolverFactory), factory);
 
-services.AddAuthentication(BearerGuidAuthenticationHandler.Scheme)
-    .AddScheme<AuthenticationSchemeOptions, BearerGuidAuthenticationHandler>(BearerGuidAuthenticationHandler.Scheme, null);
+services.AddAuthentication(BearerGuidAuthenticationHandler.SchemeName)
+    .AddScheme<AuthenticationSchemeOptions, BearerGuidAuthenticationHandler>(BearerGuidAuthenticationHandler.SchemeName, null);
 services.AddAuthorization();
 
 var app = builder.Build();

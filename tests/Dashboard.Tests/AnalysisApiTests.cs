@@ -27,26 +27,16 @@ public class AnalysisApiTests(ApiFactory factory) : IClassFixture<ApiFactory>
     /// <summary>A table of ten sales in the SQL Server stand-in and a stream over it, with a text filter on Region.</summary>
     private async Task<Stream> NewStream()
     {
-        var table = "Sales" + Guid.NewGuid().ToString("N")[..8];
-        await using (var connection = new SqlConnection(factory.SqlServerConnectionString))
-        {
-            await connection.OpenAsync();
-            await new SqlCommand($"CREATE TABLE {table} (Id int, Region nvarchar(20), Product nvarchar(20), Qty int, Price float, SaleDate datetime); " +
-                $"INSERT INTO {table} VALUES (1,'North','A',5,10,'2024-01-05 10:00'),(2,'North','B',3,20,'2024-01-20 11:00'),(3,'South','A',7,10,'2024-02-03 09:00')," +
-                "(4,'South','B',2,20,'2024-02-15 12:00'),(5,'East','A',4,10,'2024-02-28 08:00'),(6,'East','C',9,5,'2024-03-10 14:00'),(7,'North','C',1,5,'2024-03-11 15:00')," +
-                "(8,'West','A',6,10,'2024-03-25 16:00'),(9,'South','C',8,5,'2025-01-02 10:00'),(10,'West','B',NULL,20,'2025-01-15 10:00')", connection).ExecuteNonQueryAsync();
-        }
         ColumnField Column(string name, FilterColumnTypeEnum type) => new() { Id = Guid.NewGuid(), ColumnName = name, DisplayNameEn = name, DisplayNameAr = name, Identifier = name, ColumnType = type };
         var (qty, price, region, product, date) = (Column("Qty", FilterColumnTypeEnum.Number), Column("Price", FilterColumnTypeEnum.Number),
             Column("Region", FilterColumnTypeEnum.Text), Column("Product", FilterColumnTypeEnum.Text), Column("SaleDate", FilterColumnTypeEnum.Date));
-        var stream = new DynamicStream { Id = Guid.NewGuid(), TableName = table, StreamNameEn = table, StreamNameAr = table, TableShortName = "S", DataSourceId = ApiFactory.SqlServerDataSourceId,
-            Measures = [qty, price], Dimensions = [region, product], DateDimensions = [date] };
+        var stream = new DynamicStream { Measures = [qty, price], Dimensions = [region, product], DateDimensions = [date] };
         var filter = new TextFilter { Id = Guid.NewGuid(), Title = "Region", FilterType = FilterTypeEnum.NewText, ColumnName = "Region", ColumnType = FilterColumnTypeEnum.Text,
-            DynamicStreamId = stream.Id, IsActive = true, FilterReferenceType = FilterReferenceTypeEnum.StreamConfigurationFilter };
-        using var scope = factory.Services.CreateScope();
-        var context = scope.ServiceProvider.GetRequiredService<EfDashboardDbContext>();
-        context.AddRange(stream, filter);
-        await context.SaveChangesAsync();
+            DynamicStream = stream, IsActive = true, FilterReferenceType = FilterReferenceTypeEnum.StreamConfigurationFilter };
+        await factory.NewStream("CREATE TABLE {0} (Id int, Region nvarchar(20), Product nvarchar(20), Qty int, Price float, SaleDate datetime); " +
+            "INSERT INTO {0} VALUES (1,'North','A',5,10,'2024-01-05 10:00'),(2,'North','B',3,20,'2024-01-20 11:00'),(3,'South','A',7,10,'2024-02-03 09:00')," +
+            "(4,'South','B',2,20,'2024-02-15 12:00'),(5,'East','A',4,10,'2024-02-28 08:00'),(6,'East','C',9,5,'2024-03-10 14:00'),(7,'North','C',1,5,'2024-03-11 15:00')," +
+            "(8,'West','A',6,10,'2024-03-25 16:00'),(9,'South','C',8,5,'2025-01-02 10:00'),(10,'West','B',NULL,20,'2025-01-15 10:00')", stream, filter);
         return new Stream(stream.Id, qty.Id, price.Id, region.Id, product.Id, date.Id, filter.Id);
     }
 

@@ -1,8 +1,12 @@
 using System.Net.Http.Headers;
 using System.Text;
+using Dashboard.Domain.Models;
 using Dashboard.Dto.ApiResponse;
+using Dashboard.Infrastructure;
 using Microsoft.AspNetCore.Hosting;
 using Microsoft.AspNetCore.Mvc.Testing;
+using Microsoft.Data.SqlClient;
+using Microsoft.Extensions.DependencyInjection;
 using Newtonsoft.Json;
 using SqlServerStandIn;
 
@@ -30,6 +34,28 @@ public class ApiFactory : WebApplicationFactory<Program>
         builder.UseSetting("ConnectionStrings:Dashboard", $"Data Source={Path.Combine(Folder, "dashboard.db")}");
         builder.UseSetting("UploadFolder", Path.Combine(Folder, "uploads"));
         builder.UseSetting("DataSources:0:ConnectionString", SqlServerConnectionString);
+    }
+
+    /// <summary>
+    /// A new table made by <paramref name="createAndInsert"/> ({0} is its name) in the stand-in, and
+    /// the stream over it (with <paramref name="stream"/>'s columns) in the store.
+    /// </summary>
+    public async Task<DynamicStream> NewStream(string createAndInsert, DynamicStream stream = null, params object[] rows)
+    {
+        var table = "Sales" + Guid.NewGuid().ToString("N")[..8];
+        await using (var connection = new SqlConnection(SqlServerConnectionString))
+        {
+            await connection.OpenAsync();
+            await new SqlCommand(string.Format(createAndInsert, table), connection).ExecuteNonQueryAsync();
+        }
+        stream ??= new DynamicStream();
+        (stream.Id, stream.TableName, stream.StreamNameEn, stream.StreamNameAr, stream.TableShortName, stream.DataSourceId) = (Guid.NewGuid(), table, table, table, "S", SqlServerDataSourceId);
+        using var scope = Services.CreateScope();
+        var context = scope.ServiceProvider.GetRequiredService<EfDashboardDbContext>();
+        context.Add(stream);
+        context.AddRange(rows);
+        await context.SaveChangesAsync();
+        return stream;
     }
 
     public HttpClient ClientFor(Guid userId)

@@ -25,19 +25,8 @@ public class DashboardApiTests(ApiFactory factory) : IClassFixture<ApiFactory>
     /// <summary>A table with rows in the stand-in and a stream over it in the store.</summary>
     private async Task<(Guid Id, string Table)> NewStream()
     {
-        var table = "Sales" + Guid.NewGuid().ToString("N")[..8];
-        await using (var conn = new SqlConnection(factory.SqlServerConnectionString))
-        {
-            await conn.OpenAsync();
-            await new SqlCommand($"CREATE TABLE {table} (Region nvarchar(20), Product nvarchar(20)); " +
-                $"INSERT INTO {table} VALUES ('North', 'Tea'), ('South', 'Coffee'), ('North', 'Coffee')", conn).ExecuteNonQueryAsync();
-        }
-        using var scope = factory.Services.CreateScope();
-        var context = scope.ServiceProvider.GetRequiredService<EfDashboardDbContext>();
-        var stream = new DynamicStream { Id = Guid.NewGuid(), TableName = table, StreamNameEn = table, StreamNameAr = table, DataSourceId = ApiFactory.SqlServerDataSourceId };
-        context.DynamicStreams.Add(stream);
-        await context.SaveChangesAsync();
-        return (stream.Id, table);
+        var stream = await factory.NewStream("CREATE TABLE {0} (Region nvarchar(20), Product nvarchar(20)); INSERT INTO {0} VALUES ('North', 'Tea'), ('South', 'Coffee'), ('North', 'Coffee')");
+        return (stream.Id, stream.TableName);
     }
 
     /// <summary>No request creates control filters: a control with switch options, a Region filter and a Product filter with its own query.</summary>

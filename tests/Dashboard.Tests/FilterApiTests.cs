@@ -17,22 +17,8 @@ public class FilterApiTests(ApiFactory factory) : IClassFixture<ApiFactory>
     private readonly HttpClient _client = factory.ClientFor(Guid.NewGuid());
 
     /// <summary>A table with rows in the stand-in and a stream over it in the store.</summary>
-    private async Task<Guid> NewStream()
-    {
-        var table = "Sales" + Guid.NewGuid().ToString("N")[..8];
-        await using (var conn = new SqlConnection(factory.SqlServerConnectionString))
-        {
-            await conn.OpenAsync();
-            await new SqlCommand($"CREATE TABLE {table} (RegionCode int, Region nvarchar(50), Product nvarchar(50), SaleDate datetime); " +
-                $"INSERT INTO {table} VALUES (10, 'North', 'Tea', '2024-01-05'), (20, 'South', 'Coffee', '2024-02-10'), (10, 'North', 'Juice', '2024-03-15')", conn).ExecuteNonQueryAsync();
-        }
-        using var scope = factory.Services.CreateScope();
-        var context = scope.ServiceProvider.GetRequiredService<EfDashboardDbContext>();
-        var stream = new DynamicStream { Id = Guid.NewGuid(), TableName = table, StreamNameEn = table, StreamNameAr = table, DataSourceId = ApiFactory.SqlServerDataSourceId };
-        context.DynamicStreams.Add(stream);
-        await context.SaveChangesAsync();
-        return stream.Id;
-    }
+    private async Task<Guid> NewStream() => (await factory.NewStream("CREATE TABLE {0} (RegionCode int, Region nvarchar(50), Product nvarchar(50), SaleDate datetime); " +
+        "INSERT INTO {0} VALUES (10, 'North', 'Tea', '2024-01-05'), (20, 'South', 'Coffee', '2024-02-10'), (10, 'North', 'Juice', '2024-03-15')")).Id;
 
     private static NewFilterBaseDto[] OneOfEachKind(Guid stream) =>
     [
