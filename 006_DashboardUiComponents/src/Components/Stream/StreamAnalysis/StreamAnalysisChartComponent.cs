@@ -8,6 +8,7 @@ using Dashboard.UiComponents.Components.BaseComponents;
 using Dashboard.UiComponents.Components.Charts;
 using Dashboard.UiComponents.Components.Loader;
 using Dashboard.UiComponents.Components.Stream.StreamAnalysis.ChartConfiguration;
+using Dashboard.UiComponents.Components.Stream.StreamAnalysis.StreamBasicFilters;
 using Dashboard.UiComponents.Consumers;
 using Dashboard.UiComponents.Helpers;
 using Microsoft.AspNetCore.Components;
@@ -21,7 +22,7 @@ namespace Dashboard.UiComponents.Components.Stream.StreamAnalysis
     /// <summary>
     /// One analysis in a slot of StreamAnalysisDetailsComponent: its configuration panel (the form
     /// of its chart type, which gets this component as the cascading Parent, and the query-builder
-    /// filter) beside a preview of its chart. Save posts the analysis and reloads the preview.
+    /// filter and the stream's filters) beside a preview of its chart. Save posts the analysis and reloads the preview.
     /// </summary>
     public class StreamAnalysisChartComponent : ComponentBase, INotificationService
     {
@@ -43,6 +44,7 @@ namespace Dashboard.UiComponents.Components.Stream.StreamAnalysis
         private ComponentDataDto chartComponent;
         private MainChartComponent chart;
         private StreamAnalysisFilter filter;
+        private StreamBasicFiltersMain streamFilters;
         private bool chartLoaded;
 
         private static readonly Dictionary<ChartTypeEnumDto, Type> FormConfigurations = new()
@@ -160,6 +162,10 @@ namespace Dashboard.UiComponents.Components.Stream.StreamAnalysis
                 return;
             }
             ShowMessage(UiMessageLevelEnumDto.ShowInProgress, "", null);
+            if (streamFilters != null)
+            {
+                analysisComponent.StreamFilters = await streamFilters.GetStreamFilterValues();
+            }
             var response = await _streamAnalysisConsumer.UpdateAnalysisComponent(analysisComponent);
             if (response.Success)
             {
@@ -290,6 +296,11 @@ namespace Dashboard.UiComponents.Components.Stream.StreamAnalysis
             builder.AddComponentParameter(12, "BindFilterJsonChanged", EventCallback.Factory.Create<string>(this, json => analysisComponent.FilterConditionJson = json));
             builder.AddComponentParameter(13, "FilterQueryChanged", new Action<string>(query => analysisComponent.FilterCondition = query));
             builder.AddComponentReferenceCapture(14, reference => filter = (StreamAnalysisFilter)reference);
+            builder.CloseComponent();
+            builder.OpenComponent<StreamBasicFiltersMain>(15);
+            builder.AddComponentParameter(16, "StreamId", (Guid?)analysisComponent.DynamicStreamId);
+            builder.AddComponentParameter(17, "selectedFilterList", analysisComponent.StreamFilters);
+            builder.AddComponentReferenceCapture(18, reference => streamFilters = (StreamBasicFiltersMain)reference);
             builder.CloseComponent();
         }
     }

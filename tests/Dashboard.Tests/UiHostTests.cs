@@ -1,0 +1,207 @@
+using Bunit;
+using ClosedXML.Excel;
+using Dashboard.Dto.AnalysisComponent;
+using Dashboard.Dto.Dashboard;
+using Dashboard.Dto.DynamicStream;
+using Dashboard.Dto.Enums;
+using Dashboard.Dto.Filters;
+using Dashboard.UiComponents.APIClients;
+using Dashboard.UiComponents.Components.Controls;
+using Dashboard.UiComponents.Components.Dashboards;
+using Dashboard.UiComponents.Components.Stream.StreamAnalysis;
+using Dashboard.UiComponents.Components.Stream.StreamConfiguration;
+using Dashboard.UiComponents.Components.Stream.StreamFilter;
+using Dashboard.UiComponents.Extenstions;
+using Microsoft.AspNetCore.Components;
+using Microsoft.AspNetCore.Components.Forms;
+using Microsoft.Extensions.Configuration;
+using Microsoft.Extensions.DependencyInjection;
+
+namespace Dashboard.Tests;
+
+/// <summary>
+/// The library's screens as the example host mounts them, with DashboardService calling the real API
+/// (and its SQL Server stand-in) in the factory as one user.
+/// </summary>
+public class UiHostTests(ApiFactory factory) : IClassFixture<ApiFactory>
+{
+    private const string Charts = "/_content/Stingray.Dashboard.Components/ChartJs/";
+    private readonly Guid _user = Guid.NewGuid();
+    private readonly List<string> _messages = new();
+    private RenderFragment _dialog;
+
+    /// <summary>A bUnit context with the host's part: the consumers, the user's token and the cascading values.</summary>
+    private BunitContext Ui()
+    {
+        var ui = new BunitContext();
+        ui.JSInterop.Mode = JSRuntimeMode.Loose;
+        ui.JSInterop.Setup<string>("localStorage.getItem", "bearerToken").SetResult(_user.ToString());
+        ui.Services.AddSingleton<IConfiguration>(new ConfigurationBuilder().AddInMemoryCollection(new Dictionary<string, string> { ["SeriesCount"] = "50" }).Build());
+        ui.Services.AddDashboardConsumers(new Uri("http://localhost/"), true, "");
+        ui.Services.AddHttpClient<DashboardService>().ConfigurePrimaryHttpMessageHandler(() => factory.Server.CreateHandler());
+        ui.RenderTree.Add<CascadingValue<Func<string, string, bool, ValueTask<bool>>>>(p => p.Add(x => x.Value, (_, _, _) => ValueTask.FromResult(true)));
+        ui.RenderTree.Add<CascadingValue<Func<UiMessageLevelEnumDto, string, string, Task>>>(p => p.Add(x => x.Value, (level, text, _) => { _messages.Add($"{level}:{text}"); return Task.CompletedTask; }));
+        ui.RenderTree.Add<CascadingValue<Action<bool>>>(p => p.Add(x => x.Value, _ => { }));
+        ui.RenderTree.Add<CascadingValue<Action<RenderFragment, string>>>(p => p.Add(x => x.Value, (content, _) => _dialog = content));
+        ui.RenderTree.Add<CascadingValue<Func<Task>>>(p => p.Add(x => x.Value, () => Task.CompletedTask).Add(x => x.Name, "DashboardAddedEvent"));
+        return ui;
+    }
+
+    private static byte[] Workbook()
+    {
+        using var book = new XLWorkbook();
+        var sheet = book.AddWorksheet("Sales");
+        object[][] rows = [["Region", "Product", "Amount"], ["North", "A", 5], ["North", "B", 3], ["South", "A", 7]];
+        for (var r = 0; r < rows.Length; r++)
+            for (var c = 0; c < 3; c++)
+                sheet.Cell(r + 1, c + 1).Value = XLCellValue.FromObject(rows[r][c]);
+        using var file = new MemoryStream();
+        book.SaveAs(file);
+        return file.ToArray();
+    }
+
+    /// <summary>The workbook's stream, made through the API into the SQL Server stand-in: its id and its columns' ids by name.</summary>
+    private async Task<(Guid Id, Dictionary<string, Guid> Columns)> NewStream()
+    {
+        var api = factory.ClientFor(_user);
+        var form = new MultipartFormDataContent { { new ByteArrayContent(Workbook()), "File", "sales.xlsx" } };
+        var preview = (await api.PostAsync("dashboardApi/Stream/UploadStreamFile", form).Read<StreamFilePreviewDto>()).Data;
+        var stream = (await api.PostJson("dashboardApi/Stream/CreateStreamFromFile", new CreateStreamFromFileUploadDto { StreamNameEn = "Sales", StreamNameAr = "Sales",
+            TableName = "Ui" + Guid.NewGuid().ToString("N")[..8], TableShortName = "ui", DataSourceId = ApiFactory.SqlServerDataSourceId, FileId = preview.FileId, Header = preview.Header }).Read<DynamicStreamDto>()).Data;
+        var details = (await api.GetAsync($"dashboardApi/Stream/GetStreamDetails/{stream.Id}").Read<DynamicStreamDetailsDto>()).Data;
+        return (stream.Id, details.Measures.Concat(details.Dimensions).ToDictionary(x => x.ColumnName, x => x.Id));
+    }
+
+    /// <summary>An analysis of Amount summed by Region (and Product as its second axis, where the chart has one).</summary>
+    private async Task<Guid> NewAnalysis(ChartTypeEnumDto type, bool secondAxis = true)
+    {
+        var (stream, columns) = await NewStream();
+        var api = factory.ClientFor(_user);
+        var id = (await api.PostJson("dashboardApi/AnalysisComponent/CreateAnalysisComponent", new CreateAnalysisComponentDto { DynamicStreamId = stream, NameEn = "Sales", NameAr = "Sales", ChartType = type }).Read<AnalysisComponentDto>()).Data.Id;
+        await api.PostJson("dashboardApi/AnalysisComponent/UpdateAnalysisComponent", new AnalysisComponentDetailsDto { Id = id, NameEn = "Sales", NameAr = "Sales", ChartType = type, DynamicStreamId = stream,
+            FirstXAxisId = columns["Region"], SecondXAxisId = secondAxis ? columns["Product"] : Guid.Empty, YAxisId = columns["Amount"], MeasureCalculation = MeasureCalculationEnumDto.Sum });
+        return id;
+    }
+
+    [Fact]
+    public async Task AnUploadedWorkbookShowsItsPreview()
+    {
+        using var ui = Ui();
+        var page = ui.Render<StreamFromExcel>();
+        page.WaitForAssertion(() => Assert.NotNull(page.FindComponent<InputFile>()));
+
+        page.FindComponent<InputFile>().UploadFiles(InputFileContent.CreateFromBinary(Workbook(), "sales.xlsx"));
+
+        page.WaitForAssertion(() => Assert.Equal(["North", "A", "5"], page.FindAll("tbody tr").First().QuerySelectorAll("td").Select(x => x.TextContent.Trim())), TimeSpan.FromSeconds(10));
+        Assert.Contains("Region", page.Markup);
+    }
+
+    [Fact]
+    public async Task AStreamFilterIsAddedFromTheFilterScreen()
+    {
+        var (stream, _) = await NewStream();
+        using var ui = Ui();
+        var page = ui.Render<StreamFilterComponent>(p => p.Add(x => x.dynamicStreamId, stream));
+        page.WaitForAssertion(() => Assert.Contains("display: block", page.Markup), TimeSpan.FromSeconds(10));
+
+        // The screen renders again as its requests finish: an element found just before may have lost its handler.
+        void Act(Action act) { for (var i = 0; ; i++) try { act(); return; } catch (Bunit.Rendering.UnknownEventHandlerIdException) when (i < 50) { Thread.Sleep(100); } }
+        Act(() => page.Find("input[placeholder='Name En']").Change("Region"));
+        Act(() => page.Find("input[placeholder='Name Ar']").Change("Region"));
+        Act(() => page.Find("select").Change("MultiSelect"));
+        for (var i = 1; i < 5; i++)
+            Act(() => page.FindAll(".card select")[i].Change("Region"));
+        Act(() => page.Find(".card button.btn-primary").Click());
+
+        page.WaitForAssertion(() => Assert.Contains("Success:", string.Join(",", _messages)), TimeSpan.FromSeconds(10));
+        var saved = (await factory.ClientFor(_user).GetAsync($"dashboardApi/Filter/GetFiltersByDynamicStreamId/{stream}/false").Read<GetNewFiltersDetailsDto>()).Data;
+        Assert.Contains("Region", Newtonsoft.Json.JsonConvert.SerializeObject(saved));
+    }
+
+    [Theory]
+    [InlineData(ChartTypeEnumDto.PieChart, "PieChart", false, "\"name\":\"North\",\"y\":8.0")]
+    [InlineData(ChartTypeEnumDto.ColumnChart, "LineChart", true, "\"data\":[5.0,7.0],\"rowno\":[\"North\",\"South\"],\"name\":\"A\"")]
+    [InlineData(ChartTypeEnumDto.LineChart, "LineChart", true, "\"data\":[5.0,7.0],\"rowno\":[\"North\",\"South\"],\"name\":\"A\"")]
+    [InlineData(ChartTypeEnumDto.ColumnWithLineChart, "ColumnWithline", true, "\"categories\":[\"North\",\"South\"]")]
+    [InlineData(ChartTypeEnumDto.SankeyDiagram, "SankeyDiagram", true, "{\"from\":\"North\",\"to\":\"A\",\"y\":5.0}")]
+    [InlineData(ChartTypeEnumDto.DonutChart, "DonutChart", true, "{\"name\":\"North\",\"categories\":[\"A\",\"B\"],\"data\":[5.0,3.0]}")]
+    [InlineData(ChartTypeEnumDto.SplitPackedBubbleChart, "SplitPackedBubbleChart", true, "{\"name\":\"A\",\"value\":7.0}")]
+    [InlineData(ChartTypeEnumDto.HeatMapChart, "HeatmapChart", false, "{\"code\":\"North\",\"value\":8}")]
+    public async Task EachChartTypeIsDrawnFromTheTablesRows(ChartTypeEnumDto type, string script, bool secondAxis, string drawn)
+    {
+        var analysis = await NewAnalysis(type, secondAxis);
+        using var ui = Ui();
+        var chart = ui.JSInterop.SetupModule(Charts + script + ".js");
+        chart.SetupVoid("createLinechart", _ => true);
+
+        var page = ui.Render<StreamAnalysisChartComponent>(p => p.Add(x => x.AnalysisComponentId, analysis));
+
+        page.WaitForAssertion(() => Assert.Contains(drawn, (string)chart.VerifyInvoke("createLinechart").Arguments[1]), TimeSpan.FromSeconds(15));
+    }
+
+    [Fact]
+    public async Task AQueryConditionNarrowsTheChart()
+    {
+        var analysis = await NewAnalysis(ChartTypeEnumDto.PieChart, false);
+        using var ui = Ui();
+        var chart = ui.JSInterop.SetupModule(Charts + "PieChart.js");
+        chart.SetupVoid("createLinechart", _ => true);
+        var page = ui.Render<StreamAnalysisChartComponent>(p => p.Add(x => x.AnalysisComponentId, analysis));
+        page.WaitForAssertion(() => Assert.Contains("South", (string)chart.VerifyInvoke("createLinechart").Arguments[1]), TimeSpan.FromSeconds(15));
+
+        page.Find(".e-add-rule").Click();
+        page.Find(".e-rule-field").Change("Region");
+        page.Find(".e-rule-operator").Change("equal");
+        page.Find(".e-rule-value").Change("North");
+        page.Find("form").Submit();
+
+        page.WaitForAssertion(() => Assert.DoesNotContain("South", (string)chart.Invocations["createLinechart"].Last().Arguments[1]), TimeSpan.FromSeconds(15));
+        Assert.Contains("North", (string)chart.Invocations["createLinechart"].Last().Arguments[1]);
+    }
+
+    [Fact]
+    public async Task AnAnalysisAddedToANewDashboardIsShownOnIt()
+    {
+        var analysis = await NewAnalysis(ChartTypeEnumDto.PieChart, false);
+        using var ui = Ui();
+        var chart = ui.JSInterop.SetupModule(Charts + "PieChart.js");
+        chart.SetupVoid("createLinechart", _ => true);
+        var add = ui.Render<AddDashboardComponent>(p => p.Add(x => x.ComponentId, analysis).Add(x => x.ControlId, ApiFactory.CommonControlId));
+
+        add.Find("button").Click();
+        var dialog = ui.Render(_dialog);
+        foreach (var name in dialog.FindAll("input#newDashboard"))
+            name.Input("Sales board");
+        ui.Render(_dialog).FindAll("button").Single(x => x.TextContent == "CreateDashboardWithAnalysisComponent").Click();
+        add.WaitForAssertion(() => Assert.Contains("Success:DashboardCreatedWithComponent", _messages), TimeSpan.FromSeconds(10));
+
+        var dashboard = (await factory.ClientFor(_user).GetAsync("dashboardApi/Dashboard/GetUserDashboards").Read<List<Dashboard.Dto.DataRequest.DdlDto>>()).Data.Single();
+        var board = ui.Render<ControlComponent>(p => p.Add(x => x.ControlId, dashboard.Id.ToString()));
+        board.WaitForAssertion(() => Assert.Contains("\"name\":\"North\",\"y\":8.0", (string)chart.VerifyInvoke("createLinechart").Arguments[1]), TimeSpan.FromSeconds(15));
+    }
+
+    [Fact]
+    public async Task ADashboardsLayoutChangeIsKept()
+    {
+        var api = factory.ClientFor(_user);
+        var analysis = await NewAnalysis(ChartTypeEnumDto.PieChart, false);
+        await api.PostJson("dashboardApi/Dashboard/CreateDashBoardWithComponent", new CreateDashboardWithComponentDto { DashboardNameEn = "Board", DashboardNameAr = "Board", ComponentId = analysis, ControlId = ApiFactory.CommonControlId });
+        var board = (await api.GetAsync("dashboardApi/Dashboard/GetUserDashboards").Read<List<Dashboard.Dto.DataRequest.DdlDto>>()).Data.Single().Id;
+        var control = (await api.GetAsync($"dashboardApi/Control/GetControlComponentsFilters?ID={board}").Read<Dashboard.Dto.Controls.GetControlComponentsFiltersDto>()).Data;
+        using var ui = Ui();
+        // As the host's configuration page mounts it.
+        var page = ui.Render<CascadingValue<Dashboard.Dto.Controls.ControlConfigurationDto>>(p => p.Add(x => x.Value, control.ControlComponents.Configuration)
+            .AddChildContent<UserDashboardConfiguration>(c => c.Add(x => x.ControlId, board.ToString()).Add(x => x.Control, control.ControlComponents)
+                .Add(x => x.ComponentsFilters, control.ComponentFilters).Add(x => x._isFilterLoading, false).Add(x => x.Charts, new())));
+
+        page.Find("button.btn-primary:has(i.fa-cog)").Click();
+        var drawer = ui.Render(_dialog);
+        drawer.FindAll("select")[1].Change("12");
+        drawer.Find("form").Submit();
+        page.Find("form").Submit();
+
+        page.WaitForAssertion(() => Assert.Contains("Success:DashboardUpdated", _messages), TimeSpan.FromSeconds(10));
+        var reloaded = (await api.GetAsync($"dashboardApi/Control/GetControlComponentsFilters?ID={board}").Read<Dashboard.Dto.Controls.GetControlComponentsFiltersDto>()).Data;
+        Assert.StartsWith("col-lg-12 ", reloaded.ControlComponents.ComponentList.Single().ComponentWidth);
+    }
+}
