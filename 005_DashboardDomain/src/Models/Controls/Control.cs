@@ -78,7 +78,7 @@ namespace Dashboard.Domain.Models.Controls
         {
             // A null Configuration or empty Options fails the count test and falls through to
             // TempConfiguration. The first branch round-trips through JSON to convert the stored
-            // type into the DTO.
+            // type into the DTO, enums by name (the two switch type enums number them differently).
             return Task.FromResult(Configuration?.Options?.Count > 0 ? JsonConvert.DeserializeObject<ControlConfigurationSwitchDto>(JsonConvert.SerializeObject(Configuration, new Newtonsoft.Json.Converters.StringEnumConverter()))
                                                                 : JsonConvert.DeserializeObject<ControlConfigurationDto>(TempConfiguration).Switch);
         }
