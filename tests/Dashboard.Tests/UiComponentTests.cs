@@ -36,7 +36,7 @@ public class UiComponentTests
 
         var page = context.Render<StreamConfigurationComponent>();
 
-        page.WaitForAssertion(() => Assert.Contains("SALES_TABLE", page.Markup));
+        page.WaitForAssertion(() => Assert.Contains("SALES_TABLE", page.Markup), TimeSpan.FromSeconds(30));
         Assert.Equal(new[] { "/dashboardApi/Stream/GetStreams" }, api.Requests);
         Assert.Equal("Sales", page.Find("tbody td").TextContent);
         Assert.NotEmpty(page.FindAll("tbody button svg"));

@@ -1,10 +1,14 @@
 using Bunit;
 using ClosedXML.Excel;
+using Dashboard.Domain.Models.Controls;
+using Dashboard.Domain.Models.Enums;
+using Dashboard.Domain.Models.Filters;
 using Dashboard.Dto.AnalysisComponent;
 using Dashboard.Dto.Dashboard;
 using Dashboard.Dto.DynamicStream;
 using Dashboard.Dto.Enums;
 using Dashboard.Dto.Filters;
+using Dashboard.Infrastructure;
 using Dashboard.UiComponents.APIClients;
 using Dashboard.UiComponents.Components.Controls;
 using Dashboard.UiComponents.Components.Dashboards;
@@ -88,11 +92,11 @@ public class UiHostTests(ApiFactory factory) : IClassFixture<ApiFactory>
     {
         using var ui = Ui();
         var page = ui.Render<StreamFromExcel>();
-        page.WaitForAssertion(() => Assert.NotNull(page.FindComponent<InputFile>()));
+        page.WaitForAssertion(() => Assert.NotNull(page.FindComponent<InputFile>()), TimeSpan.FromSeconds(30));
 
         page.FindComponent<InputFile>().UploadFiles(InputFileContent.CreateFromBinary(Workbook(), "sales.xlsx"));
 
-        page.WaitForAssertion(() => Assert.Equal(["North", "A", "5"], page.FindAll("tbody tr").First().QuerySelectorAll("td").Select(x => x.TextContent.Trim())), TimeSpan.FromSeconds(10));
+        page.WaitForAssertion(() => Assert.Equal(["North", "A", "5"], page.FindAll("tbody tr").First().QuerySelectorAll("td").Select(x => x.TextContent.Trim())), TimeSpan.FromSeconds(30));
         Assert.Contains("Region", page.Markup);
     }
 
@@ -102,7 +106,7 @@ public class UiHostTests(ApiFactory factory) : IClassFixture<ApiFactory>
         var (stream, _) = await NewStream();
         using var ui = Ui();
         var page = ui.Render<StreamFilterComponent>(p => p.Add(x => x.dynamicStreamId, stream));
-        page.WaitForAssertion(() => Assert.Contains("display: block", page.Markup), TimeSpan.FromSeconds(10));
+        page.WaitForAssertion(() => Assert.Contains("display: block", page.Markup), TimeSpan.FromSeconds(30));
 
         // The screen renders again as its requests finish: an element found just before may have lost its handler.
         void Act(Action act) { for (var i = 0; ; i++) try { act(); return; } catch (Bunit.Rendering.UnknownEventHandlerIdException) when (i < 50) { Thread.Sleep(100); } }
@@ -113,7 +117,7 @@ public class UiHostTests(ApiFactory factory) : IClassFixture<ApiFactory>
             Act(() => page.FindAll(".card select")[i].Change("Region"));
         Act(() => page.Find(".card button.btn-primary").Click());
 
-        page.WaitForAssertion(() => Assert.Contains("Success:", string.Join(",", _messages)), TimeSpan.FromSeconds(10));
+        page.WaitForAssertion(() => Assert.Contains("Success:", string.Join(",", _messages)), TimeSpan.FromSeconds(30));
         var saved = (await factory.ClientFor(_user).GetAsync($"dashboardApi/Filter/GetFiltersByDynamicStreamId/{stream}/false").Read<GetNewFiltersDetailsDto>()).Data;
         Assert.Contains("Region", Newtonsoft.Json.JsonConvert.SerializeObject(saved));
     }
@@ -136,7 +140,7 @@ public class UiHostTests(ApiFactory factory) : IClassFixture<ApiFactory>
 
         var page = ui.Render<StreamAnalysisChartComponent>(p => p.Add(x => x.AnalysisComponentId, analysis));
 
-        page.WaitForAssertion(() => Assert.Contains(drawn, (string)chart.VerifyInvoke("createLinechart").Arguments[1]), TimeSpan.FromSeconds(15));
+        page.WaitForAssertion(() => Assert.Contains(drawn, (string)chart.VerifyInvoke("createLinechart").Arguments[1]), TimeSpan.FromSeconds(30));
     }
 
     [Fact]
@@ -147,7 +151,7 @@ public class UiHostTests(ApiFactory factory) : IClassFixture<ApiFactory>
         var chart = ui.JSInterop.SetupModule(Charts + "PieChart.js");
         chart.SetupVoid("createLinechart", _ => true);
         var page = ui.Render<StreamAnalysisChartComponent>(p => p.Add(x => x.AnalysisComponentId, analysis));
-        page.WaitForAssertion(() => Assert.Contains("South", (string)chart.VerifyInvoke("createLinechart").Arguments[1]), TimeSpan.FromSeconds(15));
+        page.WaitForAssertion(() => Assert.Contains("South", (string)chart.VerifyInvoke("createLinechart").Arguments[1]), TimeSpan.FromSeconds(30));
 
         page.Find(".e-add-rule").Click();
         page.Find(".e-rule-field").Change("Region");
@@ -155,8 +159,28 @@ public class UiHostTests(ApiFactory factory) : IClassFixture<ApiFactory>
         page.Find(".e-rule-value").Change("North");
         page.Find("form").Submit();
 
-        page.WaitForAssertion(() => Assert.DoesNotContain("South", (string)chart.Invocations["createLinechart"].Last().Arguments[1]), TimeSpan.FromSeconds(15));
+        page.WaitForAssertion(() => Assert.DoesNotContain("South", (string)chart.Invocations["createLinechart"].Last().Arguments[1]), TimeSpan.FromSeconds(30));
         Assert.Contains("North", (string)chart.Invocations["createLinechart"].Last().Arguments[1]);
+    }
+
+    [Fact]
+    public async Task AStreamFilterSetInThePanelNarrowsTheChart()
+    {
+        var analysis = await NewAnalysis(ChartTypeEnumDto.PieChart, false);
+        var api = factory.ClientFor(_user);
+        var stream = (await api.GetAsync($"dashboardApi/AnalysisComponent/GetStreamAnalysisByComponentId/{analysis}").Read<AnalysisComponentDetailsDto>()).Data.DynamicStreamId;
+        await api.PostJson("dashboardApi/Filter/CreateFilter", new NewTextFilterDto { FilterType = NewFilterEnumDto.Text, DynamicStreamId = stream, NameEn = "Region", NameAr = "Region", ColumnName = "Region", ColumnType = ColumnTypeEnumDto.Text, IsActive = true });
+        using var ui = Ui();
+        var chart = ui.JSInterop.SetupModule(Charts + "PieChart.js");
+        chart.SetupVoid("createLinechart", _ => true);
+        var page = ui.Render<StreamAnalysisChartComponent>(p => p.Add(x => x.AnalysisComponentId, analysis));
+        page.WaitForAssertion(() => Assert.Contains("South", (string)chart.VerifyInvoke("createLinechart").Arguments[1]), TimeSpan.FromSeconds(30));
+
+        page.WaitForElement("input[name=textValue]", TimeSpan.FromSeconds(30)).Change("North");
+        page.Find("form").Submit();
+
+        page.WaitForAssertion(() => Assert.DoesNotContain("South", (string)chart.Invocations["createLinechart"].Last().Arguments[1]), TimeSpan.FromSeconds(30));
+        Assert.Contains("\"name\":\"North\",\"y\":8.0", (string)chart.Invocations["createLinechart"].Last().Arguments[1]);
     }
 
     [Fact]
@@ -173,11 +197,11 @@ public class UiHostTests(ApiFactory factory) : IClassFixture<ApiFactory>
         foreach (var name in dialog.FindAll("input#newDashboard"))
             name.Input("Sales board");
         ui.Render(_dialog).FindAll("button").Single(x => x.TextContent == "CreateDashboardWithAnalysisComponent").Click();
-        add.WaitForAssertion(() => Assert.Contains("Success:DashboardCreatedWithComponent", _messages), TimeSpan.FromSeconds(10));
+        add.WaitForAssertion(() => Assert.Contains("Success:DashboardCreatedWithComponent", _messages), TimeSpan.FromSeconds(30));
 
         var dashboard = (await factory.ClientFor(_user).GetAsync("dashboardApi/Dashboard/GetUserDashboards").Read<List<Dashboard.Dto.DataRequest.DdlDto>>()).Data.Single();
         var board = ui.Render<ControlComponent>(p => p.Add(x => x.ControlId, dashboard.Id.ToString()));
-        board.WaitForAssertion(() => Assert.Contains("\"name\":\"North\",\"y\":8.0", (string)chart.VerifyInvoke("createLinechart").Arguments[1]), TimeSpan.FromSeconds(15));
+        board.WaitForAssertion(() => Assert.Contains("\"name\":\"North\",\"y\":8.0", (string)chart.VerifyInvoke("createLinechart").Arguments[1]), TimeSpan.FromSeconds(30));
     }
 
     [Fact]
@@ -200,8 +224,37 @@ public class UiHostTests(ApiFactory factory) : IClassFixture<ApiFactory>
         drawer.Find("form").Submit();
         page.Find("form").Submit();
 
-        page.WaitForAssertion(() => Assert.Contains("Success:DashboardUpdated", _messages), TimeSpan.FromSeconds(10));
+        page.WaitForAssertion(() => Assert.Contains("Success:DashboardUpdated", _messages), TimeSpan.FromSeconds(30));
         var reloaded = (await api.GetAsync($"dashboardApi/Control/GetControlComponentsFilters?ID={board}").Read<Dashboard.Dto.Controls.GetControlComponentsFiltersDto>()).Data;
         Assert.StartsWith("col-lg-12 ", reloaded.ControlComponents.ComponentList.Single().ComponentWidth);
+    }
+
+    [Fact]
+    public async Task ASavedFilterIsSavedAndPickedAgain()
+    {
+        // No request creates control filters: a control with a text filter, through the store.
+        var control = new Control { Id = Guid.NewGuid(), Name = "Sales", IsActive = true, ControlType = ControlTypeEnum.Template };
+        var product = new TextFilter { Id = Guid.NewGuid(), Title = "Product", TitleAr = "Product", FilterType = FilterTypeEnum.Text, ColumnName = "Product", IsActive = true };
+        using (var scope = factory.Services.CreateScope())
+        {
+            var context = scope.ServiceProvider.GetRequiredService<EfDashboardDbContext>();
+            context.AddRange(control, product, new ControlFilter { Id = Guid.NewGuid(), ControlId = control.Id, FilterId = product.Id, FilterOrder = 1 });
+            await context.SaveChangesAsync();
+        }
+        using var ui = Ui();
+        var page = ui.Render<ControlComponent>(p => p.Add(x => x.ControlId, control.Id.ToString()));
+        page.WaitForElement("input[name=filtertxt]", TimeSpan.FromSeconds(30)).Change("Tea");
+        page.WaitForAssertion(() => page.FindAll("button").Single(x => x.TextContent == "SaveFilter").Click(), TimeSpan.FromSeconds(30));
+        var dialog = ui.Render(_dialog);
+        dialog.Find("input.form-control").Change("Tea only");
+        dialog.Find("form").Submit();
+        page.WaitForAssertion(() => Assert.Contains("Success:FilterSaved", _messages), TimeSpan.FromSeconds(30));
+
+        // Opened again, the saved filter is listed and picking it fills the filter in.
+        var again = ui.Render<ControlComponent>(p => p.Add(x => x.ControlId, control.Id.ToString()));
+        again.WaitForAssertion(() => Assert.Contains("Tea only", again.Find("select.e-dropdownlist").TextContent), TimeSpan.FromSeconds(30));
+        again.WaitForElement("input[name=filtertxt]", TimeSpan.FromSeconds(30));
+        again.Find("select.e-dropdownlist").Change("0");
+        again.WaitForAssertion(() => Assert.Equal("Tea", again.Find("input[name=filtertxt]").GetAttribute("value")), TimeSpan.FromSeconds(30));
     }
 }

@@ -46,6 +46,7 @@ public partial class TextFilter: BaseFilter
     {
         // Only the first saved value is restored; an empty Values list throws.
         filtertxt = filter.Values[0];
+        StateHasChanged();
     }
     
     public override void ClearFilterValue()
