@@ -109,11 +109,12 @@ namespace Dashboard.UiComponents.Components.Charts
                 chartLineData.Categories = ((List<object[]>)ComponentDataDto.ComponentQuery).Select(c => c[1]?.ToString()).Distinct().ToArray();
             }
 
-            var seriesNames = ((List<object[]>)ComponentDataDto.ComponentQuery).Select(c => c[2]?.ToString()).Distinct().ToArray();
+            // Each series name comes once as a column and once as a line (the last column of the row).
+            var seriesNames = ((List<object[]>)ComponentDataDto.ComponentQuery).Select(c => (c[2]?.ToString(), c[^1]?.ToString())).Distinct().ToArray();
 
             // Value column for the selected mode: mode 0 reads index 3, mode 2 reads index 5.
             var firstSelectedIndex = currentMode + 3;
-            foreach (var name in seriesNames)
+            foreach (var (name, type) in seriesNames)
             {
                 var series = new LineSeries
                 {
@@ -123,10 +124,10 @@ namespace Dashboard.UiComponents.Components.Charts
 
                 foreach (var category in chartLineData.Categories)
                 {
-                    // Only the first row matching both category and series is used; later
+                    // Only the first row matching category, series and type is used; later
                     // duplicates are ignored.
                     var point = ((List<object[]>)ComponentDataDto.ComponentQuery)
-                        .FirstOrDefault(x => x[1]?.ToString() == category && x[2]?.ToString() == name);
+                        .FirstOrDefault(x => x[1]?.ToString() == category && x[2]?.ToString() == name && x[^1]?.ToString() == type);
 
                     if (point != null)
                     {
