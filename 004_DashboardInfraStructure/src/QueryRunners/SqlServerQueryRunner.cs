@@ -159,8 +159,25 @@ public class SqlServerQueryRunner : IQueryRunner
         }
     }
 
-    public async Task<List<T>> ExcuteQueryTemp<T>(string finalQuery, string connectionString,
+    public Task<List<T>> ExcuteQueryTemp<T>(string finalQuery, string connectionString,
         List<KeyValuePair<string, object>> parameters) where T : new()
+        => ReadRows(finalQuery, connectionString, parameters, OracleQueryRunner.MapToObject<T>);
+
+    /// <summary>
+    /// When two columns share a name, the later one overwrites the earlier in the row dictionary.
+    /// </summary>
+    public Task<List<Dictionary<string, object>>> ExcuteQuery(string finalQuery, string connectionString,
+        List<KeyValuePair<string, object>> parameters)
+        => ReadRows(finalQuery, connectionString, parameters, reader =>
+        {
+            Dictionary<string, object> row = new();
+            for (int i = 0; i < reader.FieldCount; i++)
+                row[reader.GetName(i)] = reader.GetValue(i);
+            return row;
+        });
+
+    private static async Task<List<T>> ReadRows<T>(string finalQuery, string connectionString,
+        List<KeyValuePair<string, object>> parameters, Func<SqlDataReader, T> map)
     {
         List<T> model = new();
         if (string.IsNullOrEmpty(finalQuery))
@@ -172,29 +189,7 @@ public class SqlServerQueryRunner : IQueryRunner
         await conn.OpenAsync();
         await using var reader = await command.ExecuteReaderAsync();
         while (await reader.ReadAsync())
-            model.Add(OracleQueryRunner.MapToObject<T>(reader));
-        return model;
-    }
-
-    public async Task<List<Dictionary<string, object>>> ExcuteQuery(string finalQuery, string connectionString,
-        List<KeyValuePair<string, object>> parameters)
-    {
-        List<Dictionary<string, object>> model = new();
-        if (string.IsNullOrEmpty(finalQuery))
-            return model;
-        await using var conn = new SqlConnection(connectionString);
-        await using var command = new SqlCommand(finalQuery, conn);
-        foreach (var param in parameters)
-            command.Parameters.AddWithValue(param.Key, param.Value ?? DBNull.Value);
-        await conn.OpenAsync();
-        await using var reader = await command.ExecuteReaderAsync();
-        while (await reader.ReadAsync())
-        {
-            Dictionary<string, object> row = new();
-            for (int i = 0; i < reader.FieldCount; i++)
-                row[reader.GetName(i)] = reader.GetValue(i);
-            model.Add(row);
-        }
+            model.Add(map(reader));
         return model;
     }
 
