@@ -25,7 +25,8 @@ window.UpdateSuggestionHeight = id => {
     const cards = byId(id + '-cards'), list = byId(id + '-suggestions');
     if (cards && list) list.style.maxHeight = Math.max(cards.offsetHeight, 200) + 'px';
 };
-window.ToggleTableSuggestions = id => byId(id + '-suggestions')?.classList.toggle('d-none');
+// The panel is a Bootstrap collapse: shown while it has 'show'.
+window.ToggleTableSuggestions = id => byId(id + '-suggestions')?.classList.toggle('show');
 window.setDropZoneContainerWidthVairable = () => {
     const el = byId('drop-zone-container');
     if (el) document.documentElement.style.setProperty('--drop-zone-container-width', el.offsetWidth + 'px');

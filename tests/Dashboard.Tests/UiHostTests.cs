@@ -18,6 +18,7 @@ using Dashboard.UiComponents.Components.Stream.StreamFilter;
 using Dashboard.UiComponents.Extenstions;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Forms;
+using Microsoft.Data.SqlClient;
 using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.DependencyInjection;
 
@@ -85,6 +86,58 @@ public class UiHostTests(ApiFactory factory) : IClassFixture<ApiFactory>
         await api.PostJson("dashboardApi/AnalysisComponent/UpdateAnalysisComponent", new AnalysisComponentDetailsDto { Id = id, NameEn = "Sales", NameAr = "Sales", ChartType = type, DynamicStreamId = stream,
             FirstXAxisId = columns["Region"], SecondXAxisId = secondAxis ? columns["Product"] : Guid.Empty, YAxisId = columns["Amount"], MeasureCalculation = MeasureCalculationEnumDto.Sum });
         return id;
+    }
+
+    /// <summary>Runs an event on an element found anew each try: the screens render again as their requests finish.</summary>
+    private static async Task Act(Func<Task> act)
+    {
+        for (var i = 0; ; i++)
+            try { await act(); return; }
+            catch (Bunit.Rendering.UnknownEventHandlerIdException) when (i < 50) { await Task.Delay(100); }
+    }
+
+    [Fact]
+    public async Task AStreamIsCreatedAndUpdatedInTheEditor()
+    {
+        var table = "Editor" + Guid.NewGuid().ToString("N")[..8];
+        await using (var connection = new SqlConnection(factory.SqlServerConnectionString))
+        {
+            await connection.OpenAsync();
+            await new SqlCommand($"CREATE TABLE {table} (Region NVARCHAR(50), City NVARCHAR(50), Amount FLOAT, Qty INT, SaleDate DATETIME)", connection).ExecuteNonQueryAsync();
+        }
+        using var ui = Ui();
+        var editor = ui.Render<StreamConfigurationDetailsComponent>(p => p.Add(x => x.StreamId, Guid.Empty));
+        editor.WaitForElement("#dataSource option:not([hidden])", TimeSpan.FromSeconds(30));
+        foreach (var (field, value) in new[] { ("#dataSource", ApiFactory.SqlServerDataSourceId.ToString()), ("#tableName", table), ("#tableShortName", "ed"), ("#streamNameEn", "Sales"), ("#streamNameAr", "Sales") })
+            await Act(() => editor.Find(field).ChangeAsync(new() { Value = value }));
+        await Act(() => editor.FindAll("button").Single(x => x.TextContent == "SearchToCheckTable").ClickAsync(new()));
+
+        // Every suggested column is taken: the numbers as measures, the text as dimensions, the date as a date dimension.
+        editor.WaitForElement(".card-suggestion-item button", TimeSpan.FromSeconds(30));
+        while (editor.FindAll(".card-suggestion-item button").Count > 0)
+            await Act(() => editor.Find(".card-suggestion-item button").ClickAsync(new()));
+        await Act(() => editor.Find("form").SubmitAsync());
+        editor.WaitForAssertion(() => Assert.Contains("Success:StreamCreated", _messages), TimeSpan.FromSeconds(30));
+
+        var api = factory.ClientFor(_user);
+        var id = (await api.GetAsync("dashboardApi/Stream/GetStreams").Read<List<DynamicStreamDto>>()).Data.Single(x => x.TableName == table).Id;
+        var created = (await api.GetAsync($"dashboardApi/Stream/GetStreamDetails/{id}").Read<DynamicStreamDetailsDto>()).Data;
+        Assert.Equal(["Amount", "Qty"], created.Measures.Select(x => x.ColumnName).Order());
+        Assert.Equal(["City", "Region"], created.Dimensions.Select(x => x.ColumnName).Order());
+        Assert.Equal("SaleDate", created.DateDimensions.Single().ColumnName);
+
+        // Opened again, filled in: renamed, one measure dropped.
+        var again = ui.Render<StreamConfigurationDetailsComponent>(p => p.Add(x => x.StreamId, id));
+        again.WaitForAssertion(() => Assert.Equal("Sales", again.Find("#streamNameEn").GetAttribute("value")), TimeSpan.FromSeconds(30));
+        await Act(() => again.Find("#streamNameEn").ChangeAsync(new() { Value = "Sales by region" }));
+        await Act(() => again.Find("button.btn-danger").ClickAsync(new()));
+        await Act(() => again.Find("form").SubmitAsync());
+        again.WaitForAssertion(() => Assert.Contains("Success:StreamUpdated", _messages), TimeSpan.FromSeconds(30));
+
+        var updated = (await api.GetAsync($"dashboardApi/Stream/GetStreamDetails/{id}").Read<DynamicStreamDetailsDto>()).Data;
+        Assert.Equal("Sales by region", updated.StreamNameEn);
+        Assert.Single(updated.Measures);
+        Assert.Equal(2, updated.Dimensions.Count);
     }
 
     [Fact]
@@ -162,6 +215,30 @@ public class UiHostTests(ApiFactory factory) : IClassFixture<ApiFactory>
 
         page.WaitForAssertion(() => Assert.DoesNotContain("South", (string)chart.Invocations["createLinechart"].Last().Arguments[1]), TimeSpan.FromSeconds(30));
         Assert.Contains("North", (string)chart.Invocations["createLinechart"].Last().Arguments[1]);
+
+        // Opened again, the builder shows the saved rule.
+        var reopened = ui.Render<StreamAnalysisChartComponent>(p => p.Add(x => x.AnalysisComponentId, analysis));
+        reopened.WaitForAssertion(() => Assert.Equal("North", reopened.Find(".e-rule-value").GetAttribute("value")), TimeSpan.FromSeconds(30));
+    }
+
+    [Fact]
+    public async Task ANewAnalysisDrawsOnceItsAxesAreSaved()
+    {
+        var (stream, columns) = await NewStream();
+        var analysis = (await factory.ClientFor(_user).PostJson("dashboardApi/AnalysisComponent/CreateAnalysisComponent", new CreateAnalysisComponentDto { DynamicStreamId = stream, NameEn = "Sales", NameAr = "Sales", ChartType = ChartTypeEnumDto.PieChart }).Read<AnalysisComponentDto>()).Data.Id;
+        using var ui = Ui();
+        var chart = ui.JSInterop.SetupModule(Charts + "PieChart.js");
+        chart.SetupVoid("createLinechart", _ => true);
+        var page = ui.Render<StreamAnalysisChartComponent>(p => p.Add(x => x.AnalysisComponentId, analysis));
+        page.WaitForElement(".e-add-rule", TimeSpan.FromSeconds(30));
+
+        await Act(() => page.FindAll("form select")[0].ChangeAsync(new() { Value = columns["Region"].ToString() }));
+        await Act(() => page.FindAll("form select")[1].ChangeAsync(new() { Value = columns["Amount"].ToString() }));
+        await Act(() => page.FindAll("form select")[2].ChangeAsync(new() { Value = nameof(MeasureCalculationEnumDto.Sum) }));
+        await Act(() => page.Find("form").SubmitAsync());
+
+        page.WaitForAssertion(() => Assert.Contains("\"name\":\"North\",\"y\":8.0", (string)chart.VerifyInvoke("createLinechart").Arguments[1]), TimeSpan.FromSeconds(30));
+        Assert.DoesNotContain(_messages, x => x.StartsWith("Error:"));
     }
 
     [Fact]
@@ -212,18 +289,17 @@ public class UiHostTests(ApiFactory factory) : IClassFixture<ApiFactory>
         var analysis = await NewAnalysis(ChartTypeEnumDto.PieChart, false);
         await api.PostJson("dashboardApi/Dashboard/CreateDashBoardWithComponent", new CreateDashboardWithComponentDto { DashboardNameEn = "Board", DashboardNameAr = "Board", ComponentId = analysis, ControlId = ApiFactory.CommonControlId });
         var board = (await api.GetAsync("dashboardApi/Dashboard/GetUserDashboards").Read<List<Dashboard.Dto.DataRequest.DdlDto>>()).Data.Single().Id;
-        var control = (await api.GetAsync($"dashboardApi/Control/GetControlComponentsFilters?ID={board}").Read<Dashboard.Dto.Controls.GetControlComponentsFiltersDto>()).Data;
         using var ui = Ui();
-        // As the host's configuration page mounts it.
-        var page = ui.Render<CascadingValue<Dashboard.Dto.Controls.ControlConfigurationDto>>(p => p.Add(x => x.Value, control.ControlComponents.Configuration)
-            .AddChildContent<UserDashboardConfiguration>(c => c.Add(x => x.ControlId, board.ToString()).Add(x => x.Control, control.ControlComponents)
-                .Add(x => x.ComponentsFilters, control.ComponentFilters).Add(x => x._isFilterLoading, false).Add(x => x.Charts, new())));
+        // The dashboard's toggle opens its layout editor in place of the charts.
+        var page = ui.Render<ControlComponent>(p => p.Add(x => x.ControlId, board.ToString()));
+        page.WaitForElement("a.ToolbarIcon", TimeSpan.FromSeconds(30)).Click();
 
-        page.Find("button.btn-primary:has(i.fa-cog)").Click();
+        page.WaitForElement("button.btn-primary:has(i.fa-cog)", TimeSpan.FromSeconds(30)).Click();
+        page.WaitForAssertion(() => Assert.NotNull(_dialog), TimeSpan.FromSeconds(30));
         var drawer = ui.Render(_dialog);
         drawer.FindAll("select")[1].Change("12");
         drawer.Find("form").Submit();
-        page.Find("form").Submit();
+        page.Find(".page-body form").Submit();
 
         page.WaitForAssertion(() => Assert.Contains("Success:DashboardUpdated", _messages), TimeSpan.FromSeconds(30));
         var reloaded = (await api.GetAsync($"dashboardApi/Control/GetControlComponentsFilters?ID={board}").Read<Dashboard.Dto.Controls.GetControlComponentsFiltersDto>()).Data;

@@ -46,6 +46,7 @@ namespace Dashboard.UiComponents.Components.Stream.StreamAnalysis
         private StreamAnalysisFilter filter;
         private StreamBasicFiltersMain streamFilters;
         private bool chartLoaded;
+        private bool filterBound;
 
         private static readonly Dictionary<ChartTypeEnumDto, Type> FormConfigurations = new()
         {
@@ -121,6 +122,10 @@ namespace Dashboard.UiComponents.Components.Stream.StreamAnalysis
                 return;
             }
             analysisComponent = analysisResponse.Data;
+            // The API builds no chart query without the axes the form requires (a new analysis
+            // has none yet): such a chart is not loaded now, only after Save.
+            chartLoaded = analysisComponent.YAxisId == null || analysisComponent.FirstXAxisId == null
+                || (analysisComponent.ChartType == ChartTypeEnumDto.SankeyDiagram && analysisComponent.SecondXAxisId == Guid.Empty);
 
             var streamResponse = await _streamConsumer.GetStreamDetails(analysisComponent.DynamicStreamId);
             if (streamResponse.Success)
@@ -146,6 +151,13 @@ namespace Dashboard.UiComponents.Components.Stream.StreamAnalysis
 
         protected override async Task OnAfterRenderAsync(bool firstRender)
         {
+            // StreamAnalysisFilter applies BindFilterJson only once its builder exists, after its
+            // first render: the parameters are handed on once more then.
+            if (filter != null && !filterBound)
+            {
+                filterBound = true;
+                StateHasChanged();
+            }
             // MainChartComponent loads only when told to, once its reference exists.
             if (chart != null && !chartLoaded)
             {
