@@ -1,8 +1,12 @@
 using Dashboard.Domain.Interfaces.Resolvers;
 using Dashboard.Domain.Models;
 using Dashboard.Domain.Models.Components;
+using Dashboard.Domain.Models.Controls;
 using Dashboard.Domain.Models.Enums;
+using Dashboard.Domain.Models.Filters;
+using Dashboard.Dto.AnalysisComponent;
 using Dashboard.Dto.ApiResponse;
+using Dashboard.Dto.Charts;
 using Dashboard.Dto.Enums;
 using Dashboard.Dto.Filters;
 using Dashboard.Infrastructure;
@@ -134,6 +138,36 @@ public class FilterApiTests(ApiFactory factory) : IClassFixture<ApiFactory>
 
         Assert.Equal("(RegionCode = 10 OR RegionCode = 20)", await Where([new FilterValueDto { Id = ids[0], Type = FilterTypeEnumDto.NewText, Values = ["10, 20"] }]));
         Assert.Equal(" 1=1 ", await Where(null));
+    }
+}
+
+/// <summary>Its own store, since control filters on the common control change every chart's filters.</summary>
+public class ControlFilterApiTests(ApiFactory factory) : IClassFixture<ApiFactory>
+{
+    [Fact]
+    public async Task ASelectValueNarrowsTheChartAndTheFirstLoadsEmptyDrillValueDoesNot()
+    {
+        // No request creates control filters: a Select and a Drill filter on the common control, through the store.
+        ColumnField Column(string name, FilterColumnTypeEnum type) => new() { Id = Guid.NewGuid(), ColumnName = name, DisplayNameEn = name, DisplayNameAr = name, Identifier = name, ColumnType = type };
+        ControlFilter Link(FilterTypeEnum type) => new() { Id = Guid.NewGuid(), ControlId = ApiFactory.CommonControlId, FilterOrder = (int)type,
+            Filter = new Filter { Id = Guid.NewGuid(), Title = type.ToString(), FilterType = type, IsActive = true }, FilterQuery = new FilterQuery { Id = Guid.NewGuid(), QueryCondition = "Region = '[value]'" } };
+        var (qty, region, select, drill) = (Column("Qty", FilterColumnTypeEnum.Number), Column("Region", FilterColumnTypeEnum.Text), Link(FilterTypeEnum.Select), Link(FilterTypeEnum.Drill));
+        var client = factory.ClientFor(Guid.NewGuid());
+        var stream = await factory.NewStream("CREATE TABLE {0} (Region nvarchar(20), Qty int); INSERT INTO {0} VALUES ('North',5),('South',7),('North',1)",
+            new DynamicStream { Measures = [qty], Dimensions = [region] }, select, drill);
+        var id = (await client.PostJson("dashboardApi/AnalysisComponent/CreateAnalysisComponent", new CreateAnalysisComponentDto { DynamicStreamId = stream.Id, NameEn = "en", NameAr = "ar", ChartType = ChartTypeEnumDto.PieChart }).Read<AnalysisComponentDto>()).Data.Id;
+        await client.PostJson("dashboardApi/AnalysisComponent/UpdateAnalysisComponent", new AnalysisComponentDetailsDto { Id = id, NameEn = "en", NameAr = "ar", ChartType = ChartTypeEnumDto.PieChart,
+            DynamicStreamId = stream.Id, YAxisId = qty.Id, FirstXAxisId = region.Id, MeasureCalculation = MeasureCalculationEnumDto.Sum });
+        async Task<string> Rows(FilterValueDto value)
+        {
+            var data = await client.PostJson($"dashboardApi/Component/GetChartData?componentId={id}&OracleControlID=0&UnitValue=&ControlID={ApiFactory.CommonControlId}", new[] { value }).Read<ComponentDataDtoUI>();
+            Assert.True(data.Success, data.ErrorMessage);
+            return string.Join(",", data.Data.ComponentQuery.Select(row => string.Join("|", row)));
+        }
+
+        // As MainFilterComponent sends them: a Drill filter with no values on the first load, a picked Select option as (text, id) on Search.
+        Assert.Equal("NewPie|North|6,NewPie|South|7", await Rows(new FilterValueDto { Id = drill.FilterId, Type = FilterTypeEnumDto.Drill, Values = [], SelectKeyValue = [] }));
+        Assert.Equal("NewPie|North|6", await Rows(new FilterValueDto { Id = select.FilterId, Type = FilterTypeEnumDto.Select, Values = [], SelectKeyValue = [new("North", "1")] }));
     }
 }
 

@@ -16,10 +16,12 @@ namespace Dashboard.Domain.Factories.FilterTypeQueryFactories
         }
         public bool AppliesTo(FilterTypeEnum type)
         {
-            // Matches Date, NewText and NewDate. Text is not in this set.
+            // Matches Date, Select, Drill, NewText and NewDate. Text is not in this set.
             return type switch
             {
                 FilterTypeEnum.Date => true,
+                FilterTypeEnum.Select => true,
+                FilterTypeEnum.Drill => true,
                 FilterTypeEnum.NewText => true,
                 FilterTypeEnum.NewDate => true,
                 _ => false,
