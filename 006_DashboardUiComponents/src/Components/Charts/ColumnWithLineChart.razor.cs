@@ -131,8 +131,7 @@ namespace Dashboard.UiComponents.Components.Charts
 
                     if (point != null)
                     {
-                        // Overwritten by every matched row, so the last matched category decides
-                        // the series type.
+                        // Every matched row has this series' type, since the match includes it.
                         series.ChartSeriesType = point[point.Length - 1]?.ToString();
                         series.Series.Add(new SeriesPoint
                         {

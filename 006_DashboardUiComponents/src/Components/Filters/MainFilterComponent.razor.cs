@@ -264,7 +264,7 @@ namespace Dashboard.UiComponents.Components.Filters
                 }
 
             }
-            // Hyperlink filters are always sent, with empty Values unless a drill-down value fills
+            // Drill filters are always sent, with empty Values unless a drill-down value fills
             // them.
             foreach (var item in ComponentsFilters.Where(x => x.Type == FilterTypeEnumDto.Drill))
             {
