@@ -31,7 +31,7 @@ public class UiComponentTests
         using var context = new BunitContext();
         context.JSInterop.Mode = JSRuntimeMode.Loose;
         var api = new StreamsApi();
-        context.Services.AddDashboardConsumers(new Uri("http://127.0.0.1:5080/"), true, "no-licence-needed");
+        context.Services.AddDashboardConsumers(new Uri("http://127.0.0.1:5080/"), true, "");
         context.Services.AddHttpClient<DashboardService>().ConfigurePrimaryHttpMessageHandler(() => api);
 
         var page = context.Render<StreamConfigurationComponent>();
