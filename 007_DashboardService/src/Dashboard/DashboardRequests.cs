@@ -77,7 +77,10 @@ namespace Dashboard.Service.Dashboard.Commands.UpdateDashboard
             var dashboard = await repository.FindByKey(request.Id, nameof(DashBoardEntity.DashboardComponents));
             if (dashboard?.CreatedBy != request.UserId)
                 throw new ValidationException("Only the dashboard's owner may change it");
-            (dashboard.Name, dashboard.NameAr, dashboard.UpdatedBy, dashboard.UpdatedAt) = (request.NameEn, request.NameAr, request.UserId, DateTime.Now);
+            dashboard.Name = request.NameEn;
+            dashboard.NameAr = request.NameAr;
+            dashboard.UpdatedBy = request.UserId;
+            dashboard.UpdatedAt = DateTime.Now;
             foreach (var configuration in request.ComponentConfiguration ?? new())
             {
                 var item = dashboard.DashboardComponents.FirstOrDefault(x => x.ComponentId == configuration.Id);

@@ -55,8 +55,16 @@ namespace Dashboard.Service.StreamAnalysisComponent.Commands.DuplicateAnalysisCo
             // An untracked copy keeps every setting; it is inserted under new ids, without its loaded data source.
             var component = await repository.FirstOrDefaultAsNoTracking(x => x.Id == request.ComponentId && !x.IsDeleted)
                 ?? throw new ValidationException(nameof(DashboardResource.AnalysisRequired));
-            (component.Id, component.Name, component.NameAr, component.DataSource) = (Guid.NewGuid(), request.NameEn, request.NameAr, null);
-            component.DrillDownControlFilters?.ForEach(d => { (d.Id, d.ComponentId) = (Guid.NewGuid(), component.Id); d.DrillDownFilters?.ForEach(f => f.Id = Guid.NewGuid()); });
+            component.Id = Guid.NewGuid();
+            component.Name = request.NameEn;
+            component.NameAr = request.NameAr;
+            component.DataSource = null;
+            component.DrillDownControlFilters?.ForEach(d =>
+            {
+                d.Id = Guid.NewGuid();
+                d.ComponentId = component.Id;
+                d.DrillDownFilters?.ForEach(f => f.Id = Guid.NewGuid());
+            });
             await repository.Insert(component);
             return component.ToDto();
         }
@@ -74,11 +82,23 @@ namespace Dashboard.Service.StreamAnalysisComponent.Commands.UpdateAnalysisCompo
             var dto = request.AnalysisComponent;
             var c = await repository.FirstOrDefaultAsNoTracking(x => x.Id == dto.Id && !x.IsDeleted) ?? throw new ValidationException(nameof(DashboardResource.AnalysisRequired));
             c.DataSource = null;
-            (c.Name, c.NameAr, c.ChartType) = (dto.NameEn, dto.NameAr, (ChartTypeEnum)(int)dto.ChartType);
-            (c.YAxisId, c.FirstXAxisId, c.SecondXAxisId) = (dto.YAxisId, dto.FirstXAxisId, dto.SecondXAxisId == Guid.Empty ? null : dto.SecondXAxisId);
-            (c.MeasureCalculation, c.DateGrouping) = ((MeasureCalculationEnum)(int)dto.MeasureCalculation, (DateGroupingEnum)(int)dto.DateGrouping);
-            (c.Where, c.FilterCondition, c.FilterConditionJson, c.Title, c.SubTitle, c.Colors) = (dto.Where, dto.FilterCondition, dto.FilterConditionJson, dto.Title, dto.Subtitle, dto.Colors);
-            (c.LimitResultOperation, c.LimitResultMode, c.LimitRowCount) = ((LimitResultModeEnum)(int)dto.LimitResultOperation, (TopOptionModeEnum)(int)dto.LimitResultMode, dto.LimitRowCount);
+            c.Name = dto.NameEn;
+            c.NameAr = dto.NameAr;
+            c.ChartType = (ChartTypeEnum)(int)dto.ChartType;
+            c.YAxisId = dto.YAxisId;
+            c.FirstXAxisId = dto.FirstXAxisId;
+            c.SecondXAxisId = dto.SecondXAxisId == Guid.Empty ? null : dto.SecondXAxisId;
+            c.MeasureCalculation = (MeasureCalculationEnum)(int)dto.MeasureCalculation;
+            c.DateGrouping = (DateGroupingEnum)(int)dto.DateGrouping;
+            c.Where = dto.Where;
+            c.FilterCondition = dto.FilterCondition;
+            c.FilterConditionJson = dto.FilterConditionJson;
+            c.Title = dto.Title;
+            c.SubTitle = dto.Subtitle;
+            c.Colors = dto.Colors;
+            c.LimitResultOperation = (LimitResultModeEnum)(int)dto.LimitResultOperation;
+            c.LimitResultMode = (TopOptionModeEnum)(int)dto.LimitResultMode;
+            c.LimitRowCount = dto.LimitRowCount;
             c.StreamFilters = dto.StreamFilters?.Select(x => new StreamControlFilters { Id = x.Id, Values = x.Values, SelectKeyValue = x.SelectKeyValue, Type = (FilterTypeEnum)(int)x.Type }).ToList();
             await repository.Update(c);
             return c.ToDto();
@@ -97,7 +117,8 @@ namespace Dashboard.Service.StreamAnalysisComponent.Commands.DeleteAnalysisCompo
             var component = await repository.FindByKey(request.Id);
             if (component is null || component.IsDeleted)
                 return new BooleanDto { IsSuccess = false };
-            (component.IsDeleted, component.DeletedDate) = (true, DateTime.Now);
+            component.IsDeleted = true;
+            component.DeletedDate = DateTime.Now;
             await repository.SaveChangesAsync();
             return new BooleanDto { IsSuccess = true };
         }
