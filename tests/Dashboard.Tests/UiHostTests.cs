@@ -99,6 +99,7 @@ public class UiHostTests(ApiFactory factory) : IClassFixture<ApiFactory>
     [Fact]
     public async Task AStreamIsCreatedAndUpdatedInTheEditor()
     {
+        var api = factory.ClientFor(_user);
         var table = "Editor" + Guid.NewGuid().ToString("N")[..8];
         await using (var connection = new SqlConnection(factory.SqlServerConnectionString))
         {
@@ -108,6 +109,8 @@ public class UiHostTests(ApiFactory factory) : IClassFixture<ApiFactory>
         using var ui = Ui();
         var editor = ui.Render<StreamConfigurationDetailsComponent>(p => p.Add(x => x.StreamId, Guid.Empty));
         editor.WaitForElement("#dataSource option:not([hidden])", TimeSpan.FromSeconds(30));
+        await Act(() => editor.Find("form").SubmitAsync());
+        editor.WaitForAssertion(() => Assert.Equal(["Table datasource", "Table name", "Stream name en", "Stream name ar"], editor.FindAll(".text-danger").Select(x => x.TextContent)), TimeSpan.FromSeconds(30));
         foreach (var (field, value) in new[] { ("#dataSource", ApiFactory.SqlServerDataSourceId.ToString()), ("#tableName", table), ("#tableShortName", "ed"), ("#streamNameEn", "Sales"), ("#streamNameAr", "Sales") })
             await Act(() => editor.Find(field).ChangeAsync(new() { Value = value }));
         await Act(() => editor.FindAll("button").Single(x => x.TextContent == "SearchToCheckTable").ClickAsync(new()));
@@ -119,7 +122,6 @@ public class UiHostTests(ApiFactory factory) : IClassFixture<ApiFactory>
         await Act(() => editor.Find("form").SubmitAsync());
         editor.WaitForAssertion(() => Assert.Contains("Success:StreamCreated", _messages), TimeSpan.FromSeconds(30));
 
-        var api = factory.ClientFor(_user);
         var id = (await api.GetAsync("dashboardApi/Stream/GetStreams").Read<List<DynamicStreamDto>>()).Data.Single(x => x.TableName == table).Id;
         var created = (await api.GetAsync($"dashboardApi/Stream/GetStreamDetails/{id}").Read<DynamicStreamDetailsDto>()).Data;
         Assert.Equal(["Amount", "Qty"], created.Measures.Select(x => x.ColumnName).Order());
