@@ -336,4 +336,46 @@ public class UiHostTests(ApiFactory factory) : IClassFixture<ApiFactory>
         again.Find("select.e-dropdownlist").Change("0");
         again.WaitForAssertion(() => Assert.Equal("Tea", again.Find("input[name=filtertxt]").GetAttribute("value")), TimeSpan.FromSeconds(30));
     }
+
+    [Fact]
+    public async Task DrillDownValuesAndAClickedPointNarrowTheControlsCharts()
+    {
+        // No request creates control filters: a control with Select, Drill and Multi filters on Region and the analysis on it, through the store.
+        var analysis = await NewAnalysis(ChartTypeEnumDto.PieChart, false);
+        var control = new Control { Id = Guid.NewGuid(), Name = "Sales", IsActive = true, ControlType = ControlTypeEnum.Template };
+        ControlFilter Link(FilterTypeEnum type, string condition) => new() { Id = Guid.NewGuid(), ControlId = control.Id, FilterOrder = (int)type,
+            Filter = new Filter { Id = Guid.NewGuid(), Title = type.ToString(), FilterType = type, IsActive = true }, FilterQuery = new FilterQuery { Id = Guid.NewGuid(), QueryCondition = condition } };
+        var (select, drill, multi) = (Link(FilterTypeEnum.Select, "Region = '[value]'"), Link(FilterTypeEnum.Drill, "Region = '[value]'"), Link(FilterTypeEnum.Multi, "Region IN ([key])"));
+        using (var scope = factory.Services.CreateScope())
+        {
+            var context = scope.ServiceProvider.GetRequiredService<EfDashboardDbContext>();
+            context.AddRange(control, select, drill, multi);
+            (await context.FindAsync<Dashboard.Domain.Models.Components.AnalysisComponent>(analysis)).ControlId = control.Id;
+            await context.SaveChangesAsync();
+        }
+        await using var ui = Ui();
+        ui.Render<MudBlazor.MudPopoverProvider>(); // as in the host's layout: the select filters open MudBlazor popovers
+        var clicked = new List<string>();
+        ui.RenderTree.Add<CascadingValue<Action<double, double, string>>>(p => p.Add(x => x.Value, (_, _, category) => clicked.Add(category)));
+        var chart = ui.JSInterop.SetupModule(Charts + "PieChart.js");
+        chart.SetupVoid("createLinechart", _ => true);
+        string Drawn() => (string)chart.Invocations["createLinechart"].Last().Arguments[1];
+
+        // (a) Opened with a drill-down value, for a Select filter and then for a Drill filter.
+        foreach (var (filter, region, other) in new[] { (select, "South", "North"), (drill, "North", "South") })
+        {
+            ui.Render<ControlComponent>(p => p.Add(x => x.ControlId, control.Id.ToString()).Add(x => x.DrillDownValues, [new(filter.FilterId, region)]))
+                .WaitForAssertion(() => Assert.Contains(region, Drawn()), TimeSpan.FromSeconds(30));
+            Assert.DoesNotContain(other, Drawn());
+        }
+
+        // (b) A clicked point reaches the host's menu with its category, which the host hands back to the Multi filter.
+        var page = ui.Render<ControlComponent>(p => p.Add(x => x.ControlId, control.Id.ToString()));
+        page.WaitForAssertion(() => Assert.Contains("South", Drawn()), TimeSpan.FromSeconds(30));
+        await page.InvokeAsync(() => page.FindComponent<Dashboard.UiComponents.Components.Charts.PieChart>().Instance.PointClickEvent(0, "Sales", 10, 20));
+        Assert.Equal(["North"], clicked);
+        await page.InvokeAsync(() => page.Instance.UpdateFilterProperty(new(multi.FilterId, clicked[0])));
+        page.WaitForAssertion(() => Assert.DoesNotContain("South", Drawn()), TimeSpan.FromSeconds(30));
+        Assert.Contains("\"name\":\"North\",\"y\":8.0", Drawn());
+    }
 }

@@ -286,9 +286,9 @@ namespace Dashboard.UiComponents.Components.Filters
                 {
                     filterValue.Id = currentComponentFilter.Id;
                     filterValue.Type = currentComponentFilter.Type;
-                    if (currentComponentFilter.Type == FilterTypeEnumDto.Multi)
+                    if (currentComponentFilter.Type == FilterTypeEnumDto.Multi || currentComponentFilter.Type == FilterTypeEnumDto.Select)
                     {
-                        // Multi-select filters take the drill-down value as both
+                        // Multi- and single-select filters take the drill-down value as both
                         // key and value.
                         filterValue.SelectKeyValue = new List<KeyValuePair<string, string>> { new(drillDownValue.value, drillDownValue.value) };
                     }
