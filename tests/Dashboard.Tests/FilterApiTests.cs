@@ -107,11 +107,13 @@ public class FilterApiTests(ApiFactory factory) : IClassFixture<ApiFactory>
         Assert.Equal(created.ErrorMessage, updated.ErrorMessage);
     }
 
+    /// <summary>The where with each value it binds in &lt;&gt; in place of the parameter's name.</summary>
     private async Task<string> Where(List<FilterValueDto> values)
     {
         using var scope = factory.Services.CreateScope();
         var component = new AnalysisComponent { Id = Guid.NewGuid(), ControlId = ApiFactory.CommonControlId };
-        return (await scope.ServiceProvider.GetRequiredService<IFilterResolver>().Resolve(component, values, DataSourceEnum.SqlServer)).Where;
+        var (where, _, _, parameters) = await scope.ServiceProvider.GetRequiredService<IFilterResolver>().Resolve(component, values, DataSourceEnum.SqlServer);
+        return parameters.AsEnumerable().Reverse().Aggregate(where, (text, parameter) => text.Replace("@" + parameter.Key, $"<{parameter.Value}>"));
     }
 
     [Fact]
@@ -126,7 +128,7 @@ public class FilterApiTests(ApiFactory factory) : IClassFixture<ApiFactory>
             new FilterValueDto { Id = ids[2], Type = FilterTypeEnumDto.NewMulti, SelectKeyValue = [new("North", "10"), new("South", "20")] }
         ]);
 
-        Assert.Equal(["(RegionCode IN (10,20) Or Region IN ('North','South'))", "CAST(SaleDate as date) >= CAST('05-Mar-2024' as date)", "Product LIKE '%O''Tea%'"],
+        Assert.Equal(["(RegionCode IN (<10>,<20>) Or Region IN (<North>,<South>))", "CAST(SaleDate as date) >= CAST('05-Mar-2024' as date)", "Product LIKE <%O'Tea%>"],
             where.Split(" AND ").Select(x => x.Trim()).Order(StringComparer.Ordinal));
     }
 
@@ -136,7 +138,7 @@ public class FilterApiTests(ApiFactory factory) : IClassFixture<ApiFactory>
         var stream = await NewStream();
         var ids = await Create([new NewTextFilterDto { FilterType = NewFilterEnumDto.Text, DynamicStreamId = stream, NameEn = "Code", NameAr = "c", ColumnName = "RegionCode", ColumnType = ColumnTypeEnumDto.Number }]);
 
-        Assert.Equal("(RegionCode = 10 OR RegionCode = 20)", await Where([new FilterValueDto { Id = ids[0], Type = FilterTypeEnumDto.NewText, Values = ["10, 20"] }]));
+        Assert.Equal("(RegionCode = <10> OR RegionCode = <20>)", await Where([new FilterValueDto { Id = ids[0], Type = FilterTypeEnumDto.NewText, Values = ["10, 20"] }]));
         Assert.Equal(" 1=1 ", await Where(null));
     }
 }
@@ -145,16 +147,17 @@ public class FilterApiTests(ApiFactory factory) : IClassFixture<ApiFactory>
 public class ControlFilterApiTests(ApiFactory factory) : IClassFixture<ApiFactory>
 {
     [Fact]
-    public async Task ASelectValueNarrowsTheChartAndTheFirstLoadsEmptyDrillValueDoesNot()
+    public async Task ControlFilterValuesNarrowTheChartAndEmptyOnesDoNot()
     {
-        // No request creates control filters: a Select and a Drill filter on the common control, through the store.
+        // No request creates control filters: Select, Drill, Text and Multi filters on the common control, through the store.
         ColumnField Column(string name, FilterColumnTypeEnum type) => new() { Id = Guid.NewGuid(), ColumnName = name, DisplayNameEn = name, DisplayNameAr = name, Identifier = name, ColumnType = type };
-        ControlFilter Link(FilterTypeEnum type) => new() { Id = Guid.NewGuid(), ControlId = ApiFactory.CommonControlId, FilterOrder = (int)type,
-            Filter = new Filter { Id = Guid.NewGuid(), Title = type.ToString(), FilterType = type, IsActive = true }, FilterQuery = new FilterQuery { Id = Guid.NewGuid(), QueryCondition = "Region = '[value]'" } };
+        ControlFilter Link(FilterTypeEnum type, string condition = "Region = '[value]'") => new() { Id = Guid.NewGuid(), ControlId = ApiFactory.CommonControlId, FilterOrder = (int)type,
+            Filter = new Filter { Id = Guid.NewGuid(), Title = type.ToString(), FilterType = type, IsActive = true }, FilterQuery = new FilterQuery { Id = Guid.NewGuid(), QueryCondition = condition } };
         var (qty, region, select, drill) = (Column("Qty", FilterColumnTypeEnum.Number), Column("Region", FilterColumnTypeEnum.Text), Link(FilterTypeEnum.Select), Link(FilterTypeEnum.Drill));
+        var (text, multi) = (Link(FilterTypeEnum.Text), Link(FilterTypeEnum.Multi, "Region IN ([key])"));
         var client = factory.ClientFor(Guid.NewGuid());
-        var stream = await factory.NewStream("CREATE TABLE {0} (Region nvarchar(20), Qty int); INSERT INTO {0} VALUES ('North',5),('South',7),('North',1)",
-            new DynamicStream { Measures = [qty], Dimensions = [region] }, select, drill);
+        var stream = await factory.NewStream("CREATE TABLE {0} (Region nvarchar(20), Qty int); INSERT INTO {0} VALUES ('North',5),('South',7),('North',1),('Cote d''Ivoire',2)",
+            new DynamicStream { Measures = [qty], Dimensions = [region] }, select, drill, text, multi);
         var id = (await client.PostJson("dashboardApi/AnalysisComponent/CreateAnalysisComponent", new CreateAnalysisComponentDto { DynamicStreamId = stream.Id, NameEn = "en", NameAr = "ar", ChartType = ChartTypeEnumDto.PieChart }).Read<AnalysisComponentDto>()).Data.Id;
         await client.PostJson("dashboardApi/AnalysisComponent/UpdateAnalysisComponent", new AnalysisComponentDetailsDto { Id = id, NameEn = "en", NameAr = "ar", ChartType = ChartTypeEnumDto.PieChart,
             DynamicStreamId = stream.Id, YAxisId = qty.Id, FirstXAxisId = region.Id, MeasureCalculation = MeasureCalculationEnumDto.Sum });
@@ -166,8 +169,15 @@ public class ControlFilterApiTests(ApiFactory factory) : IClassFixture<ApiFactor
         }
 
         // As MainFilterComponent sends them: a Drill filter with no values on the first load, a picked Select option as (text, id) on Search.
-        Assert.Equal("NewPie|North|6,NewPie|South|7", await Rows(new FilterValueDto { Id = drill.FilterId, Type = FilterTypeEnumDto.Drill, Values = [], SelectKeyValue = [] }));
+        var all = "NewPie|Cote d'Ivoire|2,NewPie|North|6,NewPie|South|7";
+        Assert.Equal(all, await Rows(new FilterValueDto { Id = drill.FilterId, Type = FilterTypeEnumDto.Drill, Values = [], SelectKeyValue = [] }));
+        Assert.Equal(all, await Rows(new FilterValueDto { Id = select.FilterId, Type = FilterTypeEnumDto.Select, Values = [], SelectKeyValue = [] }));
         Assert.Equal("NewPie|North|6", await Rows(new FilterValueDto { Id = select.FilterId, Type = FilterTypeEnumDto.Select, Values = [], SelectKeyValue = [new("North", "1")] }));
+        // Values are bound, not spliced into the SQL, so a name with a quote is found.
+        Assert.Equal("NewPie|Cote d'Ivoire|2", await Rows(new FilterValueDto { Id = select.FilterId, Type = FilterTypeEnumDto.Select, Values = [], SelectKeyValue = [new("Cote d'Ivoire", "4")] }));
+        Assert.Equal("NewPie|Cote d'Ivoire|2", await Rows(new FilterValueDto { Id = text.FilterId, Type = FilterTypeEnumDto.Text, Values = ["Cote d'Ivoire"] }));
+        Assert.Equal("NewPie|Cote d'Ivoire|2,NewPie|South|7", await Rows(new FilterValueDto { Id = multi.FilterId, Type = FilterTypeEnumDto.Multi,
+            SelectKeyValue = [new("Cote d'Ivoire", "Cote d'Ivoire"), new("South", "South")] }));
     }
 }
 

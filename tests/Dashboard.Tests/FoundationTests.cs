@@ -69,4 +69,11 @@ public class FoundationTests
         Assert.Equal("SELECT NewPie, Region, Amount FROM( SELECT 'NewPie' AS NewPie, Region AS Region, ROUND(SUM (Amount), 2) AS Amount "
             + "FROM Sales WHERE [where] GROUP BY Region ) BaseQueryReadyForOrder ORDER BY 2", System.Text.RegularExpressions.Regex.Replace(query, @"\s+", " ").Trim());
     }
+
+    [Fact]
+    public async Task AControlWithNoOptionsAndNoOrAnEmptyTemporaryConfigurationHasNoModes()
+    {
+        Assert.Null(await new Dashboard.Domain.Models.Controls.Control { Configuration = null }.GetModes());
+        Assert.Null(await new Dashboard.Domain.Models.Controls.Control { TempConfiguration = "" }.GetModes());
+    }
 }

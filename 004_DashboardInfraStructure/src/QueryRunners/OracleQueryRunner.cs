@@ -9,6 +9,7 @@ using Oracle.ManagedDataAccess.Client;
 using System.Data;
 using System.Diagnostics;
 using System.Globalization;
+using System.Text.RegularExpressions;
 
 namespace Dashboard.InfraStructure.QueryRunners;
 
@@ -34,12 +35,12 @@ public class OracleQueryRunner : IQueryRunner
         }
         return columns;
     }
-    public async Task<QueryRunnerDto> Run(IDataComponent item, List<FilterValueDto> filters, string finalQuery, string unitValue, int timeOut = 0)
+    public async Task<QueryRunnerDto> Run(IDataComponent item, List<FilterValueDto> filters, string finalQuery, string unitValue, int timeOut = 0, List<KeyValuePair<string, object>> parameters = null)
     {
-        return await this.Run(item.DataSource, filters, finalQuery, unitValue, timeOut);
+        return await this.Run(item.DataSource, filters, finalQuery, unitValue, timeOut, parameters);
     }
 
-    public async Task<QueryRunnerDto> Run(DataSource dataSource, List<FilterValueDto> filters, string finalQuery, string unitValue, int timeOut = 0)
+    public async Task<QueryRunnerDto> Run(DataSource dataSource, List<FilterValueDto> filters, string finalQuery, string unitValue, int timeOut = 0, List<KeyValuePair<string, object>> parameters = null)
     {
         try
         {
@@ -69,6 +70,11 @@ public class OracleQueryRunner : IQueryRunner
                 // A timeout of 0 or less leaves the driver's default in place.
                 if (timeOut > 0)
                     command.CommandTimeout = timeOut;
+                // By name, as a where can stand twice in a statement; each statement binds the
+                // parameters it names.
+                command.BindByName = true;
+                foreach (var param in (parameters ?? new()).Where(p => Regex.IsMatch(query, $":{p.Key}\\b")))
+                    command.Parameters.Add(param.Key, param.Value);
                 conn.Open();
 
                 DataTable dt = new DataTable();

@@ -23,9 +23,9 @@ public class SqlServerQueryRunner : IQueryRunner
     }
 
     public async Task<QueryRunnerDto> Run(IDataComponent item, List<FilterValueDto> filters,
-        string finalQuery, string unitValue, int timeOut = 0)
+        string finalQuery, string unitValue, int timeOut = 0, List<KeyValuePair<string, object>> parameters = null)
     {
-        return await Run(item.DataSource, filters, finalQuery, unitValue, timeOut);
+        return await Run(item.DataSource, filters, finalQuery, unitValue, timeOut, parameters);
     }
 
     public async Task<bool> Validate(IDataComponent item, List<FilterValueDto> filters, string finalQuery,
@@ -80,7 +80,7 @@ public class SqlServerQueryRunner : IQueryRunner
     }
 
     public async Task<QueryRunnerDto> Run(DataSource dataSource, List<FilterValueDto> filters,
-        string finalQuery, string unitValue, int timeOut = 0)
+        string finalQuery, string unitValue, int timeOut = 0, List<KeyValuePair<string, object>> parameters = null)
     {
         _logger.LogInformation(finalQuery);
         string[] queries = finalQuery.Split(';');
@@ -97,6 +97,8 @@ public class SqlServerQueryRunner : IQueryRunner
                 {
                     if (timeOut > 0)
                         command.CommandTimeout = timeOut;
+                    foreach (var param in parameters ?? new())
+                        command.Parameters.AddWithValue(param.Key, param.Value ?? DBNull.Value);
                     conn.Open();
                     DataTable dt = new DataTable();
                     using (SqlDataAdapter adapter = new SqlDataAdapter(command))

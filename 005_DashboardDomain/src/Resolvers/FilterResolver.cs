@@ -32,7 +32,7 @@ public class FilterResolver : IFilterResolver
         _filterRepository = filterRepository;
     }
 
-    public async Task<(string Where, List<string> Select, string Having)> Resolve(Component component, List<FilterValueDto> filtersValues, DataSourceEnum dataSource, AdvancedFilterDto? advancedFilter = null)
+    public async Task<(string Where, List<string> Select, string Having, QueryParameters Parameters)> Resolve(Component component, List<FilterValueDto> filtersValues, DataSourceEnum dataSource, AdvancedFilterDto? advancedFilter = null)
     {
         filtersValues ??= new List<FilterValueDto>();
         var filtersList = await GetAllFilters(component);
@@ -49,6 +49,7 @@ public class FilterResolver : IFilterResolver
 
         string where = "", having = "";
         var select = new List<string>();
+        var parameters = new QueryParameters(dataSource);
         if (advancedFilter is not null)
         {
             var dataRunner = StaticData.QueryRunnerStrategy.Create(dataSource);
@@ -63,18 +64,18 @@ public class FilterResolver : IFilterResolver
 
         foreach (var filterDto in selectedFiltersDetails ?? Enumerable.Empty<FilterDetailsDataDto>())
         {
-            if (GenerateInitialWhereStatement(component, filtersValues, dataSource, filterDto, select, out var keysAndValues, ref where, ref having))
+            if (GenerateInitialWhereStatement(component, filtersValues, dataSource, filterDto, select, parameters, out var keysAndValues, ref where, ref having))
                 continue;
         }
 
 
         where = string.IsNullOrWhiteSpace(where) ? " 1=1 " : where;
         having = string.IsNullOrWhiteSpace(having) ? null : having;
-        return (where, select, having);
+        return (where, select, having, parameters);
 
     }
 
-    private bool GenerateInitialWhereStatement(Component component, List<FilterValueDto> filtersValues, DataSourceEnum dataSource, FilterDetailsDataDto filterDto, List<string> select, out (string Values, string Keys) keysAndValues, ref string where, ref string having)
+    private bool GenerateInitialWhereStatement(Component component, List<FilterValueDto> filtersValues, DataSourceEnum dataSource, FilterDetailsDataDto filterDto, List<string> select, QueryParameters parameters, out (string Values, string Keys) keysAndValues, ref string where, ref string having)
     {
         var filtersDetail = filterDto;
         var filterValueDto = filtersValues.FirstOrDefault(f => f.Id == filtersDetail.Filter.Id);
@@ -91,29 +92,28 @@ public class FilterResolver : IFilterResolver
         var valueResolver = _filterTypeValueResolverStrategy.Create(filtersDetail.Filter.FilterType);
         var queryResolver = _filterTypeQueryResolverStrategy.Create(filtersDetail.Filter.FilterType);
         keysAndValues = valueResolver.Resolve(filterValueDto);
-        var whereString = queryResolver.Resolve(filtersDetail, keysAndValues.Keys, keysAndValues.Values, dataSource);
+        var whereString = queryResolver.Resolve(filtersDetail, keysAndValues.Keys, keysAndValues.Values, dataSource, parameters);
 
         having += queryResolver.ResolveHaving(filtersDetail, filtersValues);
          if (string.IsNullOrEmpty(whereString.Trim())) return true;
         where += where == "" ? whereString : " AND " + whereString + " ";
         if (!string.IsNullOrWhiteSpace(filtersDetail.FilterQuery?.SelectKeyword))
         {
-            select.Add($" {filtersDetail.FilterQuery.SelectKeyword};{keysAndValues.Keys} ");
+            select.Add($" {filtersDetail.FilterQuery.SelectKeyword};{parameters.BindList(keysAndValues.Keys)} ");
         }
 
-        where = CheckAlarmListAndWaveList(component, keysAndValues, filtersDetail, filterValueDto, where);
+        where = CheckAlarmListAndWaveList(component, keysAndValues, filtersDetail, filterValueDto, where, parameters);
         return false;
     }
 
-    private string CheckAlarmListAndWaveList(Component component, (string Values, string Keys) keysAndValues, FilterDetailsDataDto filtersDetail, FilterValueDto filterValueDto, string where)
+    private string CheckAlarmListAndWaveList(Component component, (string Values, string Keys) keysAndValues, FilterDetailsDataDto filtersDetail, FilterValueDto filterValueDto, string where, QueryParameters parameters)
     {
         if (string.IsNullOrWhiteSpace(keysAndValues.Keys) &&
                         filtersDetail.Filter.FilterType is FilterTypeEnum.Select &&
-                        !string.IsNullOrWhiteSpace(filterValueDto?.SelectKeyValue?[0].Value))
+                        !string.IsNullOrWhiteSpace(filterValueDto?.SelectKeyValue?.FirstOrDefault().Value))
         {
-            var replacedCondition = filtersDetail.FilterQuery.QueryCondition
-                .Replace("[value]", filterValueDto.SelectKeyValue[0].Value)
-                .Replace("[key]", filterValueDto.SelectKeyValue[0].Key);
+            var replacedCondition = parameters.Replace(parameters.Replace(filtersDetail.FilterQuery.QueryCondition,
+                "[value]", filterValueDto.SelectKeyValue[0].Value), "[key]", filterValueDto.SelectKeyValue[0].Key);
             where += where == "" ? replacedCondition : " AND " + replacedCondition + " ";
         }
 

@@ -8,9 +8,9 @@ namespace Dashboard.Domain.Interfaces.Resolvers
     public interface IFilterResolver
     {
         /// <summary>
-        /// Returns an unnamed three-part tuple; advancedFilter defaults to null, so plain filter
-        /// calls may omit it.
+        /// Returns the where, select and having with the filter values they bind; advancedFilter
+        /// defaults to null, so plain filter calls may omit it.
         /// </summary>
-        public Task<(string Where, List<string> Select, string Having)> Resolve(Component component, List<FilterValueDto> filtersValues, DataSourceEnum dataSource, AdvancedFilterDto advancedFilter = null);
+        public Task<(string Where, List<string> Select, string Having, QueryParameters Parameters)> Resolve(Component component, List<FilterValueDto> filtersValues, DataSourceEnum dataSource, AdvancedFilterDto advancedFilter = null);
     }
 }

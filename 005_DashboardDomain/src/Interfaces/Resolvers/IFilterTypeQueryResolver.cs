@@ -6,11 +6,11 @@ namespace Dashboard.Domain.Interfaces.Resolvers
 {
     /// <summary>
     /// Resolve takes values and keys already joined as strings plus the data source; ResolveHaving
-    /// takes raw filter values.
+    /// takes raw filter values. Resolve binds the values it uses in parameters.
     /// </summary>
     public interface IFilterTypeQueryResolver
     {
-        public string Resolve(FilterDetailsDataDto filter, string values, string keys, DataSourceEnum dataSource);
+        public string Resolve(FilterDetailsDataDto filter, string values, string keys, DataSourceEnum dataSource, QueryParameters parameters);
 
         public string ResolveHaving(FilterDetailsDataDto filter, List<FilterValueDto> filtersValues);
     }

@@ -13,9 +13,9 @@ namespace Dashboard.Domain.Interfaces.Resolvers
     {
         /// <summary>
         /// This overload takes a component and the one below a DataSource; both default timeOut to
-        /// 0.
+        /// 0, and bind parameters (the filter values) in each statement of finalQuery.
         /// </summary>
-        public Task<QueryRunnerDto> Run(IDataComponent item, List<FilterValueDto> filters, string finalQuery, string unitValue, int timeOut = 0);
+        public Task<QueryRunnerDto> Run(IDataComponent item, List<FilterValueDto> filters, string finalQuery, string unitValue, int timeOut = 0, List<KeyValuePair<string, object>> parameters = null);
         /// <summary>
         /// The new() constraint requires T to have a public parameterless constructor.
         /// </summary>
@@ -24,7 +24,7 @@ namespace Dashboard.Domain.Interfaces.Resolvers
         public Task<bool> Validate(IDataComponent item, List<FilterValueDto> filters, string finalQuery, string unitValue);
         public Task<List<(string ColumnName, Type Type)>> GetColumns(string finalQuery, string connectionString);
         #region Run Query After Introduce the Data source
-        public Task<QueryRunnerDto> Run(DataSource dataSource, List<FilterValueDto> filters, string finalQuery, string unitValue, int timeOut = 0);
+        public Task<QueryRunnerDto> Run(DataSource dataSource, List<FilterValueDto> filters, string finalQuery, string unitValue, int timeOut = 0, List<KeyValuePair<string, object>> parameters = null);
         public Task<DataTable> ExcuteQueryDataTable(string finalQuery, string connectionString, List<KeyValuePair<string, object>> parameters);
         #endregion
 

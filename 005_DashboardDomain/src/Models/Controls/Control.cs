@@ -72,7 +72,7 @@ namespace Dashboard.Domain.Models.Controls
 
         /// <summary>
         /// Switch modes come from Configuration when it has at least one option. Otherwise they
-        /// come from the Switch section parsed from TempConfiguration.
+        /// come from the Switch section parsed from TempConfiguration, none when that is empty.
         /// </summary>
         public virtual Task<ControlConfigurationSwitchDto?> GetModes()
         {
@@ -80,7 +80,7 @@ namespace Dashboard.Domain.Models.Controls
             // TempConfiguration. The first branch round-trips through JSON to convert the stored
             // type into the DTO, enums by name (the two switch type enums number them differently).
             return Task.FromResult(Configuration?.Options?.Count > 0 ? JsonConvert.DeserializeObject<ControlConfigurationSwitchDto>(JsonConvert.SerializeObject(Configuration, new Newtonsoft.Json.Converters.StringEnumConverter()))
-                                                                : JsonConvert.DeserializeObject<ControlConfigurationDto>(TempConfiguration).Switch);
+                                                                : JsonConvert.DeserializeObject<ControlConfigurationDto>(TempConfiguration ?? "")?.Switch);
         }
 
         public ControlTypeEnum ControlType { get; set; }

@@ -36,7 +36,7 @@ public class ChartDataResolver : IDataResolver
             return new List<int>();
         }
 
-        var (where, params2, _) = await _filterResolver.Resolve((Component)getDataResolverDto.Item, getDataResolverDto.Filters, getDataResolverDto.Item.DataSourceEnum);
+        var (where, params2, _, parameters) = await _filterResolver.Resolve((Component)getDataResolverDto.Item, getDataResolverDto.Filters, getDataResolverDto.Item.DataSourceEnum);
 
         var query = getDataResolverDto.Item.GetQuery();
         if (getDataResolverDto.IsArchiving)
@@ -63,7 +63,7 @@ public class ChartDataResolver : IDataResolver
         }
 
         var queryAdapterResult = await _queryResolverStrategy.Create(getDataResolverDto.Item.DataSourceEnum)
-            .Run(getDataResolverDto.Item, getDataResolverDto.Filters, query, getDataResolverDto.UnitValue);
+            .Run(getDataResolverDto.Item, getDataResolverDto.Filters, query, getDataResolverDto.UnitValue, parameters: parameters);
 
         return (List<object[]>)queryAdapterResult.Data;
     }
@@ -75,7 +75,7 @@ public class ChartDataResolver : IDataResolver
             return true;
         }
 
-        var (where, params2, _) = await _filterResolver.Resolve((Component)item, filters, item.DataSourceEnum);
+        var (where, params2, _, _) = await _filterResolver.Resolve((Component)item, filters, item.DataSourceEnum);
 
         var query = item.GetQuery();
         if (isArchiving)

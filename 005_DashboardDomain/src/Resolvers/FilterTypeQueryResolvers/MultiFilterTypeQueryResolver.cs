@@ -10,7 +10,7 @@ namespace Dashboard.Domain.Resolvers.FilterTypeQueryResolvers;
 
 public class MultiFilterTypeQueryResolver : IFilterTypeQueryResolver
 {
-    public string Resolve(FilterDetailsDataDto filter, string values, string keys, DataSourceEnum dataSource)
+    public string Resolve(FilterDetailsDataDto filter, string values, string keys, DataSourceEnum dataSource, QueryParameters parameters)
     {
         var where = "";
         if (string.IsNullOrWhiteSpace(values))
@@ -27,8 +27,8 @@ public class MultiFilterTypeQueryResolver : IFilterTypeQueryResolver
             "null" => filter.FilterQuery.FilterColumn +" is null",
             "not null" => filter.FilterQuery.FilterColumn + " is not null",
             _ => filter.FilterQuery.QueryCondition
-                .Replace("[value]",values)
-                .Replace("[key]", keys)
+                .Replace("[value]", parameters.BindList(values))
+                .Replace("[key]", parameters.BindList(keys))
         };
         return where;
     }

@@ -9,7 +9,7 @@ namespace Dashboard.Domain.Resolvers.FilterTypeQueryResolvers;
 
 public class MultiHavingFilterTypeQueryResolver : IFilterTypeQueryResolver
 {
-    public string Resolve(FilterDetailsDataDto filter, string values, string keys, DataSourceEnum dataSource)
+    public string Resolve(FilterDetailsDataDto filter, string values, string keys, DataSourceEnum dataSource, QueryParameters parameters)
     {
         return "";
     }

@@ -7,7 +7,7 @@ using System.Collections.Generic;
 namespace Dashboard.Domain.Resolvers.FilterTypeQueryResolvers;
 internal class NewDateFilterTypeQueryResolver : IFilterTypeQueryResolver
 {
-    public string Resolve(FilterDetailsDataDto filter, string values, string keys, DataSourceEnum dataSource)
+    public string Resolve(FilterDetailsDataDto filter, string values, string keys, DataSourceEnum dataSource, QueryParameters parameters)
     {
         var where = "";
 

@@ -8,7 +8,7 @@ using System.Linq;
 namespace Dashboard.Domain.Resolvers.FilterTypeQueryResolvers;
 public class NewMultiFilterTypeQueryResolver : IFilterTypeQueryResolver
 {
-    public string Resolve(FilterDetailsDataDto filter, string values, string keys, DataSourceEnum dataSource)
+    public string Resolve(FilterDetailsDataDto filter, string values, string keys, DataSourceEnum dataSource, QueryParameters parameters)
     {
         var where = "";
 
@@ -16,19 +16,10 @@ public class NewMultiFilterTypeQueryResolver : IFilterTypeQueryResolver
         {
             return where;
         }
-        var valuesWithSingleQuot = values;
-        if (((MultiSelectFilter)filter.Filter).ValueTargetColumnType == FilterColumnTypeEnum.Text)
-        {
-            valuesWithSingleQuot = string.Join(",", values.Split(',').Select(x => "'" + x.Replace("'", "''") + "'"));
-        }
+        var idParameters = parameters.BindList(keys);
+        var valueParameters = parameters.BindList(values);
 
-        var idsWithSingleQuot = keys;
-        if (((MultiSelectFilter)filter.Filter).IdTargetColumnType == FilterColumnTypeEnum.Text)
-        {
-            idsWithSingleQuot = string.Join(",", keys.Split(',').Select(x => "'" + x.Replace("'", "''") + "'"));
-        }
-
-        where =  $"({((MultiSelectFilter)filter.Filter).TargetColumnId} IN ({idsWithSingleQuot}) Or {((MultiSelectFilter)filter.Filter).TargetColumnValue} IN ({valuesWithSingleQuot}))";
+        where =  $"({((MultiSelectFilter)filter.Filter).TargetColumnId} IN ({idParameters}) Or {((MultiSelectFilter)filter.Filter).TargetColumnValue} IN ({valueParameters}))";
 
         return where;
     }

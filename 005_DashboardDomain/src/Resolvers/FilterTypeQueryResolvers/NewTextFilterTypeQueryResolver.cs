@@ -8,7 +8,7 @@ namespace Dashboard.Domain.Resolvers.FilterTypeQueryResolvers;
 
 public class NewTextFilterTypeQueryResolver : IFilterTypeQueryResolver
 {
-    public string Resolve(FilterDetailsDataDto filter, string values, string keys, DataSourceEnum dataSource)
+    public string Resolve(FilterDetailsDataDto filter, string values, string keys, DataSourceEnum dataSource, QueryParameters parameters)
     {
         var where = "";
         if (string.IsNullOrEmpty(values))
@@ -23,7 +23,7 @@ public class NewTextFilterTypeQueryResolver : IFilterTypeQueryResolver
             {
                 if (!string.IsNullOrEmpty(listOfValues[i].Trim()))
                 {
-                    where += EvaluateWhere(filter, listOfValues[i]);
+                    where += EvaluateWhere(filter, listOfValues[i], parameters);
                 }
 
                 if (i != listOfValues.Length - 1 && !string.IsNullOrEmpty(listOfValues[i + 1].Trim()))
@@ -43,7 +43,7 @@ public class NewTextFilterTypeQueryResolver : IFilterTypeQueryResolver
         }
         else
         {
-            where = EvaluateWhere(filter, values);
+            where = EvaluateWhere(filter, values, parameters);
         }
         return where;
     }
@@ -52,16 +52,16 @@ public class NewTextFilterTypeQueryResolver : IFilterTypeQueryResolver
     {
         return "";
     }
-    private static string EvaluateWhere(FilterDetailsDataDto filter, string values )
+    private static string EvaluateWhere(FilterDetailsDataDto filter, string values, QueryParameters parameters)
     {
         var where = string.Empty;
         if (((TextFilter)filter.Filter).ColumnType == FilterColumnTypeEnum.Text)
         {
-            where =   ((TextFilter)filter.Filter).ColumnName + " LIKE '%" + values.Trim().Replace("'", "''") + "%'";
+            where =   ((TextFilter)filter.Filter).ColumnName + " LIKE " + parameters.Bind("%" + values.Trim() + "%");
         }
         else if(((TextFilter)filter.Filter).ColumnType == FilterColumnTypeEnum.Number)
         {
-            where = ((TextFilter)filter.Filter).ColumnName + " = " + values.Trim();
+            where = ((TextFilter)filter.Filter).ColumnName + " = " + parameters.Bind(values.Trim());
         }
 
         return where;

@@ -7,13 +7,13 @@ using System.Collections.Generic;
 namespace Dashboard.Domain.Resolvers.FilterTypeQueryResolvers;
 public class OtherFilterTypeQueryResolver : IFilterTypeQueryResolver
 {
-    public string Resolve(FilterDetailsDataDto filter, string values, string keys, DataSourceEnum dataSource)
+    public string Resolve(FilterDetailsDataDto filter, string values, string keys, DataSourceEnum dataSource, QueryParameters parameters)
     {
         if (values == null)
         {
             values = "";
         }
-        return string.IsNullOrEmpty(values) ? "" : filter.FilterQuery.QueryCondition.Replace("[value]", values.Trim());
+        return string.IsNullOrEmpty(values) ? "" : parameters.Replace(filter.FilterQuery.QueryCondition, "[value]", values.Trim());
     }
 
     public string ResolveHaving(FilterDetailsDataDto filter, List<FilterValueDto> filtersValues)

@@ -10,7 +10,7 @@ namespace Dashboard.Domain.Resolvers.FilterTypeQueryResolvers;
 
 public class TextFilterTypeQueryResolver : IFilterTypeQueryResolver
 {
-    public string Resolve(FilterDetailsDataDto filter, string values, string keys, DataSourceEnum dataSource)
+    public string Resolve(FilterDetailsDataDto filter, string values, string keys, DataSourceEnum dataSource, QueryParameters parameters)
     {
         var where = "";
         if (values == null)
@@ -29,7 +29,7 @@ public class TextFilterTypeQueryResolver : IFilterTypeQueryResolver
             {
                 if (!string.IsNullOrEmpty(listOfValues[i].Trim()))
                 {
-                    where += filter.FilterQuery.QueryCondition.Replace("[value]", listOfValues[i].Trim());
+                    where += parameters.Replace(filter.FilterQuery.QueryCondition, "[value]", listOfValues[i].Trim());
                 }
 
                 if (i != listOfValues.Length - 1 && !string.IsNullOrEmpty(listOfValues[i + 1].Trim()))
@@ -49,7 +49,7 @@ public class TextFilterTypeQueryResolver : IFilterTypeQueryResolver
         }
         else
         {
-            where = filter.FilterQuery.QueryCondition.Replace("[value]", values.Trim());
+            where = parameters.Replace(filter.FilterQuery.QueryCondition, "[value]", values.Trim());
         }
         return where;
     }

@@ -14,8 +14,8 @@ public class AdvancedFilterTypeValueResolver : IFilterTypeValueResolver
         var selectedKeyValues = filterValueDto?.SelectKeyValue ?? new List<KeyValuePair<string, string>>();
         foreach (var item in selectedKeyValues)
         {
-            Values += Values == "" ? $"''{item.Value}''" : $" , ''{item.Value}''";
-            Keys += Keys == "" ? $"'{item.Key}'" : $" , '{item.Key}'";
+            Values += Values == "" ? item.Value : $",{item.Value}";
+            Keys += Keys == "" ? item.Key : $",{item.Key}";
         }
         return (Keys, Values);
     }

@@ -7,7 +7,7 @@ public class SelectFilterTypeValueResolver: IFilterTypeValueResolver
 {
     public (string Keys, string Values) Resolve(FilterValueDto filterValueDto)
     {
-        if (!string.IsNullOrWhiteSpace(filterValueDto?.SelectKeyValue?[0].Value))
+        if (!string.IsNullOrWhiteSpace(filterValueDto?.SelectKeyValue?.FirstOrDefault().Value))
         {
            Values = filterValueDto.SelectKeyValue[0].Key;
         }
