@@ -56,7 +56,7 @@ namespace Dashboard.Infrastructure
         protected override void OnModelCreating(ModelBuilder modelBuilder)
         {
             modelBuilder.ApplyConfigurationsFromAssembly(typeof(EfDashboardDbContext).Assembly);
-            modelBuilder.HasDefaultSchema(_appSettings.Value.DefaultSchema);
+            modelBuilder.HasDefaultSchema(_appSettings?.Value.DefaultSchema);
         }
     }
 }

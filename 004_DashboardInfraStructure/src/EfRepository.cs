@@ -129,6 +129,10 @@ namespace Dashboard.Infrastructure
 
             _queryable = GetAllIncluding(includeProperties);
             _queryable = _queryable.Where(predicate);
+            if (orderBy != null)
+                _queryable = _queryable.OrderBy(orderBy);
+            if (paging != null)
+                _queryable = _queryable.Skip((paging.Page - 1) * paging.PageSize).Take(paging.PageSize);
             return await _queryable.ToListAsync();
         }
 
@@ -142,6 +146,13 @@ namespace Dashboard.Infrastructure
             {
                 // The filter is combined with predicate, so a row must satisfy both.
                 _queryable = _queryable.Where(filter);
+            }
+            if (orderBy != null)
+                _queryable = _queryable.OrderBy(orderBy);
+            if (paging != null)
+            {
+                paging.Total = _queryable.Count();
+                _queryable = _queryable.Skip((paging.Page - 1) * paging.PageSize).Take(paging.PageSize);
             }
             return await _queryable.ToListAsync();
         }
@@ -238,6 +249,10 @@ namespace Dashboard.Infrastructure
             }
 
             _queryable = _queryable.Where(predicate).AsNoTracking();
+            if (orderBy != null)
+                _queryable = _queryable.OrderBy(orderBy);
+            if (paging != null)
+                _queryable = _queryable.Skip((paging.Page - 1) * paging.PageSize).Take(paging.PageSize);
             return await _queryable.ToListAsync();
         }
 
@@ -247,12 +262,14 @@ namespace Dashboard.Infrastructure
 
             _queryable = GetAllIncluding(includeProperties);
             _queryable = _queryable.Where(predicate);
+            if (orderBy != null)
+                _queryable = _queryable.OrderBy(orderBy);
 
             if (paging != null)
             {
                
-                    // No ordering is applied here, so which rows fall on a given page is not
-                    // guaranteed.
+                    // Without orderBy no ordering is applied, so which rows fall on a given page is
+                    // not guaranteed.
                     _queryable = _queryable.Skip((paging.Page - 1) * paging.PageSize).Take(paging.PageSize);
             }
 
@@ -427,8 +444,9 @@ namespace Dashboard.Infrastructure
         }
         public async Task UpdateEntity(TEntity updatedEntity)
         {
-            // The row is loaded without tracking. If no row has this Id, nothing is saved.
-            var entityToUpdate = await _dbSet.AsNoTracking().FirstOrDefaultAsync(e => e.Id == updatedEntity.Id);
+            // The row is loaded with tracking, so SetValues marks the changed properties modified. If
+            // no row has this Id, nothing is saved.
+            var entityToUpdate = await _dbSet.AsTracking().FirstOrDefaultAsync(e => e.Id == updatedEntity.Id);
 
             if (entityToUpdate != null)
             {
@@ -503,11 +521,15 @@ namespace Dashboard.Infrastructure
 
             _queryable = _queryable.Where(predicate);
 
-            // OrderDirection 1 sorts ascending and any other value sorts descending.
-            if (OrderDirection == 1)
-                _queryable = _queryable.OrderBy(orderBy);
-            else
-                _queryable = _queryable.OrderByDescending(orderBy);
+            // OrderDirection 1 sorts ascending and any other value sorts descending. Without orderBy
+            // no ordering is applied.
+            if (orderBy != null)
+            {
+                if (OrderDirection == 1)
+                    _queryable = _queryable.OrderBy(orderBy);
+                else
+                    _queryable = _queryable.OrderByDescending(orderBy);
+            }
 
             if (paging != null)
             {

@@ -89,7 +89,7 @@ namespace Dashboard.InfraStructure.Repositories
             var filter=  await _context.Filters
                .Where(x => x.Id == filterId)
                .FirstOrDefaultAsync();
-            if (filter.DynamicStreamId.HasValue) filter.DynamicStream = await _dynamicStreamRepository.GetById(filter.DynamicStreamId.Value);
+            if (filter != null && filter.DynamicStreamId.HasValue) filter.DynamicStream = await _dynamicStreamRepository.GetById(filter.DynamicStreamId.Value);
             return filter;
         }
 
@@ -138,7 +138,7 @@ namespace Dashboard.InfraStructure.Repositories
                 .Include(x => x.SecondXAxis)
                 .Include(x=>x.DrillDownControlFilters)
                 .FirstOrDefaultAsync();
-            if(component.DynamicStreamId.HasValue)
+            if(component != null && component.DynamicStreamId.HasValue)
                 component.DynamicStream = await _dynamicStreamRepository.GetById(component.DynamicStreamId.Value);
             return component;
         }
@@ -149,7 +149,7 @@ namespace Dashboard.InfraStructure.Repositories
             var component= await _context.WidgetComponents.AsNoTracking()
                 .Where(x => x.Id == componentId && x.ControlId == controlId).FirstOrDefaultAsync();
             // A Guid.Empty stream id counts as no stream, the same as null.
-            if (component.DynamicStreamId != null && component.DynamicStreamId != Guid.Empty)
+            if (component != null && component.DynamicStreamId != null && component.DynamicStreamId != Guid.Empty)
                 component.DynamicStream = await _dynamicStreamRepository.GetById(component.DynamicStreamId.Value);
             return component;
         }
