@@ -15,9 +15,10 @@ namespace Dashboard.InfraStructure.Repositories
     {
         /// <summary>
         /// Set while GetById runs. Other GetById calls on this instance poll every 100 ms until it
-        /// clears, so only one of them at a time reads or fills the cache and uses the context.
+        /// clears, so only one of them at a time reads or fills the cache and uses the context. It is
+        /// tested and set in one atomic step, so two callers cannot both find it clear.
         /// </summary>
-        bool _isRunning = false;
+        int _isRunning = 0;
         private EfDashboardDbContext Context { get; set; }
         /// <summary>
         /// Filled only by GetById. This class never removes or refreshes an entry, so later calls
@@ -36,11 +37,10 @@ namespace Dashboard.InfraStructure.Repositories
        
         public async Task<DynamicStream> GetById(Guid id)
         {
-            while (_isRunning)
+            while (Interlocked.CompareExchange(ref _isRunning, 1, 0) == 1)
             {
                 await Task.Delay(100);
             }
-            _isRunning = true;
             try
             {
                 if (_DynamicStreams.ContainsKey(id))
@@ -65,7 +65,7 @@ namespace Dashboard.InfraStructure.Repositories
             {
                 // Cleared in finally so that a failing query does not leave later GetById calls
                 // waiting forever.
-                _isRunning = false;
+                Interlocked.Exchange(ref _isRunning, 0);
             }
             
           
