@@ -48,6 +48,10 @@ public class FoundationTests
     }
 
     [Fact]
+    public void AnOracleDateValueKeepsItsCentury()
+        => Assert.Equal("TRUNC(to_date('1999-03-05','YYYY-MM-DD'))", new OracleQueryRunner(NullLogger<OracleQueryRunner>.Instance).GenerateDateComponentFromStringValue("1999-03-05"));
+
+    [Fact]
     public void SqlServerHelpersAndAChartQueryBuilderMakeTheGroupedQuery()
     {
         var runner = new SqlServerQueryRunner(NullLogger<SqlServerQueryRunner>.Instance);

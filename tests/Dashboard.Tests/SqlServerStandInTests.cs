@@ -64,6 +64,25 @@ public class SqlServerStandInTests : IDisposable
     }
 
     [Fact]
+    public async Task ASemicolonInALiteralOrAtTheEndSplitsNoStatement()
+    {
+        await Seed();
+        var result = await _runner.Run(new DataSource { ConnectionString = ConnectionString }, new(), "SELECT COUNT(*) FROM [Sales]; SELECT DISTINCT [Region] FROM [Sales] WHERE [Region] <> 'a;b' ORDER BY 1;", "");
+        Assert.Equal(6, result.TableCount);
+        Assert.Equal(["East", "North", "South", "West"], result.Data.Select(x => x[0]));
+    }
+
+    private class AmountRow { public int Amount { get; set; } }
+
+    [Fact]
+    public async Task RowsMapOntoPropertiesOfAnotherNumericType()
+    {
+        await Seed();
+        var rows = await _runner.ExcuteQueryTemp<AmountRow>("SELECT [Amount] FROM [Sales] ORDER BY [Amount]", ConnectionString, new());
+        Assert.Equal([1, 9, 10, 11, 12, 20], rows.Select(x => x.Amount));
+    }
+
+    [Fact]
     public async Task ABadStatementRaisesSqlExceptionWithSqlitesMessage()
     {
         var error = await Assert.ThrowsAsync<SqlException>(() => _runner.ExcuteQueryDataTable("SELECT [Amount] FROM [Missing]", ConnectionString, new()));

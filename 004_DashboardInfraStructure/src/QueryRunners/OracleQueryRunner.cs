@@ -275,8 +275,12 @@ public class OracleQueryRunner : IQueryRunner
                 object value = reader.GetValue(i);
 
 
-                // SetValue needs the reader's runtime type to fit the property. An Oracle NUMBER
-                // read as decimal throws when the property is int.
+                // SetValue needs the reader's runtime type to fit the property, and an Oracle NUMBER
+                // is read as decimal, so a value of another type is converted to the property's type
+                // (an enum's to its underlying type) first.
+                Type propertyType = Nullable.GetUnderlyingType(propInfo.PropertyType) ?? propInfo.PropertyType;
+                if (value is IConvertible && !propertyType.IsInstanceOfType(value))
+                    value = Convert.ChangeType(value, propertyType.IsEnum ? Enum.GetUnderlyingType(propertyType) : propertyType, CultureInfo.InvariantCulture);
                 propInfo.SetValue(newObj, value);
             }
         }
@@ -349,11 +353,11 @@ public class OracleQueryRunner : IQueryRunner
         // DateTime.Parse uses the current culture, so the same text can give a different day under
         // another culture.
         DateTime ConvertedValue = DateTime.Parse(Value);
-        // MMM takes the month abbreviation from the current culture, while Oracle reads MON in the
-        // session's date language. Both must agree for to_date to parse it.
-        string ParsedValue = ConvertedValue.ToString(@"dd-MMM-yy");
+        // A numeric month and a four-digit year read the same in every culture and date language,
+        // and keep the century.
+        string ParsedValue = ConvertedValue.ToString(@"yyyy-MM-dd", CultureInfo.InvariantCulture);
 
-        return $@"TRUNC(to_date('{ParsedValue}','DD-MON-YY'))";
+        return $@"TRUNC(to_date('{ParsedValue}','YYYY-MM-DD'))";
     }
 
     public string GenerateInCondition(string ColumnName, FilterColumnTypeEnum ColumnType, List<string> ComparisonValues)

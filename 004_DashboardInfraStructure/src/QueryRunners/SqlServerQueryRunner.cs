@@ -83,7 +83,8 @@ public class SqlServerQueryRunner : IQueryRunner
         string finalQuery, string unitValue, int timeOut = 0)
     {
         _logger.LogInformation(finalQuery);
-        string[] queries = finalQuery.Split(';');
+        // Only semicolons outside quoted literals split; empty statements (after a trailing one) are skipped.
+        string[] queries = System.Text.RegularExpressions.Regex.Split(finalQuery, ";(?=(?:[^']*'[^']*')*[^']*$)").Where(q => !string.IsNullOrWhiteSpace(q)).ToArray();
         int queriesCount = queries.Count();
         var queryRunnerDto = new QueryRunnerDto();
         for (int i = 0; i < queries.Length; i++)
