@@ -5,10 +5,12 @@ using Microsoft.EntityFrameworkCore.Migrations;
 
 namespace Dashboard.Infrastructure.Migrations
 {
-    /// <inheritdoc />
+    /// <summary>
+    /// Adds the ComponentFilters and ControlFilters link tables, as a migration of its own after Initial.
+    /// </summary>
     [DbContext(typeof(EfDashboardDbContext))]
-    [Migration("20251230104630_Initial")]
-    public partial class Initial : Migration
+    [Migration("20251230104631_ComponentAndControlFilters")]
+    public partial class ComponentAndControlFilters : Migration
     {
         /// <inheritdoc />
         protected override void Up(MigrationBuilder migrationBuilder)

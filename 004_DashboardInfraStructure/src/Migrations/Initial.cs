@@ -1,4 +1,4 @@
-using Dashboard.Infrastructure.Persistence;
+using Dashboard.Infrastructure;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.Infrastructure;
 using Microsoft.EntityFrameworkCore.Migrations;
