@@ -57,9 +57,10 @@ public class OracleQueryRunner : IQueryRunner
             _logger.LogInformation(finalQuery);
 
             Console.WriteLine(finalQuery);
-            // The text is split on every semicolon. Only the last statement supplies Data and
-            // headers, and each statement runs on its own new connection.
-            var queries=finalQuery.Split(";");
+            // The text is split on semicolons outside quoted literals, empty statements skipped.
+            // Only the last statement supplies Data and headers, and each statement runs on its
+            // own new connection.
+            var queries=Regex.Split(finalQuery, ";(?=(?:[^']*'[^']*')*[^']*$)").Where(q => !string.IsNullOrWhiteSpace(q)).ToArray();
             var queriesCount = queries.Length;
             var queryRunnerDto = new QueryRunnerDto();
             for(int j=0;j<queries.Length;j++)
@@ -114,7 +115,7 @@ public class OracleQueryRunner : IQueryRunner
     {
         await using OracleConnection conn = new OracleConnection(item.DataSource.ConnectionString);
         conn.Open();
-        var queries=finalQuery.Split(";");
+        var queries=Regex.Split(finalQuery, ";(?=(?:[^']*'[^']*')*[^']*$)").Where(q => !string.IsNullOrWhiteSpace(q));
         foreach(var query in queries){
         try
         {
