@@ -1,10 +1,12 @@
 using System.ComponentModel.DataAnnotations;
+using System.Net;
 using System.Reflection;
 using ClosedXML.Excel;
 using Dashboard.Domain;
 using Dashboard.Domain.Factories.ChartBuilderFactories;
 using Dashboard.Domain.Models;
 using Dashboard.Domain.Models.Enums;
+using Dashboard.Dto.ApiResponse;
 using Dashboard.Dto.Enums;
 using Dashboard.Infrastructure;
 using Dashboard.InfraStructure.QueryRunnerFactories;
@@ -21,6 +23,14 @@ public class FoundationTests
     {
         var display = typeof(ChartTypeEnumDto).GetField(nameof(ChartTypeEnumDto.SplitPackedBubbleChart)).GetCustomAttribute<DisplayAttribute>();
         Assert.Equal("Split packed bubble chart", display.GetName());
+    }
+
+    [Fact]
+    public void AnErrorStatusMadeThroughCreateKeepsAnErrorMessage()
+    {
+        Assert.Equal("InternalServerError", CommonApiResponse<ApiErrorDto>.Create(HttpStatusCode.InternalServerError).ErrorMessage);
+        Assert.Equal("Timed out", CommonApiResponse<ApiErrorDto>.Create(HttpStatusCode.InternalServerError, null, "Timed out").ErrorMessage);
+        Assert.False(CommonApiResponse<ApiErrorDto>.Create(HttpStatusCode.NotFound, null, "Missing").Success);
     }
 
     [Fact]

@@ -11,18 +11,24 @@ namespace Dashboard.Dto.ApiResponse
         public CommonApiResponse() { }
 
         /// <summary>
-        /// Only a 500 status reads errorMessage as a JSON problem body, keeping its Detail and
-        /// dropping result; other statuses keep result with no error.
+        /// A 500 status reads errorMessage as a JSON problem body, keeping its Detail (else the
+        /// text itself, else the status name) and dropping result; other error statuses keep
+        /// errorMessage (else the status name); success statuses keep result with no error.
         /// </summary>
         public static CommonApiResponse<T> Create(HttpStatusCode statusCode, T result = null, string errorMessage = null)
         {
             if (statusCode == HttpStatusCode.InternalServerError)
             {
-                var problemDetails = JsonSerializer.Deserialize<ApiErrorDto>(errorMessage,
-                    new JsonSerializerOptions { PropertyNameCaseInsensitive = true });
-                return new CommonApiResponse<T>(statusCode, null, problemDetails.Detail);
+                ApiErrorDto problemDetails = null;
+                try
+                {
+                    problemDetails = JsonSerializer.Deserialize<ApiErrorDto>(errorMessage,
+                        new JsonSerializerOptions { PropertyNameCaseInsensitive = true });
+                }
+                catch (Exception ex) when (ex is JsonException or ArgumentNullException) { }
+                return new CommonApiResponse<T>(statusCode, null, problemDetails?.Detail ?? errorMessage ?? statusCode.ToString());
             }
-            return new CommonApiResponse<T>(statusCode, result, default);
+            return new CommonApiResponse<T>(statusCode, result, (int)statusCode >= 400 ? errorMessage ?? statusCode.ToString() : default);
         }
         public static CommonApiResponse<T> CreateError(string errorMessage)
         {
@@ -68,8 +74,8 @@ namespace Dashboard.Dto.ApiResponse
 
         public int Count { get; set; }
         /// <summary>
-        /// True when ErrorMessage is null, empty or whitespace; a 404 made through Create still
-        /// reports success.
+        /// True when ErrorMessage is null, empty or whitespace; an error status made through Create
+        /// always carries an ErrorMessage.
         /// </summary>
         public bool Success
         {

@@ -22,17 +22,22 @@ public class CommonApiResponse<T> where T : class
     public static CommonApiResponse<T> Create(HttpStatusCode statusCode, T result = null,
         string errorMessage = null)
     {
-        // Only a 500 body is parsed as an error; any other status keeps result and leaves
-        // ErrorMessage null, so Success is true.
+        // A 500 body is parsed as an error; any other error status keeps errorMessage (else the
+        // status name), and a success status keeps result and leaves ErrorMessage null.
         if (statusCode.Equals(HttpStatusCode.InternalServerError))
         {
-            // errorMessage must be the JSON body: null or malformed text throws here. Keys match
-            // case-insensitively, so detail fills Detail.
-            var apiError = JsonSerializer.Deserialize<ApiErrorDto>(errorMessage, new JsonSerializerOptions { PropertyNameCaseInsensitive = true });
-            return new CommonApiResponse<T>(statusCode, default, apiError.Detail);
+            // errorMessage is read as the JSON body; keys match case-insensitively, so detail fills
+            // Detail. Null, plain text or a body without detail keeps the text or the status name.
+            ApiErrorDto apiError = null;
+            try
+            {
+                apiError = JsonSerializer.Deserialize<ApiErrorDto>(errorMessage, new JsonSerializerOptions { PropertyNameCaseInsensitive = true });
+            }
+            catch (Exception ex) when (ex is JsonException or ArgumentNullException) { }
+            return new CommonApiResponse<T>(statusCode, default, apiError?.Detail ?? errorMessage ?? statusCode.ToString());
         }
 
-        return new CommonApiResponse<T>(statusCode, result, null);
+        return new CommonApiResponse<T>(statusCode, result, (int)statusCode >= 400 ? errorMessage ?? statusCode.ToString() : null);
     }
 
     /// <summary>
@@ -73,7 +78,7 @@ public class CommonApiResponse<T> where T : class
     {
         Count = 0;
         RequestId = Guid.NewGuid().ToString();
-        Code = default;
+        Code = (int)statusCode;
         Data = data;
 
         ErrorMessage = errorMessage;
