@@ -95,7 +95,8 @@ public class StreamApiTests(ApiFactory factory) : IClassFixture<ApiFactory>
     [Fact]
     public async Task AnUpdateKeepsRenamedColumnsDeletesDroppedOnesAddsNewOnesAndRelinksDrilldowns()
     {
-        var id = (await _client.PostJson(Api + "CreateStream", NewStream(await NewTable())).Read<DynamicStreamDto>()).Data.Id;
+        var created = (await _client.PostJson(Api + "CreateStream", NewStream(await NewTable())).Read<DynamicStreamDto>()).Data;
+        var id = created.Id;
         var dto = (await Details(id)).Data;
         var amount = dto.Measures.Single(x => x.ColumnName == "Amount");
         var dropped = new[] { dto.Dimensions.Single(x => x.ColumnName == "SaleDate").Id, dto.Measures.Single(x => x.ColumnName == "Qty").Id };
@@ -106,7 +107,9 @@ public class StreamApiTests(ApiFactory factory) : IClassFixture<ApiFactory>
         region.DrilldownColumns = [Column("City", ColumnTypeEnumDto.Text)];
         dto.Dimensions = [region, Column("City", ColumnTypeEnumDto.Text, true)];
 
-        Assert.Equal("Renamed", (await _client.PostJson(Api + "UpdateStream", dto).Read<DynamicStreamDto>()).Data.StreamNameEn);
+        var renamed = (await _client.PostJson(Api + "UpdateStream", dto).Read<DynamicStreamDto>()).Data;
+        Assert.Equal("Renamed", renamed.StreamNameEn);
+        Assert.Contains(renamed, new HashSet<DynamicStreamDto> { created });
         var updated = (await Details(id)).Data;
         Assert.Equal((amount.Id, "Total"), (updated.Measures.Single().Id, updated.Measures.Single().DisplayNameEn));
         Assert.Equal(["City", "Region"], updated.Dimensions.Select(x => x.ColumnName).Order());

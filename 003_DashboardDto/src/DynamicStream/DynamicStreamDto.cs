@@ -24,7 +24,7 @@ namespace Dashboard.Dto.DynamicStream
 
         public override int GetHashCode()
         {
-            return StreamName.GetHashCode();
+            return Id.GetHashCode();
         }
     }
 }

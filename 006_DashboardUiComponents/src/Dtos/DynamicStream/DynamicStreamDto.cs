@@ -28,7 +28,7 @@ namespace Dashboard.UiComponents.Dtos.DynamicStream
 
         public override int GetHashCode()
         {
-            return StreamName.GetHashCode();
+            return Id.GetHashCode();
         }
     }
 }
