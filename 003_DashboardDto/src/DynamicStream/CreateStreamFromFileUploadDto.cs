@@ -45,8 +45,8 @@ namespace Dashboard.Dto.DynamicStream
         public string FileId { get; set; }
 
         /// <summary>
-        /// Fails when any header column still has ColumnType None, which is the default set in
-        /// TableColumnsDto.
+        /// Fails when the list is null or any header column still has ColumnType None, which is the
+        /// default set in TableColumnsDto.
         /// </summary>
         [RequiredHeaderColumn(ErrorMessageResourceName = nameof(DashboardResource.AllColumnTypesRequired), ErrorMessageResourceType = typeof(DashboardResource))]
         public List<TableColumnsDto> Header { get; set; }
@@ -55,8 +55,8 @@ namespace Dashboard.Dto.DynamicStream
         {
             public override bool IsValid(object value)
             {
-                // Exists stops at the first column whose type is None.
-                return !(value as List<TableColumnsDto>).Exists(x => x.ColumnType == ColumnTypeEnumDto.None);
+                // A null list fails; Exists stops at the first column whose type is None.
+                return value is List<TableColumnsDto> header && !header.Exists(x => x.ColumnType == ColumnTypeEnumDto.None);
             }
         }
     }

@@ -43,17 +43,18 @@ public class CreateStreamFromFileUploadDto
 
     public string FileId { get; set; }
 
-    [RequiredHeaderColumn(ErrorMessageResourceName = "ِAllColumnTypesRequired", ErrorMessageResourceType = typeof(DashboardResource))]
+    [RequiredHeaderColumn(ErrorMessageResourceName = nameof(DashboardResource.AllColumnTypesRequired), ErrorMessageResourceType = typeof(DashboardResource))]
     public List<TableColumnsDto> Header { get; set; }
 
     /// <summary>
-    /// Fails when any header column still has ColumnType at its default enum value.
+    /// Fails when the list is null or any header column still has ColumnType at its default enum
+    /// value.
     /// </summary>
     private class RequiredHeaderColumnAttribute : ValidationAttribute
     {
         public override bool IsValid(object value)
         {
-            return !(value as List<TableColumnsDto>).Exists(x => x.ColumnType == default);
+            return value is List<TableColumnsDto> header && !header.Exists(x => x.ColumnType == default);
         }
     }
 }
