@@ -9,6 +9,7 @@ using Dashboard.Dto.Localization;
 using Microsoft.Extensions.Configuration;
 using Microsoft.AspNetCore.Components;
 using Dashboard.Dto.Filters;
+using System.Globalization;
 
 namespace Dashboard.UiComponents.Components.Charts
 {
@@ -77,13 +78,14 @@ namespace Dashboard.UiComponents.Components.Charts
                 //check if oneaxis mode 
                 string category;
                 // When every row with a non-null column 2 holds "OneAxisMode", the category is
-                // read from the row at the clicked index instead of the clicked name. With no such
-                // rows All is true, so this branch is taken and index must be a valid row index.
+                // read from the row at the clicked index, among the rows with a column 1 value,
+                // instead of the clicked name. With no such rows All is true, so this branch is
+                // taken and index must be a valid index among those rows.
                 if (((List<object[]>)ComponentDataDto.ComponentQuery)
                     .Where(e => e[2] != null)
                 .All(g => g[2].ToString() == "OneAxisMode"))
                 {
-                    category = ((List<object[]>)ComponentDataDto.ComponentQuery)[index][1].ToString();
+                    category = ((List<object[]>)ComponentDataDto.ComponentQuery).Where(e => e[1] != null).ToList()[index][1].ToString();
                 }
                 else
                 {
@@ -112,8 +114,8 @@ namespace Dashboard.UiComponents.Components.Charts
             }
             else
             {
-                // First-seen order; a null in column 1 throws.
-                ChartData.Categories = ((List<object[]>)ComponentDataDto.ComponentQuery).Select(c => c[1].ToString()).Distinct().ToArray();
+                // First-seen order; rows with a null in column 1 are left out.
+                ChartData.Categories = ((List<object[]>)ComponentDataDto.ComponentQuery).Where(c => c[1] != null).Select(c => c[1].ToString()).Distinct().ToArray();
             }
             //validation of series count
             if (((List<object[]>)ComponentDataDto.ComponentQuery) != null && ((List<object[]>)ComponentDataDto.ComponentQuery).Count <= int.Parse(_config["SeriesCount"]))
@@ -143,7 +145,7 @@ namespace Dashboard.UiComponents.Components.Charts
                 {
                     var results = ((List<object[]>)ComponentDataDto.ComponentQuery)
                         .AsEnumerable()
-                        .Where(x => x[2] != null && x[1].ToString() == category).ToList();
+                        .Where(x => x[2] != null && x[firstSelectedIndex] != null && x[1]?.ToString() == category).ToList();
 
                     DonutSeries ds = new DonutSeries()
                     {
@@ -155,8 +157,8 @@ namespace Dashboard.UiComponents.Components.Charts
                                 .Select(x => x[2].ToString())
                                 .ToArray(),
                             Data = results
-                                .Where(x => x[3] != null)
-                                .Select(x => double.Parse(x[firstSelectedIndex].ToString()))
+                                .Where(x => x[firstSelectedIndex] != null)
+                                .Select(x => double.Parse(Convert.ToString(x[firstSelectedIndex], CultureInfo.InvariantCulture), CultureInfo.InvariantCulture))
                                 .ToArray(),
                         }
                     };
