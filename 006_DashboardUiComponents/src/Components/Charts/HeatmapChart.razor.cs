@@ -16,6 +16,7 @@ using Syncfusion.Blazor.QueryBuilder;
 using System;
 using System.Collections.Generic;
 using System.Dynamic;
+using System.Globalization;
 using System.Linq;
 using System.Threading.Tasks;
 using static Dashboard.Dto.Charts.LineSeries;
@@ -81,10 +82,10 @@ public class HeatmapChart : ChartBase
         {
             var ColumnName = "";
             // All() is also true when no row has a column 2 value. In that case index is used as a
-            // position in the raw row list, and an out-of-range index throws.
+            // position in the rows drawn, and an out-of-range index throws.
             if (((List<object[]>)ComponentDataDto.ComponentQuery).Where(e => e[2] != null).All(g => g[2].ToString() == "OneAxisMode"))
             {
-                ColumnName = ((List<object[]>)ComponentDataDto.ComponentQuery)[index][1].ToString();
+                ColumnName = ((List<object[]>)ComponentDataDto.ComponentQuery).Where(x => x[1] != null && x[CurrentMode + 3] != null).ToList()[index][1].ToString();
             }
             else
             {
@@ -117,13 +118,12 @@ public class HeatmapChart : ChartBase
                 validSeriesCount = true;
                 HeatmapChartSeries series = new HeatmapChartSeries();
                series.Name = "Countries";
-               // Reads every row of ComponentQuery, not only validData, so a null country code or
-               // measure throws. The exception is caught below and the chart keeps an empty series
-               // list.
-               series.data = ((List<object[]>)ComponentDataDto.ComponentQuery).Select(x => new HeatmapChartSeriesData
+               // Reads every row of ComponentQuery, not only validData, leaving out rows with a
+               // null country code or measure.
+               series.data = ((List<object[]>)ComponentDataDto.ComponentQuery).Where(x => x[1] != null && x[CurrentMode + 3] != null).Select(x => new HeatmapChartSeriesData
                     {
                         code = x[1].ToString().ToTitleCase(),
-                        value = (int)decimal.Parse(x[CurrentMode+3].ToString()),
+                        value = (int)decimal.Parse(Convert.ToString(x[CurrentMode+3], CultureInfo.InvariantCulture), CultureInfo.InvariantCulture),
                     }).ToList();
                     ChartData.ChartSeries.Add(series);
             }
@@ -139,7 +139,7 @@ public class HeatmapChart : ChartBase
         return new HeatmapChartSeriesData
         {
             code = x[1].ToString().ToTitleCase(),
-            value = (int)decimal.Parse(x[CurrentMode + 3].ToString()),
+            value = (int)decimal.Parse(Convert.ToString(x[CurrentMode + 3], CultureInfo.InvariantCulture), CultureInfo.InvariantCulture),
         };
     }
 
@@ -189,9 +189,7 @@ public class HeatmapChart : ChartBase
 
         try
         {
-            // The whole JSON is lowercased here, including property names and country codes. The
-            // JSON sent from SetChartData is not lowercased.
-            await module.InvokeVoidAsync("createLinechart", ComponentDataDto.ComponentConfigurationObject, dataSourceJson.ToLower(), ComponentDataDto.Id.ToString(), UniqueId.ToString(), PreviewUniqeId, ComponentDataDto.Name, ComponentDataDto.Colors, ComponentDataDto.FirstXAxisLabel, ComponentDataDto.SecondXAxisLabel, ComponentDataDto.YAxisLabel, ComponentDataDto.Title, ComponentDataDto.Subtitle);
+            await module.InvokeVoidAsync("createLinechart", ComponentDataDto.ComponentConfigurationObject, dataSourceJson, ComponentDataDto.Id.ToString(), UniqueId.ToString(), PreviewUniqeId, ComponentDataDto.Name, ComponentDataDto.Colors, ComponentDataDto.FirstXAxisLabel, ComponentDataDto.SecondXAxisLabel, ComponentDataDto.YAxisLabel, ComponentDataDto.Title, ComponentDataDto.Subtitle);
         }
         catch (Exception ex)
         {
