@@ -131,7 +131,7 @@ namespace Dashboard.UiComponents.Components.Charts
                             double value = 0;
                             // A null or non-numeric cell gives a value of 0 here, unlike the other
                             // branches, which throw.
-                            double.TryParse(x[currentMode + 2]?.ToString() ?? "", CultureInfo.InvariantCulture, out value);
+                            double.TryParse(Convert.ToString(x[currentMode + 2], CultureInfo.InvariantCulture), CultureInfo.InvariantCulture, out value);
                             point.Y = value;
                             point.X = x[1].ToString();
                             point.rowNo = x[1].ToString();
@@ -148,7 +148,7 @@ namespace Dashboard.UiComponents.Components.Charts
                         {
                             SeriesPoint point = new SeriesPoint();
                             point.Name = x[0].ToString();
-                            point.Y = double.Parse(x[1].ToString(), CultureInfo.InvariantCulture);
+                            point.Y = double.Parse(Convert.ToString(x[1], CultureInfo.InvariantCulture), CultureInfo.InvariantCulture);
                             point.X = x[0].ToString();
                             point.rowNo = x[0].ToString();
                             if (ComponentDataDto.ComponentConfiguration.colorindex != null)
@@ -161,7 +161,7 @@ namespace Dashboard.UiComponents.Components.Charts
                         {
                             SeriesPoint point = new SeriesPoint();
                             point.Name = x[0].ToString();
-                            point.Y = double.Parse(x[currentMode + 2].ToString(), CultureInfo.InvariantCulture);
+                            point.Y = double.Parse(Convert.ToString(x[currentMode + 2], CultureInfo.InvariantCulture), CultureInfo.InvariantCulture);
                             point.X = x[0].ToString();
                             point.rowNo = x[0].ToString();
                             if (ComponentDataDto.ComponentConfiguration.colorindex != null)
@@ -177,7 +177,7 @@ namespace Dashboard.UiComponents.Components.Charts
                             // comes from column 0 rather than from the label.
                             SeriesPoint point = new SeriesPoint();
                             point.Name = x[secondSelectedIndex].ToString();
-                            point.Y = double.Parse(x[firstSelectedIndex].ToString(), CultureInfo.InvariantCulture);
+                            point.Y = double.Parse(Convert.ToString(x[firstSelectedIndex], CultureInfo.InvariantCulture), CultureInfo.InvariantCulture);
                             point.X = x[secondSelectedIndex].ToString();
                             point.rowNo = x[0].ToString();
                             if (ComponentDataDto.ComponentConfiguration.colorindex != null)
@@ -221,9 +221,10 @@ namespace Dashboard.UiComponents.Components.Charts
         {
 			if (ShowContextMenu != null)
 			{
-                // The index from the script is used against ComponentQuery itself, which must be a
-                // List<object[]>. Column 1 of that row becomes the key passed to the context menu.
-                var row = ((List<object[]>)ComponentDataDto.ComponentQuery)[index];
+                // The index from the script is used against the rows prepareChartData keeps, those
+                // whose first and second cells are set. Column 1 of that row becomes the key passed
+                // to the context menu.
+                var row = ComponentDataDto.ComponentQuery.Where(x => (x[0] != null) && (x[1] != null)).ToList()[index];
                 string rowKey = row[1].ToString();
                 ShowContextMenu(x, y, rowKey);
             }
