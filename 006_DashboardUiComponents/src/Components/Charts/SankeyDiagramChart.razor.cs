@@ -14,6 +14,7 @@ namespace Dashboard.UiComponents.Components.Charts
     using System.Linq;
     using Dashboard.Dto.Localization;
     using System;
+    using System.Globalization;
     using Dashboard.Dto.Filters;
 
     /// <summary>
@@ -100,9 +101,9 @@ namespace Dashboard.UiComponents.Components.Charts
 
                 if (isOneAxisMode)
                 {
-                    // In one-axis mode the point index picks a query row, and that row's source
-                    // becomes the menu target.
-                    component = ((List<object[]>)this.ComponentDataDto.ComponentQuery)[index][1].ToString();
+                    // In one-axis mode the point index picks one of the rows drawn, and that row's
+                    // source becomes the menu target.
+                    component = ((List<object[]>)this.ComponentDataDto.ComponentQuery).Where(x => x[1] != null && x[2] != null && x[this.CurrentMode + 3] != null).ToList()[index][1].ToString();
                 }
                 else
                 {
@@ -138,7 +139,7 @@ namespace Dashboard.UiComponents.Components.Charts
                 }
                 else
                 {
-                    this.ChartData.Categories = ((List<object[]>)this.ComponentDataDto.ComponentQuery).Select(c => new
+                    this.ChartData.Categories = ((List<object[]>)this.ComponentDataDto.ComponentQuery).Where(c => c[1] != null).Select(c => new
                         SankeyDiagramCategories()
                     {
                         Id = c[1].ToString()
@@ -151,13 +152,14 @@ namespace Dashboard.UiComponents.Components.Charts
                     // column 5.
                     var firstSelectedIndex = this.CurrentMode + 3;
 
-                    // If any row fails here (short row or non-numeric value), the assignment never
-                    // happens and ChartSeries stays the empty list set above.
-                    this.ChartData.ChartSeries = ((List<object[]>)this.ComponentDataDto.ComponentQuery).Select(x => new SankeyDiagramSeries
+                    // Rows with a null source, target or value are left out. If any row fails here
+                    // (short row or non-numeric value), the assignment never happens and
+                    // ChartSeries stays the empty list set above.
+                    this.ChartData.ChartSeries = ((List<object[]>)this.ComponentDataDto.ComponentQuery).Where(x => x[1] != null && x[2] != null && x[firstSelectedIndex] != null).Select(x => new SankeyDiagramSeries
                     {
                         From = x[1].ToString(),
                         To = x[2].ToString(),
-                        Y = double.Parse(x[firstSelectedIndex].ToString()),
+                        Y = double.Parse(Convert.ToString(x[firstSelectedIndex], CultureInfo.InvariantCulture), CultureInfo.InvariantCulture),
                     }).ToList();
                 }
             }
@@ -179,6 +181,9 @@ namespace Dashboard.UiComponents.Components.Charts
                 this.ChartData.ChartSeries = new List<SankeyDiagramSeries>();
                 validSeriesCount = false;
             }
+            // Renders the container or the notice for this validSeriesCount before the script
+            // draws into the container.
+            StateHasChanged();
         }
 
         public override async Task SetChartData(ComponentDataDtoUI data, List<FilterValueDto> FilterList = null)
@@ -220,7 +225,6 @@ namespace Dashboard.UiComponents.Components.Charts
             {
                 Console.WriteLine(ex);
             }
-            // This re-render applies the validSeriesCount computed in PrepareData.
             StateHasChanged();
         }
 
