@@ -114,9 +114,9 @@ public class SplitPackedBubbleChart : ChartBase, INotificationService
 		if (ShowContextMenu != null)
 		{
 			// All() is true on an empty sequence, so rows with no column 2 at all count as
-			// one-axis mode. In that mode the page is column 1 of the row at the clicked index.
-			// This needs ComponentQuery to be a List<object[]> whose order matches the points.
-			var page = ComponentDataDto.ComponentQuery.Where(e => e[2] != null).All(g => g[2].ToString() == "OneAxisMode") ? ((List<object[]>)ComponentDataDto.ComponentQuery)[index][1].ToString() : categoryName;
+			// one-axis mode. In that mode the page is column 1 of the row at the clicked index,
+			// among the rows with a column 1 value, whose order must match the points.
+			var page = ComponentDataDto.ComponentQuery.Where(e => e[2] != null).All(g => g[2].ToString() == "OneAxisMode") ? ComponentDataDto.ComponentQuery.Where(e => e[1] != null).ToList()[index][1].ToString() : categoryName;
 
 			ShowContextMenu(x, y, page);
 		}
@@ -242,15 +242,16 @@ public class SplitPackedBubbleChart : ChartBase, INotificationService
 	}
 
     /// <summary>
-    /// Adds one point per category, using the first row in the group whose column 2 equals that
-    /// category. Categories with no such row get no point.
+    /// Adds one point per category, using the first row in the group whose column 2 (column 1 in
+    /// one-axis mode) equals that category. Categories with no such row get no point.
     /// </summary>
     private void FillSeriesData(SplitPackedBubbleChartSeries series,int firstSelectedIndex, IGrouping<object, object[]> seriesWithData)
     {
 		try
 		{
-			// A null column 2 is grouped under an empty key.
-			var seriesData = seriesWithData.ToList().GroupBy(row => row[2]?.ToString() ?? "").ToList();
+			// A null column 2 is grouped under an empty key. One-axis rows, whose column 2 holds the
+			// marker, are grouped by their column 1 category.
+			var seriesData = seriesWithData.ToList().GroupBy(row => (row[2]?.ToString() == "OneAxisMode" ? row[1] : row[2])?.ToString() ?? "").ToList();
 			foreach (var category in ChartData.Categories)
 				{
 
@@ -267,7 +268,7 @@ public class SplitPackedBubbleChart : ChartBase, INotificationService
 						}
 						var newSeries = new SplitPackedBubbleChartSeriesData
 						{
-							value = double.Parse(seriesForCategory[firstSelectedIndex]?.ToString() ?? "0", CultureInfo.InvariantCulture),
+							value = double.Parse(Convert.ToString(seriesForCategory[firstSelectedIndex] ?? "0", CultureInfo.InvariantCulture), CultureInfo.InvariantCulture),
 							Name = category,
 						};
 					// A point with the same name and value is added only once.
