@@ -1,6 +1,7 @@
 using Blazored.LocalStorage;
 using Dashboard.Dto.Charts;
 using Dashboard.Dto.Controls;
+using Dashboard.Dto.Enums;
 using Dashboard.Dto.Filters;
 using Dashboard.Dto.Localization;
 using Dashboard.UiComponents.Components.BaseComponents;
@@ -46,6 +47,8 @@ public class LineChart : ChartBase
     public ControlWithComponentsDto Control { get; set; }
     [Parameter]
     public List<string> Color { get; set; }
+    [CascadingParameter]
+    public Func<UiMessageLevelEnumDto, string, string, Task> ShowMessage { get; set; }
 
     protected override void BuildRenderTree(RenderTreeBuilder builder)
     {
@@ -80,10 +83,10 @@ public class LineChart : ChartBase
         {
             var ColumnName = "";
             // All() is also true when no row has a column 2 value. Then index is a position in the
-            // raw row list.
+            // rows with a column 1 value, the categories drawn.
             if (((List<object[]>)ComponentDataDto.ComponentQuery).Where(e => e[2] != null).All(g => g[2].ToString() == "OneAxisMode"))
             {
-                ColumnName = ((List<object[]>)ComponentDataDto.ComponentQuery)[index][1].ToString();
+                ColumnName = ((List<object[]>)ComponentDataDto.ComponentQuery).Where(e => e[1] != null).ToList()[index][1].ToString();
             }
             else
             {
@@ -118,8 +121,8 @@ public class LineChart : ChartBase
 
                 var multipleSeries = validData.GroupBy(c => c[1].ToString());
                 // int.Parse throws when "SeriesCount" is missing or not numeric. The exception is
-                // caught below, leaving the freshly reset LineChartData with no series. More
-                // groups than the limit switches the render to the message.
+                // caught and shown below, leaving the freshly reset LineChartData with no series.
+                // More groups than the limit switches the render to the message.
                 if (multipleSeries != null && multipleSeries.Count() <= int.Parse(_config["SeriesCount"]))
                 {
                     validSeriesCount = true;
@@ -192,6 +195,7 @@ public class LineChart : ChartBase
         catch (Exception ex)
         {
             Console.WriteLine(ex);
+            ShowMessage?.Invoke(UiMessageLevelEnumDto.Error, ex.Message, null);
         }
     }
 
@@ -236,10 +240,10 @@ public class LineChart : ChartBase
                     // culture is. A null cell counts as 0. Non-numeric text throws, and the
                     // remaining categories of this series are skipped while points already added
                     // stay.
-                    var newSeries = new SeriesPoint(){ Y = Double.Parse(data[firstSelectedIndex]?.ToString() ?? "0", CultureInfo.InvariantCulture), X= data[1].ToString(), Name = Name};
+                    var newSeries = new SeriesPoint(){ Y = Double.Parse(Convert.ToString(data[firstSelectedIndex] ?? "0", CultureInfo.InvariantCulture), CultureInfo.InvariantCulture), X= data[1].ToString(), Name = Name};
                     if (! series.Series.Any(x=>x.Y==newSeries.Y && x.X==newSeries.X && x.Name == newSeries.Name))
                     {
-                        series.data.Add(Double.Parse(data[firstSelectedIndex]?.ToString() ?? "0", CultureInfo.InvariantCulture));
+                        series.data.Add(Double.Parse(Convert.ToString(data[firstSelectedIndex] ?? "0", CultureInfo.InvariantCulture), CultureInfo.InvariantCulture));
                         series.rowno.Add(data[1].ToString());
                         series.Series.Add(newSeries);
                     } 
@@ -250,6 +254,7 @@ public class LineChart : ChartBase
         catch (Exception ex)
         {
             Console.WriteLine(ex);
+            ShowMessage?.Invoke(UiMessageLevelEnumDto.Error, ex.Message, null);
         }
     }
     public override async Task SetChartData(ComponentDataDtoUI data, List<FilterValueDto> FilterList = null)
