@@ -135,7 +135,7 @@ namespace Dashboard.UiComponents.Components.Charts
                         series.ChartSeriesType = point[point.Length - 1]?.ToString();
                         series.Series.Add(new SeriesPoint
                         {
-                            Y = double.Parse(point[firstSelectedIndex]?.ToString() ?? "0", CultureInfo.InvariantCulture),
+                            Y = double.Parse(Convert.ToString(point[firstSelectedIndex] ?? "0", CultureInfo.InvariantCulture), CultureInfo.InvariantCulture),
                             X = point[1]?.ToString(),
                             Name = name
                         });
@@ -148,7 +148,7 @@ namespace Dashboard.UiComponents.Components.Charts
                         }
                         // A null value reads as 0; invariant culture keeps "1.5" parsing the same
                         // under any UI culture, and non-numeric text throws.
-                        series.data.Add(double.Parse(point[firstSelectedIndex]?.ToString() ?? "0", CultureInfo.InvariantCulture));
+                        series.data.Add(double.Parse(Convert.ToString(point[firstSelectedIndex] ?? "0", CultureInfo.InvariantCulture), CultureInfo.InvariantCulture));
                         series.rowno.Add(point[1]?.ToString());
                     }
                     else
