@@ -53,7 +53,7 @@ namespace Dashboard.UiComponents.Components.Charts
                 .Select(c => new TrendLineChartData
                 {
                     XValue = DateTime.Parse(c[0].ToString()),
-                    YValue = double.Parse(c[1].ToString(), CultureInfo.InvariantCulture)
+                    YValue = double.Parse(Convert.ToString(c[1], CultureInfo.InvariantCulture), CultureInfo.InvariantCulture)
                 }).ToList();
             StateHasChanged();
         }
@@ -66,7 +66,7 @@ namespace Dashboard.UiComponents.Components.Charts
             // The chart module is imported again on every call.
             module = await _js.InvokeAsync<IJSObjectReference>("import", "/_content/Stingray.Dashboard.Components/ChartJs/Trend.js");
             dotNetHelper = DotNetObjectReference.Create(this);
-            if (componentDataDto == null) return;
+            if (ComponentDataDto == null) return;
             await _js.InvokeVoidAsync("DotNetHelper.setDotNetHelper", dotNetHelper, ComponentDataDto.Id.ToString());
             ComponentDataDto = data;
 
@@ -86,7 +86,7 @@ namespace Dashboard.UiComponents.Components.Charts
         {
             CurrentMode = mode;
             // PrepareData does not read the stored mode.
-            return Task.Run(PrepareData);
+            return InvokeAsync(PrepareData);
         }
     }
 }
