@@ -134,7 +134,7 @@ namespace Dashboard.UiComponents.Components.Charts
                 
             }
      
-            else if(OriginalChart.ComponentConfiguration.SwitchComponents != null)
+            else if(OriginalChart?.ComponentConfiguration.SwitchComponents != null)
             {
                 // Swapping the id makes LoadData fetch the alternative chart with the same
                 // filters. A mode outside the list throws.
