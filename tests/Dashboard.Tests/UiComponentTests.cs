@@ -1,7 +1,9 @@
 using System.Net;
 using System.Text;
 using Bunit;
+using Dashboard.Dto.Charts;
 using Dashboard.UiComponents.APIClients;
+using Dashboard.UiComponents.Components.Charts;
 using Dashboard.UiComponents.Components.Stream.StreamConfiguration;
 using Dashboard.UiComponents.Extenstions;
 using Microsoft.Extensions.DependencyInjection;
@@ -40,5 +42,18 @@ public class UiComponentTests
         Assert.Equal(new[] { "/dashboardApi/Stream/GetStreams" }, api.Requests);
         Assert.Equal("Sales", page.Find("tbody td").TextContent);
         Assert.NotEmpty(page.FindAll("tbody button svg"));
+    }
+
+    [Fact]
+    public async Task TrendLineChart_draws_its_rows_and_switches_mode()
+    {
+        using var context = new BunitContext();
+        context.JSInterop.Mode = JSRuntimeMode.Loose;
+        var script = context.JSInterop.SetupModule("/_content/Stingray.Dashboard.Components/ChartJs/Trend.js");
+        var chart = context.Render<TrendLineChart>();
+
+        await chart.InvokeAsync(() => chart.Instance.SetChartData(new ComponentDataDtoUI { Id = Guid.NewGuid(), ComponentQuery = [["2024-01-05T00:00:00", 5.5]] }));
+        script.VerifyInvoke("createLinechart");
+        await chart.InvokeAsync(() => chart.Instance.SetCurrentMode(0));
     }
 }

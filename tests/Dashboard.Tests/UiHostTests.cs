@@ -9,7 +9,11 @@ using Dashboard.Dto.DynamicStream;
 using Dashboard.Dto.Enums;
 using Dashboard.Dto.Filters;
 using Dashboard.Infrastructure;
+using Dashboard.Dto.Charts;
+using Dashboard.Dto.Controls;
 using Dashboard.UiComponents.APIClients;
+using Dashboard.UiComponents.Components.BaseComponents;
+using Dashboard.UiComponents.Components.Charts;
 using Dashboard.UiComponents.Components.Controls;
 using Dashboard.UiComponents.Components.Dashboards;
 using Dashboard.UiComponents.Components.Stream.StreamAnalysis;
@@ -21,6 +25,7 @@ using Microsoft.AspNetCore.Components.Forms;
 using Microsoft.Data.SqlClient;
 using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.DependencyInjection;
+using System.Globalization;
 
 namespace Dashboard.Tests;
 
@@ -65,22 +70,30 @@ public class UiHostTests(ApiFactory factory) : IClassFixture<ApiFactory>
         return file.ToArray();
     }
 
-    /// <summary>The workbook's stream, made through the API into the SQL Server stand-in: its id and its columns' ids by name.</summary>
-    private async Task<(Guid Id, Dictionary<string, Guid> Columns)> NewStream()
+    /// <summary>The workbook's stream, made through the API into the SQL Server stand-in: its id and its columns' ids by name.
+    /// <paramref name="moreRows"/> (Region, Product, Amount values) are added to its table.</summary>
+    private async Task<(Guid Id, Dictionary<string, Guid> Columns)> NewStream(string moreRows = null)
     {
         var api = factory.ClientFor(_user);
         var form = new MultipartFormDataContent { { new ByteArrayContent(Workbook()), "File", "sales.xlsx" } };
         var preview = (await api.PostAsync("dashboardApi/Stream/UploadStreamFile", form).Read<StreamFilePreviewDto>()).Data;
+        var table = "Ui" + Guid.NewGuid().ToString("N")[..8];
         var stream = (await api.PostJson("dashboardApi/Stream/CreateStreamFromFile", new CreateStreamFromFileUploadDto { StreamNameEn = "Sales", StreamNameAr = "Sales",
-            TableName = "Ui" + Guid.NewGuid().ToString("N")[..8], TableShortName = "ui", DataSourceId = ApiFactory.SqlServerDataSourceId, FileId = preview.FileId, Header = preview.Header }).Read<DynamicStreamDto>()).Data;
+            TableName = table, TableShortName = "ui", DataSourceId = ApiFactory.SqlServerDataSourceId, FileId = preview.FileId, Header = preview.Header }).Read<DynamicStreamDto>()).Data;
+        if (moreRows != null)
+        {
+            await using var connection = new SqlConnection(factory.SqlServerConnectionString);
+            await connection.OpenAsync();
+            await new SqlCommand($"INSERT INTO {table} (Region, Product, Amount) VALUES {moreRows}", connection).ExecuteNonQueryAsync();
+        }
         var details = (await api.GetAsync($"dashboardApi/Stream/GetStreamDetails/{stream.Id}").Read<DynamicStreamDetailsDto>()).Data;
         return (stream.Id, details.Measures.Concat(details.Dimensions).ToDictionary(x => x.ColumnName, x => x.Id));
     }
 
     /// <summary>An analysis of Amount summed by Region (and Product as its second axis, where the chart has one).</summary>
-    private async Task<Guid> NewAnalysis(ChartTypeEnumDto type, bool secondAxis = true)
+    private async Task<Guid> NewAnalysis(ChartTypeEnumDto type, bool secondAxis = true, string moreRows = null)
     {
-        var (stream, columns) = await NewStream();
+        var (stream, columns) = await NewStream(moreRows);
         var api = factory.ClientFor(_user);
         var id = (await api.PostJson("dashboardApi/AnalysisComponent/CreateAnalysisComponent", new CreateAnalysisComponentDto { DynamicStreamId = stream, NameEn = "Sales", NameAr = "Sales", ChartType = type }).Read<AnalysisComponentDto>()).Data.Id;
         await api.PostJson("dashboardApi/AnalysisComponent/UpdateAnalysisComponent", new AnalysisComponentDetailsDto { Id = id, NameEn = "Sales", NameAr = "Sales", ChartType = type, DynamicStreamId = stream,
@@ -186,6 +199,7 @@ public class UiHostTests(ApiFactory factory) : IClassFixture<ApiFactory>
     [InlineData(ChartTypeEnumDto.SankeyDiagram, "SankeyDiagram", true, "{\"from\":\"North\",\"to\":\"A\",\"y\":5.0}")]
     [InlineData(ChartTypeEnumDto.DonutChart, "DonutChart", true, "{\"name\":\"North\",\"categories\":[\"A\",\"B\"],\"data\":[5.0,3.0]}")]
     [InlineData(ChartTypeEnumDto.SplitPackedBubbleChart, "SplitPackedBubbleChart", true, "{\"name\":\"A\",\"value\":7.0}")]
+    [InlineData(ChartTypeEnumDto.SplitPackedBubbleChart, "SplitPackedBubbleChart", false, "{\"name\":\"North\",\"value\":8.0}")]
     [InlineData(ChartTypeEnumDto.HeatMapChart, "HeatmapChart", false, "{\"code\":\"North\",\"value\":8}")]
     public async Task EachChartTypeIsDrawnFromTheTablesRows(ChartTypeEnumDto type, string script, bool secondAxis, string drawn)
     {
@@ -197,6 +211,91 @@ public class UiHostTests(ApiFactory factory) : IClassFixture<ApiFactory>
         var page = ui.Render<StreamAnalysisChartComponent>(p => p.Add(x => x.AnalysisComponentId, analysis));
 
         page.WaitForAssertion(() => Assert.Contains(drawn, (string)chart.VerifyInvoke("createLinechart").Arguments[1]), TimeSpan.FromSeconds(30));
+
+        // Switched to its first mode, the chart is drawn the same.
+        await page.InvokeAsync(() => page.FindComponent<ChartBase>().Instance.SetCurrentMode(0));
+        Assert.Contains(drawn, (string)chart.Invocations["createLinechart"].Last().Arguments[1]);
+    }
+
+    [Theory]
+    [InlineData(ChartTypeEnumDto.DonutChart, "DonutChart", true, "{\"name\":\"East\",\"categories\":[\"A\"],\"data\":[2.5]}", "{\"name\":\"West\",\"categories\":[],\"data\":[]}")]
+    [InlineData(ChartTypeEnumDto.SankeyDiagram, "SankeyDiagram", true, "{\"from\":\"East\",\"to\":\"A\",\"y\":2.5}", "{\"from\":\"North\",\"to\":\"A\",\"y\":5.0}")]
+    [InlineData(ChartTypeEnumDto.HeatMapChart, "HeatmapChart", false, "{\"code\":\"East\",\"value\":2}", "{\"code\":\"North\",\"value\":8}")]
+    public async Task ChartsReadFractionsInAnyCultureAndSkipRowsWithoutRegionOrAmount(ChartTypeEnumDto type, string script, bool secondAxis, string east, string other)
+    {
+        var analysis = await NewAnalysis(type, secondAxis, "('East', 'A', 2.5), (NULL, 'A', 4), ('West', 'B', NULL)");
+        var culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = CultureInfo.CurrentUICulture = new CultureInfo("de-DE");
+        try
+        {
+            using var ui = Ui();
+            var chart = ui.JSInterop.SetupModule(Charts + script + ".js");
+            chart.SetupVoid("createLinechart", _ => true);
+            var page = ui.Render<StreamAnalysisChartComponent>(p => p.Add(x => x.AnalysisComponentId, analysis));
+            page.WaitForAssertion(() => Assert.Contains(east, (string)chart.VerifyInvoke("createLinechart").Arguments[1]), TimeSpan.FromSeconds(30));
+            Assert.Contains(other, (string)chart.Invocations["createLinechart"].Last().Arguments[1]);
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = CultureInfo.CurrentUICulture = culture;
+        }
+    }
+
+    [Fact]
+    public async Task AClickedSliceAfterARowWithoutRegionGivesItsOwnRegion()
+    {
+        var analysis = await NewAnalysis(ChartTypeEnumDto.PieChart, false, "(NULL, 'A', 4)");
+        using var ui = Ui();
+        var clicked = new List<string>();
+        ui.RenderTree.Add<CascadingValue<Action<double, double, string>>>(p => p.Add(x => x.Value, (_, _, category) => clicked.Add(category)));
+        var chart = ui.JSInterop.SetupModule(Charts + "PieChart.js");
+        chart.SetupVoid("createLinechart", _ => true);
+        var page = ui.Render<StreamAnalysisChartComponent>(p => p.Add(x => x.AnalysisComponentId, analysis));
+        page.WaitForAssertion(() => Assert.Contains("North", (string)chart.VerifyInvoke("createLinechart").Arguments[1]), TimeSpan.FromSeconds(30));
+
+        await page.InvokeAsync(() => page.FindComponent<PieChart>().Instance.PointClickEvent(0, "Sales", 10, 20));
+        Assert.Equal(["North"], clicked);
+    }
+
+    [Fact]
+    public async Task ASankeyOverTheLimitIsDrawnOnceAConditionBringsItWithin()
+    {
+        var analysis = await NewAnalysis(ChartTypeEnumDto.SankeyDiagram);
+        using var ui = Ui();
+        ui.Services.GetRequiredService<IConfiguration>()["SeriesCount"] = "2";
+        var chart = ui.JSInterop.SetupModule(Charts + "SankeyDiagram.js");
+        IRenderedComponent<StreamAnalysisChartComponent> page = null;
+        var containerWhenDrawn = -1;
+        chart.SetupVoid("createLinechart", _ => { containerWhenDrawn = page.FindAll("figure [id^=container-]").Count; return true; });
+        page = ui.Render<StreamAnalysisChartComponent>(p => p.Add(x => x.AnalysisComponentId, analysis));
+        page.WaitForAssertion(() => Assert.Contains("\"series\":[]", (string)chart.VerifyInvoke("createLinechart").Arguments[1]), TimeSpan.FromSeconds(30));
+        Assert.Contains("The data returned is too large to display.", page.Markup);
+
+        page.Find(".e-add-rule").Click();
+        page.Find(".e-rule-field").Change("Region");
+        page.Find(".e-rule-operator").Change("equal");
+        page.Find(".e-rule-value").Change("North");
+        page.Find("form").Submit();
+
+        page.WaitForAssertion(() => Assert.Contains("{\"from\":\"North\",\"to\":\"B\",\"y\":3.0}", (string)chart.Invocations["createLinechart"].Last().Arguments[1]), TimeSpan.FromSeconds(30));
+        Assert.Equal(1, containerWhenDrawn);
+    }
+
+    [Fact]
+    public async Task AModeSwitchAfterAFailedFirstLoadLoadsTheSwitchedChart()
+    {
+        var analysis = await NewAnalysis(ChartTypeEnumDto.PieChart, false);
+        using var ui = Ui();
+        ui.RenderTree.Add<CascadingValue<ControlConfigurationDto>>(p => p.Add(x => x.Value, new ControlConfigurationDto()));
+        var chart = ui.JSInterop.SetupModule(Charts + "PieChart.js");
+        chart.SetupVoid("createLinechart", _ => true);
+        var page = ui.Render<MainChartComponent>(p => p.Add(x => x.Control, new ControlWithComponentsDto { Id = ApiFactory.CommonControlId, Configuration = new(), Modes = new() })
+            .Add(x => x.Component, new Dashboard.Dto.DataRequest.ComponentDataDto { Id = Guid.NewGuid(), SwitchComponents = [analysis.ToString()] }));
+        await page.InvokeAsync(() => page.Instance.LoadData(new()));
+        Assert.Contains(_messages, x => x.StartsWith("Error:"));
+
+        await page.InvokeAsync(() => page.Instance.SetCurrentMode(0));
+        page.WaitForAssertion(() => Assert.Contains("\"name\":\"North\",\"y\":8.0", (string)chart.VerifyInvoke("createLinechart").Arguments[1]), TimeSpan.FromSeconds(30));
     }
 
     [Fact]
