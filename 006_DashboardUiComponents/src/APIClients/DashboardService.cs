@@ -43,7 +43,6 @@ namespace Dashboard.UiComponents.APIClients
                     {
                         var token = await _localStorage.GetItemAsStringAsync("bearerToken");
                         this.bearerToken = token;
-                        this.httpClient.Timeout = TimeSpan.FromSeconds(1000);
 
                         this.httpClient.DefaultRequestHeaders.Authorization = new System.Net.Http.Headers.AuthenticationHeaderValue("Bearer", bearerToken);
                     }
