@@ -152,14 +152,19 @@ namespace Dashboard.UiComponents.Components.Controls
         }
 
         /// <summary>
-        /// This runs on every parameter set, so any parent re-render discards the charts and
-        /// filters and reloads the control from the server.
+        /// Only another ControlId or another DrillDownValues list reloads the control from the
+        /// server; other parent re-renders keep the loaded control, its filters and its charts.
         /// </summary>
         protected override async Task OnParametersSetAsync()
         {
-            await ReInitializeControl();
+            if (loadedFor != (ControlId, DrillDownValues))
+            {
+                loadedFor = (ControlId, DrillDownValues);
+                await ReInitializeControl();
+            }
             await base.OnParametersSetAsync();
         }
+        private (string, List<DrillDownControlItemFilterValue>) loadedFor;
 
         private async Task LoadControlData()
         {
