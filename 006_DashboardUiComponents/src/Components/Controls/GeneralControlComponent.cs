@@ -117,10 +117,10 @@ namespace Dashboard.UiComponents.Components.Controls
             builder.CloseElement();
         }
 
-        protected override async Task OnInitializedAsync()
+        protected override async Task OnParametersSetAsync()
         {
-            // This is computed once per instance. A new Control passed to the same instance keeps
-            // the old count.
+            // This is computed on every parameter set, so a new Control passed to the same
+            // instance renders its own component list.
             ComponentCount = Control?.ComponentList?.Count ?? 0;
             hasSummery = Control?.ComponentList?.Any(x => x.ComponentTypeID == ComponentTypeEnumDto.Summery) ?? false;
         }
