@@ -355,12 +355,13 @@ public class UserDashboardConfiguration : ComponentBase, INotificationService
     }
     
     /// <summary>
-    /// There is only a setter. Each chart instance captured during rendering is appended to Charts,
-    /// and nothing here removes entries, so Charts must not be null before the first render.
+    /// There is only a setter. Each chart instance captured during rendering replaces any earlier
+    /// instance of the same component in Charts, so Charts must not be null before the first
+    /// render.
     /// </summary>
     private ControlComponentBase MainChartComponentRef
     {
-        set=> Charts.Add(value);
+        set { Charts.RemoveAll(x => x.Component == value.Component); Charts.Add(value); }
     }
 
     protected override async Task OnInitializedAsync()
@@ -467,6 +468,7 @@ public class UserDashboardConfiguration : ComponentBase, INotificationService
         dropItem.ComponentConfiguration.Order = -1;
         deletedComponents.Add(dropItem.ComponentConfiguration);
         dropItems.Remove(dropItem);
+        Charts.RemoveAll(x => x.Component == dropItem.Component);
         ReorderControlTemplateItems();
     }
     
