@@ -46,7 +46,7 @@ namespace Dashboard.UiComponents.Components.Filters
                 {
                     // Only the first cell of the first row is read. An empty string leaves the
                     // date null.
-                    filterDate = filter?.Values != null && filter.Values.Count > 0 && !string.IsNullOrEmpty(filter.Values[0][0].ToString()) ? DateTime.Parse(filter.Values[0][0].ToString()) : null;
+                    filterDate = filter?.Values != null && filter.Values.Count > 0 && !string.IsNullOrEmpty(filter.Values[0][0].ToString()) ? DateTime.Parse(filter.Values[0][0].ToString(), CultureInfo.InvariantCulture) : null;
                 }
             }
             // A drill-down entry whose id, as a string, equals FilterId overrides any value read

@@ -96,8 +96,9 @@ namespace Dashboard.UiComponents.Components.Filters
                 builder.OpenElement(13, "a");
                 builder.AddAttribute(14, "title", Loc["Filters"].Value);
                 builder.AddAttribute(15, "data-bs-toggle", "collapse");
-                // Must match the id of the collapsible panel below for the toggle to open it.
-                builder.AddAttribute(16, "href", "#controlsFilters");
+                // Must match the id of the collapsible panel below for the toggle to open it. The
+                // ControlId keeps the ids of several controls' filter bars on one page apart.
+                builder.AddAttribute(16, "href", "#controlsFilters" + ControlId);
                 builder.AddAttribute(17, "role", "button");
                 builder.AddAttribute(18, "aria-expanded", "false");
                 builder.AddMarkupContent(19, "<svg xmlns=\"http://www.w3.org/2000/svg\" width=\"20\" height=\"20\" viewBox=\"0 0 20 20\"><path id=\"filter_74\" d=\"M5.5-1242.9v-4.414a2.041,2.041,0,0,0-.762-1.589l-3.3-2.677a3.853,3.853,0,0,1-1.437-3v-1.531A3.923,3.923,0,0,1,3.949-1260h12.1a3.924,3.924,0,0,1,3.95,3.888v1.531a3.851,3.851,0,0,1-1.438,3l-3.3,2.677a2.04,2.04,0,0,0-.762,1.589v2.235a2.889,2.889,0,0,1-1.239,2.362l-3.117,2.179a2.946,2.946,0,0,1-1.7.538A2.928,2.928,0,0,1,5.5-1242.9Zm-3.651-13.212v1.531a2.041,2.041,0,0,0,.762,1.589l3.3,2.677a3.853,3.853,0,0,1,1.437,3v4.414a1.09,1.09,0,0,0,1.1,1.074,1.08,1.08,0,0,0,.628-.2l3.116-2.179a1.065,1.065,0,0,0,.458-.871v-2.235a3.85,3.85,0,0,1,1.437-3l3.3-2.677a2.044,2.044,0,0,0,.762-1.589v-1.531a2.084,2.084,0,0,0-2.1-2.062H3.949A2.083,2.083,0,0,0,1.849-1256.112Z\" transform=\"translate(0 1260)\" fill=\"currentColor\"></path></svg>");
@@ -127,7 +128,7 @@ namespace Dashboard.UiComponents.Components.Filters
                 builder.OpenElement(32, "div");
                 builder.AddAttribute(33, "class", "col-lg-12");
                 builder.OpenElement(34, "div");
-                builder.AddAttribute(35, "id", "controlsFilters");
+                builder.AddAttribute(35, "id", "controlsFilters" + ControlId);
                 builder.AddAttribute(36, "class", "controlsFilters collapse ");
                 builder.AddAttribute(37, "style", "clear:both;");
                 builder.OpenElement(38, "div");
@@ -242,7 +243,6 @@ namespace Dashboard.UiComponents.Components.Filters
                 await LoadComponents.InvokeAsync(filterList);
                 return;
             }
-            LoadFiltersData();
             //Modify date values
             if (!ComponentsFilters.Exists(x => ManditoryNonDateFilter(x)))
             {
@@ -296,9 +296,8 @@ namespace Dashboard.UiComponents.Components.Filters
                     {
 
                         // Drill-down dates must be "yyyy-MM-dd", or ParseExact throws. For example
-                        // "2024-03-05" becomes "05-Mar-2024", with the month abbreviation taken
-                        // from the current culture.
-                        filterValue.Values = new[] { DateTime.ParseExact(drillDownValue.value, "yyyy-MM-dd", CultureInfo.InvariantCulture).ToString("dd-MMM-yyyy") };
+                        // "2024-03-05" becomes "05-Mar-2024", in en-US like GetDateTimeString.
+                        filterValue.Values = new[] { DateTime.ParseExact(drillDownValue.value, "yyyy-MM-dd", CultureInfo.InvariantCulture).ToString("dd-MMM-yyyy", new CultureInfo("en-US")) };
 
                     }
                     else
@@ -326,6 +325,15 @@ namespace Dashboard.UiComponents.Components.Filters
                 await LoadComponents.InvokeAsync(filterList);
             }
             StateHasChanged();
+        }
+        /// <summary>
+        /// The filter components exist only once controlFilters has rendered, so their option data
+        /// is loaded after that render.
+        /// </summary>
+        protected override async Task OnAfterRenderAsync(bool firstRender)
+        {
+            if (firstRender && controlFilters != null)
+                await LoadFiltersData();
         }
         public async Task LoadFiltersData()
         {
