@@ -45,9 +45,9 @@ namespace Dashboard.UiComponents.Components.InputCopmonents
         private string SelectedDateString
         {
             // With no Format, the value is written as zero-padded year-month-day, the form a
-            // type="date" input accepts. A null date gives an empty string, which clears the
-            // input.
-            get => SelectedDate?.ToString(string.IsNullOrEmpty(Format) ? "yyyy-MM-dd" : Format) ?? string.Empty;
+            // type="date" input accepts, in the invariant (Gregorian) culture whatever the current
+            // one. A null date gives an empty string, which clears the input.
+            get => SelectedDate?.ToString(string.IsNullOrEmpty(Format) ? "yyyy-MM-dd" : Format, CultureInfo.InvariantCulture) ?? string.Empty;
             set
             {
                 if (string.IsNullOrEmpty(value))
@@ -56,9 +56,9 @@ namespace Dashboard.UiComponents.Components.InputCopmonents
                 }
                 else if (string.IsNullOrEmpty(Format))
                 {
-                    // DateTime.Parse reads the text with the current culture and throws
-                    // FormatException on text it cannot read.
-                    SelectedDate = DateTime.Parse(value);
+                    // The input's year-month-day text is read with the invariant (Gregorian)
+                    // culture; DateTime.Parse throws FormatException on text it cannot read.
+                    SelectedDate = DateTime.Parse(value, CultureInfo.InvariantCulture);
                 }
                 else
                 {
