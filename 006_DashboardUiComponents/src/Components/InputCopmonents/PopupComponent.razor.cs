@@ -112,11 +112,12 @@ namespace Dashboard.UiComponents.Components.InputCopmonents
 
         /// <summary>
         /// Runs the JS open or close only when Visible differs from the last value seen, so a
-        /// parent re-render passing the same value neither reopens nor re-closes the modal.
+        /// parent re-render passing the same value neither reopens nor re-closes the modal. Before
+        /// the first render ModalRef is not captured yet; OnAfterRenderAsync runs this then.
         /// </summary>
         protected override async Task OnParametersSetAsync()
         {
-            if (VisibleOldValue == Visible)
+            if (VisibleOldValue == Visible || ModalRef.Id == null)
                 return;
             VisibleOldValue = Visible;
             if (Visible)
@@ -142,6 +143,8 @@ namespace Dashboard.UiComponents.Components.InputCopmonents
                 // own helper.
                 await _js.InvokeVoidAsync("DotNetHelper.setDotNetHelper", dotNetHelper, UniqueId.ToString());
                 await _js.InvokeVoidAsync("AddCloseHandeling", ModalRef, UniqueId.ToString());
+                // A popup first rendered with Visible true opens now that ModalRef is captured.
+                await OnParametersSetAsync();
             }
 
             await base.OnAfterRenderAsync(firstRender);
