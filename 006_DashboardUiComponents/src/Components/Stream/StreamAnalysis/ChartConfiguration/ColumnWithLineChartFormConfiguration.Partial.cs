@@ -137,6 +137,7 @@ public class ColumnWithLineChartFormConfiguration : ComponentBase
         builder.AddContent(57, Loc["Y Axis"].Value);
         builder.CloseElement();
         builder.OpenComponent<InputSelect<Guid?>>(59);
+        builder.AddComponentParameter(58, "Value", Parent.analysisComponent.YAxisId);
         builder.AddComponentParameter(60, "class", "form-select form-select-sm");
         builder.AddComponentParameter(61, "ValueExpression", (Expression<Func<Guid?>>)(() => Parent.analysisComponent.YAxisId));
         // Goes through Y_AxisChanged instead of a plain setter, so the calculation is reset

@@ -104,9 +104,9 @@ public class HeatmapChartFormConfiguration : ComponentBase
         builder.OpenElement(20, "div");
         builder.AddAttribute(21, "class", "mb-2");
         AddLabel(builder, 22, "Y Axis");
-        // No Value parameter is passed. The shown choice comes from the per-option selected
-        // attribute set below.
+        // Value shows the stored Y axis, whichever path last changed it.
         builder.OpenComponent<InputSelect<Guid?>>(23);
+        builder.AddComponentParameter(59, "Value", Parent!.analysisComponent.YAxisId);
         builder.AddComponentParameter(24, "class", "form-select form-select-sm");
         builder.AddComponentParameter(25, "ValueExpression", (Expression<Func<Guid?>>)(() => Parent!.analysisComponent.YAxisId));
         builder.AddComponentParameter(26, "ValueChanged", EventCallback.Factory.Create<Guid?>(this, Y_AxisChanged));

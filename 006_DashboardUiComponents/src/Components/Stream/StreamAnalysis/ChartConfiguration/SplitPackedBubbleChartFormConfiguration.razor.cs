@@ -161,9 +161,9 @@ namespace Dashboard.UiComponents.Components.Stream.StreamAnalysis.ChartConfigura
             builder.AddContent(57, Loc["Y Axis"].Value);
             builder.CloseElement();
             builder.AddMarkupContent(58, "\n    ");
-            // No Value parameter is passed to this select. The current Y axis is marked instead by
-            // the selected attribute on its matching option in the loop below.
+            // The select shows the stored Y axis through Value, whichever path last changed it.
             builder.OpenComponent<InputSelect<Guid?>>(59);
+            builder.AddComponentParameter(160, "Value", Parent.analysisComponent.YAxisId);
             builder.AddComponentParameter(60, "class", "form-select form-select-sm");
             builder.AddComponentParameter(61, "ValueExpression", (Expression<Func<Guid?>>)(() => Parent.analysisComponent.YAxisId));
             builder.AddComponentParameter(62, "ValueChanged", EventCallback.Factory.Create<Guid?>(this, Y_AxisChanged));
