@@ -125,6 +125,9 @@ namespace Dashboard.UiComponents.Components.Stream.StreamAnalysis
                     // The disabled state is computed on every render, so reaching or leaving four
                     // ticks re-enables or disables the other rows as soon as StateHasChanged runs.
                     content.AddAttribute(58, "disabled", IsDisabled(analysis.Id));
+                    // The tick follows the selection, so it stays on its analysis when rows are
+                    // inserted or deleted above it.
+                    content.AddAttribute(88, "checked", checkedAnalysisIds.Contains(analysis.Id));
                     // Each foreach iteration captures its own analysis, so every row's handler
                     // sees its own Id and not the last row's.
                     content.AddAttribute(59, "onchange", EventCallback.Factory.Create<ChangeEventArgs>(this, () => AnalysisChanged(analysis.Id)));
@@ -255,8 +258,10 @@ namespace Dashboard.UiComponents.Components.Stream.StreamAnalysis
                 // row is removed locally.
                 if (result.Success && result.Data.IsSuccess)
                 {
-                    // Removal matches the instance that was rendered for this row.
+                    // Removal matches the instance that was rendered for this row. A ticked
+                    // analysis also leaves the selection.
                     streamAnalyses.Remove(streamAnalysis);
+                    checkedAnalysisIds.Remove(streamAnalysis.Id);
                     StateHasChanged();
                     ShowMessage(UiMessageLevelEnumDto.Success, Loc["StreamAnalysisDeleted"], null);
                 }
