@@ -127,8 +127,8 @@ public class StreamAnalysisFilter : ComponentBase
             }));
             content.CloseComponent();
         }));
-        // The reference exists only after the first render. Until then OnParametersSet returns
-        // early.
+        // The reference exists only after the first render. Until then OnParametersSet cannot
+        // compare the JSON with the builder's, and leaves the rules to OnAfterRenderAsync.
         builder.AddComponentReferenceCapture(22, value => QueryBuilder = (SfQueryBuilder<Dashboard.Dto.DynamicStream.TableColumnsDto>)value);
         builder.CloseComponent();
     }
@@ -137,7 +137,7 @@ public class StreamAnalysisFilter : ComponentBase
     {
         // This skips JSON the builder already holds, including the value QueryChanged just pushed
         // back to the parent, so the builder's own edits are never reapplied over themselves.
-        if (QueryBuilder is null || BindFilterJson == null || BindFilterJson == GetFilterJson())
+        if (BindFilterJson == null || (QueryBuilder is not null && BindFilterJson == GetFilterJson()))
         {
             return;
         }
@@ -146,7 +146,7 @@ public class StreamAnalysisFilter : ComponentBase
         RuleModel? ruleModel = JsonConvert.DeserializeObject<RuleModel>(BindFilterJson);
         if (ruleModel == null)
         {
-            QueryBuilder.Reset();
+            QueryBuilder?.Reset();
             return;
         }
 
@@ -157,7 +157,8 @@ public class StreamAnalysisFilter : ComponentBase
             return;
         }
 
-        // SetRules is deferred to OnAfterRenderAsync, after the render requested below.
+        // SetRules is deferred to OnAfterRenderAsync, after the render requested below, which
+        // also captures the builder on a first load.
         ShouldQueryRerender = true;
 
         StateHasChanged();
@@ -168,7 +169,7 @@ public class StreamAnalysisFilter : ComponentBase
         // This runs after every render, not only the first. The page must define this JS function.
         await _js.InvokeVoidAsync("AddButtonTypeAttributeToSfQueryBuilder");
 
-        if (ShouldQueryRerender)
+        if (ShouldQueryRerender && QueryBuilder is not null)
         {
             // The non-null assertions rely on OnParametersSet having already checked that this
             // JSON is non-null and deserializes to a non-null model.
