@@ -26,7 +26,8 @@ namespace Dashboard.UiComponents.Components.Stream.StreamAnalysis.StreamBasicFil
 
         /// <summary>
         /// Each reference setter below appends to this list, so it holds every captured partial in
-        /// capture order. Nothing here clears it.
+        /// capture order. Partials the renderer has since removed are dropped when values are
+        /// collected.
         /// </summary>
         private List<StreamBaseFilter> Filters = new List<StreamBaseFilter>();
         private StreamBaseFilter streamTxtFilterRef
@@ -93,11 +94,12 @@ namespace Dashboard.UiComponents.Components.Stream.StreamAnalysis.StreamBasicFil
                 {
                     string[]? values = selectedFilterList.Find(s => s.Id == filter.Id)?.Values;
                     // A missing entry, an empty array or an empty first value leaves the date
-                    // unset. Otherwise the text is parsed with the current culture, and text that
-                    // does not parse throws.
+                    // unset. Otherwise the text is parsed with the invariant culture, which reads
+                    // the "dd-MMM-yyyy" en-US text the date partial saves, and text that does not
+                    // parse throws.
                     filterDate = values == null || values.Length <= 0 || string.IsNullOrEmpty(values[0].ToString())
                         ? null
-                        : DateTime.Parse(values[0].ToString());
+                        : DateTime.Parse(values[0].ToString(), System.Globalization.CultureInfo.InvariantCulture);
                 }
 
                 builder.OpenElement(12, "div");
@@ -161,6 +163,7 @@ namespace Dashboard.UiComponents.Components.Stream.StreamAnalysis.StreamBasicFil
             // This replaces the parameter list with a fresh one. Partials that return null are
             // left out.
             selectedFilterList = new List<FilterValueDto>();
+            Filters.RemoveAll(x => x.IsDisposed);
 
             foreach (StreamBaseFilter item in Filters)
             {
