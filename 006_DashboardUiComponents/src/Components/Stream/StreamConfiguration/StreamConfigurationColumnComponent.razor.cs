@@ -653,8 +653,8 @@ namespace Dashboard.UiComponents.Components.Stream.StreamConfiguration
         }
 
         /// <summary>
-        /// Writes the new name straight onto the shared model, then rebuilds the lists. The old
-        /// column returns to every picker and the new one leaves them.
+        /// Writes the new name and its column's data type straight onto the shared model, then
+        /// rebuilds the lists. The old column returns to every picker and the new one leaves them.
         /// </summary>
         void SelectedColumnChanged(ColumnFieldDto model, ChangeEventArgs args, bool isDiscription)
         {
@@ -663,10 +663,12 @@ namespace Dashboard.UiComponents.Components.Stream.StreamConfiguration
                 // The select always posts one of its option values, so the value is never null
                 // here.
                 model.DescriptionColumnName = args.Value.ToString();
+                model.DescriptionColumnType = tableColumns.Find(x => x.ColumnName == model.DescriptionColumnName).ColumnType;
             }
             else
             {
                 model.ColumnName = args.Value.ToString();
+                model.ColumnType = tableColumns.Find(x => x.ColumnName == model.ColumnName).ColumnType;
             }
             UpdateAvailableColumns();
             StateHasChanged();
