@@ -487,6 +487,10 @@ namespace Dashboard.UiComponents.Components.Stream.StreamFilter
                         ShowMessage.Invoke(UiMessageLevelEnumDto.Success, Loc["FilterDeleted"], null);
                         StateHasChanged();
                     }
+                    else
+                    {
+                        ShowMessage.Invoke(UiMessageLevelEnumDto.Error, ret.ErrorMessage, null);
+                    }
                 }
                 else
                 {
