@@ -106,7 +106,7 @@ namespace Dashboard.UiComponents.Extenstions
                 }
                 // 1000 seconds is about 16.7 minutes. HttpClient.Timeout still applies, so the
                 // shorter limit wins.
-                CancellationTokenSource cts = new(TimeSpan.FromSeconds(1000));
+                using CancellationTokenSource cts = new(TimeSpan.FromSeconds(1000));
 
 				var result = await http.PostAsync(url, value, cts.Token);
 
