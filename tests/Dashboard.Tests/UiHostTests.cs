@@ -133,6 +133,7 @@ public class UiHostTests(ApiFactory factory) : IClassFixture<ApiFactory>
         again.WaitForAssertion(() => Assert.Equal("Sales", again.Find("#streamNameEn").GetAttribute("value")), TimeSpan.FromSeconds(30));
         await Act(() => again.Find("#streamNameEn").ChangeAsync(new() { Value = "Sales by region" }));
         await Act(() => again.Find("button.btn-danger").ClickAsync(new()));
+        await Act(() => again.Find(".col-card select[title=City]").ChangeAsync(new() { Value = "SaleDate" }));
         await Act(() => again.Find("form").SubmitAsync());
         again.WaitForAssertion(() => Assert.Contains("Success:StreamUpdated", _messages), TimeSpan.FromSeconds(30));
 
@@ -140,6 +141,7 @@ public class UiHostTests(ApiFactory factory) : IClassFixture<ApiFactory>
         Assert.Equal("Sales by region", updated.StreamNameEn);
         Assert.Single(updated.Measures);
         Assert.Equal(2, updated.Dimensions.Count);
+        Assert.Equal(ColumnTypeEnumDto.Date, updated.Dimensions.Single(x => x.ColumnName == "SaleDate").ColumnType);
     }
 
     [Fact]
@@ -197,6 +199,30 @@ public class UiHostTests(ApiFactory factory) : IClassFixture<ApiFactory>
         var page = ui.Render<StreamAnalysisChartComponent>(p => p.Add(x => x.AnalysisComponentId, analysis));
 
         page.WaitForAssertion(() => Assert.Contains(drawn, (string)chart.VerifyInvoke("createLinechart").Arguments[1]), TimeSpan.FromSeconds(30));
+        // The form's Y axis select shows the stored Y axis.
+        var y = (await factory.ClientFor(_user).GetAsync($"dashboardApi/AnalysisComponent/GetStreamAnalysisByComponentId/{analysis}").Read<AnalysisComponentDetailsDto>()).Data.YAxisId.ToString();
+        Assert.Equal(y, page.FindAll("form select").Single(x => x.QuerySelector($"option[value='{y}']") != null).GetAttribute("value"));
+    }
+
+    [Fact]
+    public async Task ATickStaysOnItsAnalysisAndADeletedAnalysisLeavesTheSelection()
+    {
+        var (stream, _) = await NewStream();
+        foreach (var name in new[] { "First", "Second" })
+            await factory.ClientFor(_user).PostJson("dashboardApi/AnalysisComponent/CreateAnalysisComponent", new CreateAnalysisComponentDto { DynamicStreamId = stream, NameEn = name, NameAr = name, ChartType = ChartTypeEnumDto.PieChart });
+        using var ui = Ui();
+        var page = ui.Render<StreamAnalysisComponent>(p => p.Add(x => x.DynamicStreamId, stream));
+        page.WaitForElement("tbody tr", TimeSpan.FromSeconds(30));
+        AngleSharp.Dom.IElement Row(string name, string selector) => page.FindAll("tbody tr").Single(x => x.QuerySelector("td").TextContent == name).QuerySelector(selector);
+
+        await Act(() => Row("First", "input").ChangeAsync(new()));
+        Assert.True(Row("First", "input").HasAttribute("checked"));
+        Assert.False(Row("Second", "input").HasAttribute("checked"));
+        await Act(() => Row("First", "button.delet-btn").ClickAsync(new()));
+
+        page.WaitForAssertion(() => Assert.Single(page.FindAll("tbody tr")), TimeSpan.FromSeconds(30));
+        Assert.False(Row("Second", "input").HasAttribute("checked"));
+        Assert.True(page.Find("#button-addon2").HasAttribute("disabled"));
     }
 
     [Fact]
