@@ -5,7 +5,7 @@ using System.Linq;
 namespace Dashboard.Domain
 {
     /// <summary>
-    /// The filter values a resolved where or having binds, by the names written in their place:
+    /// The filter values a resolved where binds, by the names written in their place:
     /// @p0, @p1 ... on SQL Server and :p0, :p1 ... on Oracle.
     /// </summary>
     public class QueryParameters : List<KeyValuePair<string, object>>

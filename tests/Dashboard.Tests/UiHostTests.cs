@@ -276,11 +276,7 @@ public class UiHostTests(ApiFactory factory) : IClassFixture<ApiFactory>
         page.WaitForAssertion(() => Assert.Contains("\"series\":[]", (string)chart.VerifyInvoke("createLinechart").Arguments[1]), TimeSpan.FromSeconds(30));
         Assert.Contains("The data returned is too large to display.", page.Markup);
 
-        page.Find(".e-add-rule").Click();
-        page.Find(".e-rule-field").Change("Region");
-        page.Find(".e-rule-operator").Change("equal");
-        page.Find(".e-rule-value").Change("North");
-        page.Find("form").Submit();
+        SubmitRegionIsNorth(page);
 
         page.WaitForAssertion(() => Assert.Contains("{\"from\":\"North\",\"to\":\"B\",\"y\":3.0}", (string)chart.Invocations["createLinechart"].Last().Arguments[1]), TimeSpan.FromSeconds(30));
         Assert.Equal(1, containerWhenDrawn);
@@ -324,6 +320,16 @@ public class UiHostTests(ApiFactory factory) : IClassFixture<ApiFactory>
         Assert.True(page.Find("#button-addon2").HasAttribute("disabled"));
     }
 
+    /// <summary>Adds the rule Region = North in the analysis's query builder and submits it.</summary>
+    private static void SubmitRegionIsNorth(IRenderedComponent<StreamAnalysisChartComponent> page)
+    {
+        page.Find(".e-add-rule").Click();
+        page.Find(".e-rule-field").Change("Region");
+        page.Find(".e-rule-operator").Change("equal");
+        page.Find(".e-rule-value").Change("North");
+        page.Find("form").Submit();
+    }
+
     [Fact]
     public async Task AQueryConditionNarrowsTheChart()
     {
@@ -334,11 +340,7 @@ public class UiHostTests(ApiFactory factory) : IClassFixture<ApiFactory>
         var page = ui.Render<StreamAnalysisChartComponent>(p => p.Add(x => x.AnalysisComponentId, analysis));
         page.WaitForAssertion(() => Assert.Contains("South", (string)chart.VerifyInvoke("createLinechart").Arguments[1]), TimeSpan.FromSeconds(30));
 
-        page.Find(".e-add-rule").Click();
-        page.Find(".e-rule-field").Change("Region");
-        page.Find(".e-rule-operator").Change("equal");
-        page.Find(".e-rule-value").Change("North");
-        page.Find("form").Submit();
+        SubmitRegionIsNorth(page);
 
         page.WaitForAssertion(() => Assert.DoesNotContain("South", (string)chart.Invocations["createLinechart"].Last().Arguments[1]), TimeSpan.FromSeconds(30));
         Assert.Contains("North", (string)chart.Invocations["createLinechart"].Last().Arguments[1]);
